@@ -1,0 +1,6 @@
+using UnityEngine;
+using PathologicalGames;
+
+[ExecuteInEditMode]
+public class AddPoolItem : MonoBehaviour {
+}

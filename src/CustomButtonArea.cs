@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Derives from Image, so it draws and takes raycasts like any Image.
+/// </summary>
+public class CustomButtonArea : Image
+{
+    public CustomButtonArea()
+    {
+    }
+}

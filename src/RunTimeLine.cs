@@ -1,0 +1,11 @@
+using Dreamteck.Splines;
+using PathologicalGames;
+using UnityEngine;
+
+/// <summary>
+/// Has no members.
+/// </summary>
+public class RunTimeLine : MonoBehaviour
+{
+
+}

@@ -1,0 +1,17 @@
+using System.IO;
+
+namespace SevenZip
+{
+    public interface IWriteCoderProperties
+    {
+        void WriteCoderProperties(Stream outStream);
+    }
+
+    public interface ISetCoderProperties
+    {
+        /// <summary>
+        /// propIDs and properties are parallel arrays, with properties[i] setting propIDs[i].
+        /// </summary>
+        void SetCoderProperties(CoderPropID[] propIDs, object[] properties);
+    }
+}

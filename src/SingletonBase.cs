@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public abstract class SingletonBase<T> where T : new()
+{
+    private static T instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new T();
+            }
+
+            return instance;
+        }
+    }
+
+    protected SingletonBase(){}
+}
