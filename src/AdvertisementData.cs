@@ -1,6 +1,5 @@
 using UnityEngine;
 using MiniJSON;
-using DarkTonic.MasterAudio;
 using System;
 using System.Collections.Generic;
 

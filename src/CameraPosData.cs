@@ -1,5 +1,4 @@
 using UnityEngine;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Camera presets asset. It is loaded lazily from the Resources path "Camera Pos Data", and that

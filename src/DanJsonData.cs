@@ -1,4 +1,3 @@
-using SimpleJSON;
 
 /// <summary>
 /// Reads and writes the whole rank JSON text as one file named "DanJsonData".

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Lansabex;
 
 /// <summary>
 /// Loading screen: fits the background, advances a progress bar to 100, preloads resources past 30,

@@ -1,4 +1,3 @@
-using SimpleJSON;
 
 /// <summary>
 /// Same pattern for the mailbox JSON: the whole text is read and replaced in one file.

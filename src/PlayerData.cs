@@ -1,22 +1,14 @@
 using UnityEngine;
 using System;
-using AppConsts;
 using System.Security.AccessControl;
 using System.Collections.Generic;
-using DG.DemiLib;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 using DG.Tweening.Core;
-using Papaya;
 using UnityEngine.SceneManagement;
 using DG.Tweening.Plugins.Options;
-using UI.Common;
-using RMC;
-using UnityEngine.Rendering.PostProcessing;
-using NetWork;
 using System.Collections.Concurrent;
-using Nettention.Proud;
 
 public class PlayerData : IJsonData<PlayerData>
 {

@@ -1,4 +1,3 @@
-using Dreamteck.Splines;
 using PathologicalGames;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using TinyFrameWork;
 using UnityEngine;
-using UnityEngine.U2D;
 using UnityEngine.UI;
 
 public class SpriteManager : MonoBehaviour {

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using JsonConfigData;
 using UnityEngine;
 
 /// <summary>

@@ -1,0 +1,247 @@
+// Part of the Unity engine stand-in: builds a prefab from its file (Resources/<path>.prefab.json)
+// and fills the inspector's references as the editor's scene and prefab data would.
+//
+// A prefab file is one object: {"name", "active", "tag", "layer", "position", "rotation" (Euler),
+// "scale", "components": [{"type": "ClassName", "<field>": value, ...}], "children": [...]}.
+// A reference is a path from the prefab's root ("" is the root, "Top/Button" a child), or
+// "@Resources/Path" for another asset. An event (Button.onClick) lists its calls as
+// "ClassName.Method", "path:ClassName.Method" or "ClassName.Method(argument)".
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text.Json;
+using UnityEngine.Events;
+
+namespace UnityEngine
+{
+    internal static class PrefabBuilder
+    {
+        const int MaxFillDepth = 3;
+
+        public static GameObject Build(string json, string defaultName)
+        {
+            using (JsonDocument doc = JsonDocument.Parse(json, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+            {
+                List<KeyValuePair<Component, JsonElement>> pending = new List<KeyValuePair<Component, JsonElement>>();
+                GameObject root = BuildObject(doc.RootElement, defaultName, null, pending);
+                HashSet<string> explicitFields = new HashSet<string>();
+                Func<string, Type, Object> resolve = (path, type) => Resolve(root, path, type);
+                foreach (KeyValuePair<Component, JsonElement> p in pending)
+                {
+                    foreach (JsonProperty prop in p.Value.EnumerateObject())
+                    {
+                        if (prop.Name == "type")
+                        {
+                            continue;
+                        }
+                        explicitFields.Add(p.Key.GetInstanceID() + "." + prop.Name);
+                    }
+                    Serialization.ReadFields(p.Value, p.Key, resolve);
+                }
+                FillAll(root, explicitFields);
+                return root;
+            }
+        }
+
+        static GameObject BuildObject(JsonElement e, string defaultName, Transform parent, List<KeyValuePair<Component, JsonElement>> pending)
+        {
+            GameObject go = new GameObject(e.TryGetProperty("name", out JsonElement n) ? n.GetString() : defaultName, true);
+            if (parent != null)
+            {
+                go.transform.SetParent(parent, false);
+            }
+            if (e.TryGetProperty("active", out JsonElement active) && active.ValueKind == JsonValueKind.False)
+            {
+                go.SetActive(false);
+            }
+            if (e.TryGetProperty("tag", out JsonElement tag))
+            {
+                go.tag = tag.GetString();
+            }
+            if (e.TryGetProperty("layer", out JsonElement layer))
+            {
+                go.layer = layer.ValueKind == JsonValueKind.String ? LayerMask.NameToLayer(layer.GetString()) : layer.GetInt32();
+            }
+            if (e.TryGetProperty("position", out JsonElement pos))
+            {
+                go.transform.localPosition = (Vector3)Serialization.FromJson(pos, typeof(Vector3), null);
+            }
+            if (e.TryGetProperty("rotation", out JsonElement rot))
+            {
+                go.transform.localRotation = (Quaternion)Serialization.FromJson(rot, typeof(Quaternion), null);
+            }
+            if (e.TryGetProperty("scale", out JsonElement scale))
+            {
+                go.transform.localScale = (Vector3)Serialization.FromJson(scale, typeof(Vector3), null);
+            }
+            if (e.TryGetProperty("components", out JsonElement components))
+            {
+                foreach (JsonElement c in components.EnumerateArray())
+                {
+                    string typeName = c.GetProperty("type").GetString();
+                    Type type = Resources.FindType(typeName);
+                    if (type == null)
+                    {
+                        throw new ArgumentException("Prefab names an unknown component type: " + typeName);
+                    }
+                    Component component = go.GetComponent(type);
+                    if (component == null || !typeof(Transform).IsAssignableFrom(type))
+                    {
+                        component = go.AddComponent(type);
+                    }
+                    pending.Add(new KeyValuePair<Component, JsonElement>(component, c));
+                }
+            }
+            if (e.TryGetProperty("children", out JsonElement children))
+            {
+                foreach (JsonElement child in children.EnumerateArray())
+                {
+                    BuildObject(child, "GameObject", go.transform, pending);
+                }
+            }
+            return go;
+        }
+
+        static Object Resolve(GameObject root, string path, Type type)
+        {
+            if (path.StartsWith("@"))
+            {
+                return Resources.Load(path.Substring(1), type);
+            }
+            GameObject go;
+            if (path == "*")
+            {
+                Component found = root.GetComponentInChildren(type, true);
+                return found;
+            }
+            if (path == "" || path == ".")
+            {
+                go = root;
+            }
+            else
+            {
+                Transform t = root.transform.Find(path);
+                if (t == null)
+                {
+                    throw new ArgumentException("Prefab " + root.name + " has no object at " + path);
+                }
+                go = t.gameObject;
+            }
+            return Pick(go, type);
+        }
+
+        static Object Pick(GameObject go, Type type)
+        {
+            if (type == typeof(GameObject) || type == typeof(Object))
+            {
+                return go;
+            }
+            return go.GetComponent(type);
+        }
+
+        /// <summary>Gives each null inspector reference of the game's components a child named after the field.</summary>
+        public static void FillAll(GameObject root, HashSet<string> explicitFields = null)
+        {
+            List<Component> all = new List<Component>();
+            Collect(root.transform, all);
+            foreach (Component c in all)
+            {
+                Fill(c, 0, new List<Type>(), explicitFields);
+            }
+        }
+
+        static void Collect(Transform t, List<Component> list)
+        {
+            list.AddRange(t.gameObject.components);
+            foreach (Transform child in t.children)
+            {
+                Collect(child, list);
+            }
+        }
+
+        static void Fill(Component c, int depth, List<Type> chain, HashSet<string> explicitFields)
+        {
+            Type ct = c.GetType();
+            if (ct.Namespace != null && (ct.Namespace.StartsWith("UnityEngine") || ct.Assembly != typeof(PrefabBuilder).Assembly))
+            {
+                return;
+            }
+            chain.Add(ct);
+            foreach (FieldInfo f in Serialization.SerializedFields(ct))
+            {
+                if (explicitFields != null && explicitFields.Contains(c.GetInstanceID() + "." + f.Name))
+                {
+                    continue;
+                }
+                object value = f.GetValue(c);
+                Type ft = f.FieldType;
+                if (!typeof(Object).IsAssignableFrom(ft))
+                {
+                    if (value == null)
+                    {
+                        f.SetValue(c, Serialization.EmptyValue(ft));
+                    }
+                    continue;
+                }
+                if ((Object)value != null || f.IsDefined(typeof(HideInInspector)) || ft.IsAbstract || depth >= MaxFillDepth || chain.Contains(ft))
+                {
+                    continue;
+                }
+                if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))
+                {
+                    continue;
+                }
+                Transform existing = c.transform.Find(f.Name);
+                GameObject child = existing != null ? existing.gameObject : new GameObject(f.Name, true);
+                child.transform.SetParent(c.transform, false);
+                if (ft == typeof(GameObject))
+                {
+                    f.SetValue(c, child);
+                    continue;
+                }
+                Component target = child.GetComponent(ft);
+                bool added = target == null;
+                if (added)
+                {
+                    target = child.AddComponent(ft);
+                }
+                f.SetValue(c, target);
+                if (added)
+                {
+                    Fill(target, depth + 1, new List<Type>(chain), explicitFields);
+                }
+            }
+        }
+
+        /// <summary>Reads an event's calls from a prefab file: "ClassName.Method", "path:ClassName.Method(argument)".</summary>
+        internal static void ReadEvent(JsonElement e, UnityEventBase target, Func<string, Type, Object> resolve)
+        {
+            foreach (JsonElement call in e.EnumerateArray())
+            {
+                string text = call.GetString();
+                string path = "*";
+                int colon = text.IndexOf(':');
+                if (colon >= 0)
+                {
+                    path = text.Substring(0, colon);
+                    text = text.Substring(colon + 1);
+                }
+                string argument = null;
+                int paren = text.IndexOf('(');
+                if (paren >= 0)
+                {
+                    argument = text.Substring(paren + 1, text.LastIndexOf(')') - paren - 1);
+                    text = text.Substring(0, paren);
+                }
+                int dot = text.LastIndexOf('.');
+                Type type = Resources.FindType(text.Substring(0, dot));
+                Object targetObject = resolve(path, type);
+                if (targetObject == null)
+                {
+                    throw new ArgumentException("Event call " + call.GetString() + " finds no " + text.Substring(0, dot));
+                }
+                target.AddPersistentCall(targetObject, text.Substring(dot + 1), argument);
+            }
+        }
+    }
+}
