@@ -168,6 +168,7 @@ public class ADInterface : MonoSingletonBase<ADInterface>
         catch (Exception e)
         {
             Debug.Log(e.Message);
+            Ads.NativeAds.ADEvent(adType.ToString(), pointType.ToString());
         }
 	}
 	

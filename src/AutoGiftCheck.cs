@@ -101,7 +101,7 @@ public class AutoGiftCheck : SingletonBase<AutoGiftCheck>
         }
         List<Dictionary<int, PanelType>> tempCurPanelTypeList = new List<Dictionary<int, PanelType>>();//未考虑一直不点击的情况
         //检测进入主界面
-        if (UIManager.Instance.CurrentPanelType == PanelType.MainPanel)
+        if (UIManager.Instance.CurrentPanelType == PanelType.MaininterfacePanel)
         {
             // Incremented before any check, so the first counted entry is 1.
             EnterMaininterfaceTimes++;

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 /// Detail screen for one hero slot. selectModeIndex is 1-based, so every characterStateArray lookup
 /// subtracts 1; the left and right switches wrap it between 1 and 5.
 /// </summary>
-public class CharacterDetailPanel : PanelBase, IPointerDownHandler
+public class CharacterDetailPanel : PanelBase, IPointerDownHandler, IPointerUpHandler
 {
     /// <summary>
     /// Set in InitPanel, so it stays null until the panel has been initialised; PropLevelItem reads

@@ -331,7 +331,7 @@ public class CharacterShowManager : MonoBehaviour
         {
             Animator curRoleAnimator = curCharacter.animManager.anim;
             AnimatorStateInfo curRoleStateInfo = curRoleAnimator.GetCurrentAnimatorStateInfo(0);
-            if (curRoleStateInfo.IsName(AnimatorNameDefine.IdleState) && UIManager.Instance.CurrentPanelType == PanelType.PANEL_MainInterface)
+            if (curRoleStateInfo.IsName(AnimatorNameDefine.IdleState) && UIManager.Instance.CurrentPanelType == PanelType.MaininterfacePanel)
             {
                 CurRoleShowAnimate();
             }

@@ -12,7 +12,7 @@ public class DoubleCoinProp : PropBase
         Hide();
 
         AudioManager.Instance.PlaySound(SoundName.GetProp);
-        PlayerController.Instance.playerPropController.StartDoubleCoin();
+        PlayerController.Instance.playerPropController.StartDoubleCoin(false);
 
         PlayerController.Instance.playerPropController.PropEffect();
 

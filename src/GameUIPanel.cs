@@ -86,7 +86,7 @@ public class GameUIPanel : PanelBase
         List<MainTreasureItemData> mainTreasureItems = SingletonBase<PlayerData>.Instance.GetMainTreasureItemDatas();
         foreach (MainTreasureItemData item in mainTreasureItems)
         {
-            if (item.state != MainTreasureState.NotOpen)
+            if (item.state != MainTreasureState.None)
             {
                 treasureCount += 1;
             }
@@ -303,7 +303,7 @@ public class GameUIPanel : PanelBase
         List<MainTreasureItem> mainTreasureItems = MainTresaure.Instance.mainTreasureItems;
         for (int i = 0; i < mainTreasureItems.Count; i++)
         {
-            if (mainTreasureItems[i].data.state == MainTreasureState.Buy || mainTreasureItems[i].data.state == MainTreasureState.NotOpen)
+            if (mainTreasureItems[i].data.state == MainTreasureState.Buy || mainTreasureItems[i].data.state == MainTreasureState.None)
             {
                 treasureList[i].gameObject.SetActive(false);
             }
@@ -464,7 +464,7 @@ public class GameUIPanel : PanelBase
         List<MainTreasureItem> mainTreasureItems = MainTresaure.Instance.mainTreasureItems;
         for (int i = 0; i < mainTreasureItems.Count; i++)
         {
-            if (mainTreasureItems[i].data.state == MainTreasureState.Buy || mainTreasureItems[i].data.state == MainTreasureState.NotOpen)
+            if (mainTreasureItems[i].data.state == MainTreasureState.Buy || mainTreasureItems[i].data.state == MainTreasureState.None)
             {
                 treasureList[i].gameObject.SetActive(false);
             }

@@ -10,6 +10,9 @@ public class ObstacleBase : ItemBase
         HitFeet,    // 撞到脚
         SitDown,    // 坐下
         Random,     //随机
+        MoveControl,
+        CarHit,
+        Standing,
     }
 
     /// <summary>

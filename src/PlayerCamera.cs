@@ -140,7 +140,7 @@ public class PlayerCamera : MonoBehaviour
             // the left in the right lane; the left lane gets no offset.
             if(isXOffset)
             { 
-                if(playerLaneController.curLaneType == LaneType.Middle)
+                if(playerLaneController.curLaneType == LaneType.Center)
                 {
                     targetPos.x = targetPos.x + leftRightOffset;
                 }

@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using DG.Tweening.Core;
 using UnityEngine.SceneManagement;
-using DG.Tweening.Plugins.Options;
 using System.Collections.Concurrent;
 
 public class PlayerData : IJsonData<PlayerData>
@@ -815,7 +813,7 @@ public class PlayerData : IJsonData<PlayerData>
         if(num == 1)
         {
             var state = GetSecondNormalTreasureState();
-            if (GetNormalTreasureState() == NormalTreasureState.Begin && 
+            if (GetNormalTreasureState() == NormalTreasureState.Buy && 
                 state != NormalTreasureState.Get && 
                 state != NormalTreasureState.RemianingTimeBuy)
             {
@@ -824,7 +822,7 @@ public class PlayerData : IJsonData<PlayerData>
         }
         else if(num == 2)
         {
-            if (GetSecondNormalTreasureState() == NormalTreasureState.Begin)
+            if (GetSecondNormalTreasureState() == NormalTreasureState.Buy)
             {
                 PlayerData.Instance.SetSecondNormalTreasureState(NormalTreasureState.Open);
             }

@@ -194,7 +194,7 @@ public class PlayerMoveController : MonoBehaviour
 	/// <param name="input"></param>
 	private void HandlePlayerAction(PlayerInputType input)
 	{
-		if (input != PlayerInputType.None)
+		if (input != PlayerInputType.Null)
 		{
 			// Any new input cancels a queued jump, including a plain lane change.
 			isPreJump = false;

@@ -723,8 +723,8 @@ public class RankingPanel : PanelBase
     {
         AudioManager.Instance.PlaySound(SoundName.CloseBtClick);
         UIManager.Instance.HidePanel(PanelType.RankingPanel);
-        // The main screen is brought back only when the panel was not opened from Start.
-        if (UIManager.Instance.PrePanelType != PanelType.Start)
+        // The main screen is brought back only when the panel was not opened from it.
+        if (UIManager.Instance.PrePanelType != PanelType.MaininterfacePanel)
         {
             UIManager.Instance.ShowPanel(PanelType.MaininterfacePanel);
         }

@@ -373,7 +373,7 @@ public class ResurreecPanel : PanelBase
                 PlayerController.Instance.playerMoveController.StartFly(PlayerMoveController.FlyType.RebornSkillFly);
                 break;
             case 9:
-                PlayerController.Instance.playerPropController.StartDoubleCoin();
+                PlayerController.Instance.playerPropController.StartDoubleCoin(true);
                 break;
             case 10:
                 PlayerController.Instance.playerPropController.StartDoubleScore();

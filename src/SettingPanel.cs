@@ -115,7 +115,7 @@ public class SettingPanel : PanelBase
     void InitQualityLevel()
     {
         curQualityLevel = SingletonBase<PlayerData>.Instance.GetQualityLevel();
-        if (curQualityLevel == DeviceQualityLevel.None)
+        if (curQualityLevel == DeviceQualityLevel.Null)
         {
             curQualityLevel = SingletonBase<QualitySetting>.Instance.GetQualityLevel();
             SingletonBase<PlayerData>.Instance.SetQualityLevel(curQualityLevel);

@@ -23,8 +23,11 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
         static bool compactNeeded;
 
-        /// <summary>Called once a frame after Update: the tween and pool stand-ins hook in here.</summary>
+        /// <summary>Called once a frame after Update: the tween stand-in hooks in here.</summary>
         public static event Action Updating;
+
+        /// <summary>Called by Reset, so the stand-ins beside the engine drop their state too.</summary>
+        public static event Action Resetting;
 
         public static bool QuitRequested { get; internal set; }
 
@@ -51,13 +54,19 @@ namespace UnityEngine
             while (posted.TryDequeue(out _))
             {
             }
-            Updating = null;
             QuitRequested = false;
             Time.Reset();
             Input.Reset();
             Resources.ClearCache();
             PlayerPrefs.Reload();
             Physics.Reset();
+            Resetting?.Invoke();
+        }
+
+        /// <summary>Builds and wakes the objects of a scene file (see PrefabBuilder).</summary>
+        public static List<GameObject> LoadScene(string json)
+        {
+            return PrefabBuilder.BuildScene(json);
         }
 
         public static void RunFrames(int count)

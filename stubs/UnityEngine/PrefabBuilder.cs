@@ -5,7 +5,8 @@
 // "scale", "components": [{"type": "ClassName", "<field>": value, ...}], "children": [...]}.
 // A reference is a path from the prefab's root ("" is the root, "Top/Button" a child), or
 // "@Resources/Path" for another asset. An event (Button.onClick) lists its calls as
-// "ClassName.Method", "path:ClassName.Method" or "ClassName.Method(argument)".
+// "ClassName.Method", "path:ClassName.Method" or "ClassName.Method(argument)". An object with
+// "prefab": "Resources/Path" is a copy of that prefab, changed by the object's other keys.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -18,36 +19,79 @@ namespace UnityEngine
     {
         const int MaxFillDepth = 3;
 
+        static readonly JsonDocumentOptions options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
+
         public static GameObject Build(string json, string defaultName)
         {
-            using (JsonDocument doc = JsonDocument.Parse(json, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+            using (JsonDocument doc = JsonDocument.Parse(json, options))
             {
                 List<KeyValuePair<Component, JsonElement>> pending = new List<KeyValuePair<Component, JsonElement>>();
                 GameObject root = BuildObject(doc.RootElement, defaultName, null, pending);
-                HashSet<string> explicitFields = new HashSet<string>();
-                Func<string, Type, Object> resolve = (path, type) => Resolve(root, path, type);
-                foreach (KeyValuePair<Component, JsonElement> p in pending)
-                {
-                    foreach (JsonProperty prop in p.Value.EnumerateObject())
-                    {
-                        if (prop.Name == "type")
-                        {
-                            continue;
-                        }
-                        explicitFields.Add(p.Key.GetInstanceID() + "." + prop.Name);
-                    }
-                    Serialization.ReadFields(p.Value, p.Key, resolve);
-                }
-                FillAll(root, explicitFields);
+                SetFields(root, pending);
                 return root;
             }
         }
 
+        /// <summary>
+        /// Builds a scene file ({"objects": [object, ...]}, each object as in a prefab file, paths
+        /// starting at a top object's name) and wakes its objects as the player does at scene load.
+        /// </summary>
+        public static List<GameObject> BuildScene(string json)
+        {
+            using (JsonDocument doc = JsonDocument.Parse(json, options))
+            {
+                List<KeyValuePair<Component, JsonElement>> pending = new List<KeyValuePair<Component, JsonElement>>();
+                GameObject holder = new GameObject("Scene", true);
+                foreach (JsonElement e in doc.RootElement.GetProperty("objects").EnumerateArray())
+                {
+                    BuildObject(e, "GameObject", holder.transform, pending);
+                }
+                SetFields(holder, pending);
+                List<GameObject> roots = new List<GameObject>();
+                foreach (Transform t in holder.transform)
+                {
+                    t.SetParent(null, false);
+                    roots.Add(t.gameObject);
+                }
+                foreach (GameObject go in roots)
+                {
+                    EngineLoop.MakeLive(go);
+                }
+                return roots;
+            }
+        }
+
+        static void SetFields(GameObject root, List<KeyValuePair<Component, JsonElement>> pending)
+        {
+            HashSet<string> explicitFields = new HashSet<string>();
+            Func<string, Type, Object> resolve = (path, type) => Resolve(root, path, type);
+            foreach (KeyValuePair<Component, JsonElement> p in pending)
+            {
+                foreach (JsonProperty prop in p.Value.EnumerateObject())
+                {
+                    if (prop.Name == "type")
+                    {
+                        continue;
+                    }
+                    explicitFields.Add(p.Key.GetInstanceID() + "." + prop.Name);
+                }
+                Serialization.ReadFields(p.Value, p.Key, resolve);
+            }
+            FillAll(root, explicitFields);
+        }
+
         static GameObject BuildObject(JsonElement e, string defaultName, Transform parent, List<KeyValuePair<Component, JsonElement>> pending)
         {
-            GameObject go = new GameObject(e.TryGetProperty("name", out JsonElement n) ? n.GetString() : defaultName, true);
-            if (parent != null)
+            string name = e.TryGetProperty("name", out JsonElement n) ? n.GetString() : null;
+            GameObject go;
+            if (e.TryGetProperty("prefab", out JsonElement prefab))
             {
+                go = (GameObject)Cloner.Clone(Resources.Load<GameObject>(prefab.GetString()), parent, false, null, null);
+                go.name = name ?? System.IO.Path.GetFileName(prefab.GetString());
+            }
+            else
+            {
+                go = new GameObject(name ?? defaultName, true);
                 go.transform.SetParent(parent, false);
             }
             if (e.TryGetProperty("active", out JsonElement active) && active.ValueKind == JsonValueKind.False)
@@ -85,7 +129,7 @@ namespace UnityEngine
                         throw new ArgumentException("Prefab names an unknown component type: " + typeName);
                     }
                     Component component = go.GetComponent(type);
-                    if (component == null || !typeof(Transform).IsAssignableFrom(type))
+                    if (component == null)
                     {
                         component = go.AddComponent(type);
                     }

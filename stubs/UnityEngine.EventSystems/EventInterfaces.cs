@@ -1,0 +1,39 @@
+// Stand-in for the UnityEngine.EventSystems handler interfaces (Unity UI, not rebuilt) that the
+// game's components implement.
+namespace UnityEngine.EventSystems
+{
+    public interface IPointerEnterHandler
+    {
+        void OnPointerEnter(PointerEventData eventData);
+    }
+
+    public interface IPointerExitHandler
+    {
+        void OnPointerExit(PointerEventData eventData);
+    }
+
+    public interface IPointerDownHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IPointerUpHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+
+    public interface IPointerClickHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+
+    public interface ISelectHandler
+    {
+        void OnSelect(BaseEventData eventData);
+    }
+
+    public interface IUpdateSelectedHandler
+    {
+        void OnUpdateSelected(BaseEventData eventData);
+    }
+}
