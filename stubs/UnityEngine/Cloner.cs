@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        public static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        public static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation, bool asAsset = false)
         {
             GameObject sourceRoot = original is GameObject g ? g : original is Component c ? c.gameObject : null;
             if (sourceRoot == null)
@@ -41,7 +41,7 @@ namespace UnityEngine
                 t.position = sourceRoot.transform.localPosition;
                 t.rotation = sourceRoot.transform.localRotation;
             }
-            if (parent == null || parent.gameObject.InScene)
+            if (!asAsset && (parent == null || parent.gameObject.InScene))
             {
                 EngineLoop.MakeLive(root);
             }

@@ -3,7 +3,8 @@
 //
 // A prefab file is one object: {"name", "active", "tag", "layer", "position", "rotation" (Euler),
 // "scale", "components": [{"type": "ClassName", "<field>": value, ...}], "children": [...]}.
-// A reference is a path from the prefab's root ("" is the root, "Top/Button" a child), or
+// A reference is a path from the prefab's root ("" is the root, "Top/Button" a child, "." the
+// object that holds the component), or
 // "@Resources/Path" for another asset. An event (Button.onClick) lists its calls as
 // "ClassName.Method", "path:ClassName.Method" or "ClassName.Method(argument)". An object with
 // "prefab": "Resources/Path" is a copy of that prefab, changed by the object's other keys.
@@ -64,9 +65,10 @@ namespace UnityEngine
         static void SetFields(GameObject root, List<KeyValuePair<Component, JsonElement>> pending)
         {
             HashSet<string> explicitFields = new HashSet<string>();
-            Func<string, Type, Object> resolve = (path, type) => Resolve(root, path, type);
             foreach (KeyValuePair<Component, JsonElement> p in pending)
             {
+                GameObject self = p.Key.gameObject;
+                Func<string, Type, Object> resolve = (path, type) => Resolve(root, self, path, type);
                 foreach (JsonProperty prop in p.Value.EnumerateObject())
                 {
                     if (prop.Name == "type")
@@ -86,7 +88,7 @@ namespace UnityEngine
             GameObject go;
             if (e.TryGetProperty("prefab", out JsonElement prefab))
             {
-                go = (GameObject)Cloner.Clone(Resources.Load<GameObject>(prefab.GetString()), parent, false, null, null);
+                go = (GameObject)Cloner.Clone(Resources.Load<GameObject>(prefab.GetString()), parent, false, null, null, true);
                 go.name = name ?? System.IO.Path.GetFileName(prefab.GetString());
             }
             else
@@ -146,7 +148,7 @@ namespace UnityEngine
             return go;
         }
 
-        static Object Resolve(GameObject root, string path, Type type)
+        static Object Resolve(GameObject root, GameObject self, string path, Type type)
         {
             if (path.StartsWith("@"))
             {
@@ -158,7 +160,11 @@ namespace UnityEngine
                 Component found = root.GetComponentInChildren(type, true);
                 return found;
             }
-            if (path == "" || path == ".")
+            if (path == ".")
+            {
+                go = self;
+            }
+            else if (path == "")
             {
                 go = root;
             }
@@ -211,6 +217,7 @@ namespace UnityEngine
                 return;
             }
             chain.Add(ct);
+            Serialization.FillEmpty(c);
             foreach (FieldInfo f in Serialization.SerializedFields(ct))
             {
                 if (explicitFields != null && explicitFields.Contains(c.GetInstanceID() + "." + f.Name))
@@ -221,10 +228,6 @@ namespace UnityEngine
                 Type ft = f.FieldType;
                 if (!typeof(Object).IsAssignableFrom(ft))
                 {
-                    if (value == null)
-                    {
-                        f.SetValue(c, Serialization.EmptyValue(ft));
-                    }
                     continue;
                 }
                 if ((Object)value != null || f.IsDefined(typeof(HideInInspector)) || ft.IsAbstract || depth >= MaxFillDepth || chain.Contains(ft))

@@ -82,6 +82,7 @@ namespace UnityEngine
                 ScriptableObject so = ScriptableObject.CreateInstance(type);
                 so.name = leaf;
                 JsonUtility.FromJsonOverwrite(File.ReadAllText(file + ".json"), so);
+                Serialization.FillEmpty(so);
                 return so;
             }
             if (wantsObject)
