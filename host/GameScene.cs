@@ -72,16 +72,57 @@ public static class GameScene
         EngineLoop.RunFrames(count);
     }
 
-    /// <summary>Clicks the active object of that name or path; false when there is none.</summary>
+    /// <summary>
+    /// Clicks the active object of that name or path ("NAME#2": the second of that name, in
+    /// hierarchy order); false when there is none.
+    /// </summary>
     public static bool Click(string nameOrPath)
     {
-        GameObject target = GameObject.Find(nameOrPath);
+        GameObject target = Find(nameOrPath);
         if (target == null || !EventSystem.Click(target))
         {
             return false;
         }
         EngineLoop.RunFrame();
         return true;
+    }
+
+    static GameObject Find(string nameOrPath)
+    {
+        int hash = nameOrPath.LastIndexOf('#');
+        if (hash < 0 || !int.TryParse(nameOrPath.Substring(hash + 1), out int index))
+        {
+            return GameObject.Find(nameOrPath);
+        }
+        string path = nameOrPath.Substring(0, hash);
+        string name = path.Substring(path.LastIndexOf('/') + 1);
+        List<GameObject> matches = new List<GameObject>();
+        foreach (Transform canvas in UIManager.Instance.canvasList)
+        {
+            Collect(canvas, path, name, matches);
+        }
+        return index >= 1 && index <= matches.Count ? matches[index - 1] : null;
+    }
+
+    static void Collect(Transform t, string path, string name, List<GameObject> matches)
+    {
+        if (!t.gameObject.activeInHierarchy)
+        {
+            return;
+        }
+        if (t.name == name && (path == name || HierarchyPath(t).EndsWith("/" + path)))
+        {
+            matches.Add(t.gameObject);
+        }
+        foreach (Transform child in t)
+        {
+            Collect(child, path, name, matches);
+        }
+    }
+
+    static string HierarchyPath(Transform t)
+    {
+        return t.parent == null ? t.name : HierarchyPath(t.parent) + "/" + t.name;
     }
 
     public static bool Key(string key)
@@ -109,16 +150,47 @@ public static class GameScene
         }
         Vector2 start = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
         Vector2 end = new Vector2(start.x + delta.x, start.y + delta.y);
+        GameObject under = TopPanel();
         Input.QueuePointer(start, true);
+        EngineLoop.RunFrame();
+        if (under != null)
+        {
+            EventSystem.Press(under);
+        }
         Input.QueuePointer(end, true);
+        EngineLoop.RunFrame();
         Input.QueuePointer(end, false);
-        EngineLoop.RunFrames(3);
+        EngineLoop.RunFrame();
+        EventSystem.Release();
         return true;
+    }
+
+    /// <summary>The UI under the finger: the last active panel of the top-most canvas that shows one.</summary>
+    static GameObject TopPanel()
+    {
+        if (UIManager.Instance == null)
+        {
+            return null;
+        }
+        UIManager.CanvasType[] topDown = { UIManager.CanvasType.WaitForCanvas, UIManager.CanvasType.LoadingCanvas, UIManager.CanvasType.FifthCanvas, UIManager.CanvasType.FourthCanvas, UIManager.CanvasType.ThirdCanvas, UIManager.CanvasType.SecondCanvas, UIManager.CanvasType.FirstCanvas };
+        foreach (UIManager.CanvasType type in topDown)
+        {
+            Transform canvas = UIManager.Instance.canvasList[(int)type];
+            for (int i = canvas.childCount - 1; i >= 0; i--)
+            {
+                GameObject panel = canvas.GetChild(i).gameObject;
+                if (panel.activeInHierarchy && panel.GetComponent<PanelBase>() != null)
+                {
+                    return panel;
+                }
+            }
+        }
+        return null;
     }
 
     public static bool Type(string name, string text)
     {
-        GameObject target = GameObject.Find(name);
+        GameObject target = Find(name);
         InputField field = target != null ? target.GetComponent<InputField>() : null;
         if (field == null)
         {
@@ -128,7 +200,10 @@ public static class GameScene
         return true;
     }
 
-    /// <summary>The active panels of each canvas, with the text of their active Text components and the buttons and toggles in them, indented by hierarchy.</summary>
+    /// <summary>
+    /// The active panels of each canvas, with the text of their active Text components and the
+    /// buttons and toggles in them, indented by hierarchy.
+    /// </summary>
     public static string Screen()
     {
         StringBuilder sb = new StringBuilder();
@@ -140,13 +215,19 @@ public static class GameScene
         {
             foreach (Transform panel in canvas)
             {
-                if (panel.gameObject.activeInHierarchy)
+                if (!panel.gameObject.activeInHierarchy)
+                {
+                    continue;
+                }
+                StringBuilder inner = new StringBuilder();
+                foreach (Transform child in panel)
+                {
+                    Describe(child, 1, inner);
+                }
+                if (inner.Length > 0 || panel.GetComponent<PanelBase>() != null)
                 {
                     sb.AppendLine(panel.name);
-                    foreach (Transform child in panel)
-                    {
-                        Describe(child, 1, sb);
-                    }
+                    sb.Append(inner);
                 }
             }
         }

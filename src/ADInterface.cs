@@ -168,7 +168,6 @@ public class ADInterface : MonoSingletonBase<ADInterface>
         catch (Exception e)
         {
             Debug.Log(e.Message);
-            Ads.NativeAds.ADEvent(adType.ToString(), pointType.ToString());
         }
 	}
 	

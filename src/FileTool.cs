@@ -37,15 +37,15 @@ public static class FileTool
     }
 
     /// <summary>
-    /// A missing file reads as an empty string. isFullPath takes fileName as it is instead of
-    /// under the data folder.
+    /// A missing file reads as null. isFullPath takes fileName as it is instead of under the data
+    /// folder.
     /// </summary>
     public static string ReadFile(string fileName, bool isFullPath)
     {
         string path = isFullPath ? fileName : GetFullPath(fileName);
         if (!File.Exists(path))
         {
-            return string.Empty;
+            return null;
         }
         return File.ReadAllText(path);
     }

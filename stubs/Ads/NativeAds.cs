@@ -1,5 +1,5 @@
-// Stand-in for the native ad SDK behind the Android activity's ADEvent (not here): no ad is ever shown, and each rewarded video is answered with a failure.
-using System;
+// Stand-in for the native ad network behind the Android activity's ADEvent (not here): no ad is
+// ever shown, and each rewarded video is answered with a failure.
 using UnityEngine;
 
 namespace Ads
@@ -8,8 +8,8 @@ namespace Ads
     {
         /// <summary>
         /// Takes what the activity's ADEvent(adType, pointType) takes. Only a rewarded video waits
-        /// for an answer: during the next frame AdvertisementControl's FailAdvertisement is called,
-        /// reached by name as the native side reaches the game.
+        /// for an answer: during the next frame AdvertisementControl.FailAdvertisement is sent, as
+        /// the native side answers the game.
         /// </summary>
         public static void ADEvent(string adType, string pointType)
         {
@@ -19,8 +19,7 @@ namespace Ads
             }
             EngineLoop.Post(() =>
             {
-                Type receiverType = Type.GetType("AdvertisementControl");
-                Component receiver = receiverType == null ? null : UnityEngine.Object.FindObjectOfType(receiverType) as Component;
+                AdvertisementControl receiver = Object.FindObjectOfType<AdvertisementControl>();
                 if (receiver != null)
                 {
                     receiver.SendMessage("FailAdvertisement");

@@ -37,6 +37,25 @@ namespace UnityEngine.EventSystems
             return true;
         }
 
+        static GameObject pressedObject;
+
+        /// <summary>A finger put down on the target (a drag starts): pointer down to its first handler.</summary>
+        public static void Press(GameObject target)
+        {
+            PointerEventData data = new PointerEventData();
+            data.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+            pressedObject = ExecuteHierarchy<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+        }
+
+        /// <summary>The finger lifted: pointer up to the object that took the pointer down.</summary>
+        public static void Release()
+        {
+            PointerEventData data = new PointerEventData();
+            data.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+            Execute<IPointerUpHandler>(pressedObject, h => h.OnPointerUp(data));
+            pressedObject = null;
+        }
+
         static GameObject ExecuteHierarchy<T>(GameObject target, Action<T> send) where T : class
         {
             GameObject handler = GetEventHandler<T>(target);

@@ -1,4 +1,6 @@
-// Stand-in for UnityEngine's Android bridge (Unity engine, not rebuilt): no Java side; calls do nothing, return defaults.
+// Stand-in for UnityEngine's Android bridge (Unity engine, not rebuilt). There is no Java side:
+// the activity object answers nothing, except that it hands ADEvent to the ad network stand-in and
+// that OnExitGame closes the app, as the real activity does.
 namespace UnityEngine
 {
     public delegate void AndroidJavaRunnable();
@@ -11,6 +13,14 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args)
         {
+            if (methodName == "ADEvent")
+            {
+                Ads.NativeAds.ADEvent((string)args[0], (string)args[1]);
+            }
+            else if (methodName == "OnExitGame")
+            {
+                Application.Quit();
+            }
         }
 
         public T CallStatic<T>(string methodName, params object[] args)
@@ -20,7 +30,7 @@ namespace UnityEngine
 
         public T GetStatic<T>(string fieldName)
         {
-            return default(T);
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default(T);
         }
     }
 

@@ -100,6 +100,7 @@ namespace UnityEngine
             CallAll("FixedUpdate");
             Physics.Simulate();
             CallAll("Update");
+            Animator.TickAll();
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
                 if (mb.destroyed)

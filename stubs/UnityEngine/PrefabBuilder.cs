@@ -27,8 +27,9 @@ namespace UnityEngine
             using (JsonDocument doc = JsonDocument.Parse(json, options))
             {
                 List<KeyValuePair<Component, JsonElement>> pending = new List<KeyValuePair<Component, JsonElement>>();
-                GameObject root = BuildObject(doc.RootElement, defaultName, null, pending);
-                SetFields(root, pending);
+                HashSet<Component> prebuilt = new HashSet<Component>();
+                GameObject root = BuildObject(doc.RootElement, defaultName, null, pending, prebuilt);
+                SetFields(root, pending, prebuilt);
                 return root;
             }
         }
@@ -42,12 +43,13 @@ namespace UnityEngine
             using (JsonDocument doc = JsonDocument.Parse(json, options))
             {
                 List<KeyValuePair<Component, JsonElement>> pending = new List<KeyValuePair<Component, JsonElement>>();
+                HashSet<Component> prebuilt = new HashSet<Component>();
                 GameObject holder = new GameObject("Scene", true);
                 foreach (JsonElement e in doc.RootElement.GetProperty("objects").EnumerateArray())
                 {
-                    BuildObject(e, "GameObject", holder.transform, pending);
+                    BuildObject(e, "GameObject", holder.transform, pending, prebuilt);
                 }
-                SetFields(holder, pending);
+                SetFields(holder, pending, prebuilt);
                 List<GameObject> roots = new List<GameObject>();
                 foreach (Transform t in holder.transform)
                 {
@@ -62,7 +64,8 @@ namespace UnityEngine
             }
         }
 
-        static void SetFields(GameObject root, List<KeyValuePair<Component, JsonElement>> pending)
+        /// <summary>Sets the fields the file names, then fills the rest; copies of other prefabs were filled when those were built.</summary>
+        static void SetFields(GameObject root, List<KeyValuePair<Component, JsonElement>> pending, HashSet<Component> prebuilt)
         {
             HashSet<string> explicitFields = new HashSet<string>();
             foreach (KeyValuePair<Component, JsonElement> p in pending)
@@ -77,12 +80,12 @@ namespace UnityEngine
                     }
                     explicitFields.Add(p.Key.GetInstanceID() + "." + prop.Name);
                 }
-                Serialization.ReadFields(p.Value, p.Key, resolve);
+                Serialization.ReadFields(p.Value, p.Key, resolve, "type");
             }
-            FillAll(root, explicitFields);
+            FillAll(root, explicitFields, prebuilt);
         }
 
-        static GameObject BuildObject(JsonElement e, string defaultName, Transform parent, List<KeyValuePair<Component, JsonElement>> pending)
+        static GameObject BuildObject(JsonElement e, string defaultName, Transform parent, List<KeyValuePair<Component, JsonElement>> pending, HashSet<Component> prebuilt)
         {
             string name = e.TryGetProperty("name", out JsonElement n) ? n.GetString() : null;
             GameObject go;
@@ -90,6 +93,9 @@ namespace UnityEngine
             {
                 go = (GameObject)Cloner.Clone(Resources.Load<GameObject>(prefab.GetString()), parent, false, null, null, true);
                 go.name = name ?? System.IO.Path.GetFileName(prefab.GetString());
+                List<Component> copied = new List<Component>();
+                Collect(go.transform, copied);
+                prebuilt.UnionWith(copied);
             }
             else
             {
@@ -142,7 +148,7 @@ namespace UnityEngine
             {
                 foreach (JsonElement child in children.EnumerateArray())
                 {
-                    BuildObject(child, "GameObject", go.transform, pending);
+                    BuildObject(child, "GameObject", go.transform, pending, prebuilt);
                 }
             }
             return go;
@@ -190,12 +196,16 @@ namespace UnityEngine
         }
 
         /// <summary>Gives each null inspector reference of the game's components a child named after the field.</summary>
-        public static void FillAll(GameObject root, HashSet<string> explicitFields = null)
+        public static void FillAll(GameObject root, HashSet<string> explicitFields = null, HashSet<Component> prebuilt = null)
         {
             List<Component> all = new List<Component>();
             Collect(root.transform, all);
             foreach (Component c in all)
             {
+                if (prebuilt != null && prebuilt.Contains(c))
+                {
+                    continue;
+                }
                 Fill(c, 0, new List<Type>(), explicitFields);
             }
         }
