@@ -55,6 +55,7 @@ namespace UnityEngine
             {
             }
             QuitRequested = false;
+            Debug.errorCount = 0;
             Time.Reset();
             Input.Reset();
             Resources.ClearCache();
