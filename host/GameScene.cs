@@ -165,7 +165,10 @@ public static class GameScene
         return true;
     }
 
-    /// <summary>The UI under the finger: the last active panel of the top-most canvas that shows one.</summary>
+    /// <summary>
+    /// The UI under the finger: the last active panel of the top-most canvas that shows one; the
+    /// counts bar (PropertyDisplayPanel) lies along the top edge, never under the screen's centre.
+    /// </summary>
     static GameObject TopPanel()
     {
         if (UIManager.Instance == null)
@@ -179,7 +182,7 @@ public static class GameScene
             for (int i = canvas.childCount - 1; i >= 0; i--)
             {
                 GameObject panel = canvas.GetChild(i).gameObject;
-                if (panel.activeInHierarchy && panel.GetComponent<PanelBase>() != null)
+                if (panel.activeInHierarchy && panel.GetComponent<PanelBase>() != null && panel.GetComponent<PropertyDisplayPanel>() == null)
                 {
                     return panel;
                 }

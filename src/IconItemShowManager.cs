@@ -31,14 +31,15 @@ public class IconItemShowManager : SingletonMonoBehaviour<IconItemShowManager>
         {
             item = treasureItemList[0];
         }
-        // Only ids 1 and 7 set a sprite; other ids keep whatever sprite the item last had.
+        // Only ids 1 and 7 set a sprite; other ids keep whatever sprite the item last had. The reused
+        // item is inactive since its last animation, so the search includes inactive objects.
         if (itemId == 1)
         {
-            item.transform.GetComponentInChildren<Image>().sprite = SpriteManager.Instance.GetSpriteByName("icon_treasure");
+            item.transform.GetComponentInChildren<Image>(true).sprite = SpriteManager.Instance.GetSpriteByName("icon_treasure");
         }
         else if (itemId == 7)
         {
-            item.transform.GetComponentInChildren<Image>().sprite = SpriteManager.Instance.GetSpriteByName("icon_largetreasure");
+            item.transform.GetComponentInChildren<Image>(true).sprite = SpriteManager.Instance.GetSpriteByName("icon_largetreasure");
         }
         item.SetActive(true);
 

@@ -96,7 +96,9 @@ public class MainTreasureProbabilityPanel : PanelBase
     {
         //播放动画
         UIDotweenEffect[] dotweenList = transform.GetComponentsInChildren<UIDotweenEffect>();
-        // Setting refreshEffect on every child effect makes the animations replay on each refresh.
+        // The animations replay on each refresh only while the panel is on top: a replay during
+        // its hide would stop the hide.
+        if (UIManager.Instance.CurrentPanelType == PanelType.MainTreasureProbabilityPanel)
         for (int i = 0; i < dotweenList.Length; i++)
             dotweenList[i].refreshEffect = true;
 
@@ -366,6 +368,7 @@ public class MainTreasureProbabilityPanel : PanelBase
                 return;
             }
 
+            data.openTimeStr = string.Empty;
             ChangeState(MainTreasureState.None);
             UIManager.Instance.ShowPanel(PanelType.MainTreasureWinningPanel);
             //普通宝箱
@@ -429,6 +432,7 @@ public class MainTreasureProbabilityPanel : PanelBase
         SingletonBase<PlayerData>.Instance.SaveData();
 
         //开启宝箱
+        data.openTimeStr = string.Empty;
         ChangeState(MainTreasureState.None);
         UIManager.Instance.ShowPanel(PanelType.MainTreasureWinningPanel);
         //普通宝箱
@@ -552,15 +556,15 @@ public class MainTreasureProbabilityPanel : PanelBase
     #endregion
 
     /// <summary>
-    /// This order is required. Treasure data is saved before both refreshes, and player data is
-    /// saved last. Callers change props or itemId first, so that change is included in the final
-    /// save.
+    /// Treasure data is saved after this panel's refresh, which stamps a countdown's start time,
+    /// and player data is saved last. Callers change props or itemId first, so that change is
+    /// included in the final save.
     /// </summary>
     public void ChangeState(MainTreasureState state)
     {
         data.state = state;
-        MainTresaure.Instance.SaveData();
         Refresh();
+        MainTresaure.Instance.SaveData();
         MainTresaure.Instance.Refresh();
         SingletonBase<PlayerData>.Instance.SaveData();
     }

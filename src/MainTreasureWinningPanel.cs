@@ -48,10 +48,6 @@ public class MainTreasureWinningPanel : PanelBase
     private Dictionary<int, Dictionary<int, float>> freeTreasureSingleProbability = new Dictionary<int, Dictionary<int, float>>();   // 免费宝箱的奖励物品及该道具的概率
     private Dictionary<int, float> jewelTreasureTotalProbability = new Dictionary<int, float>();            // 钻石宝箱奖励道具及总概率 
     private Dictionary<int, Dictionary<int, float>> jewelTreasureSingleProbability = new Dictionary<int, Dictionary<int, float>>();  // 钻石宝箱的奖励物品及该道具的概率
-    /// <summary>
-    /// For a prop type seen on several rows, each new row adds the running total rather than the
-    /// row's own probability, so rows of 2 and 3 give a total of 5 but a value of 2 + 5 = 7 here.
-    /// </summary>
     private Dictionary<int, float> jewelTreasureUpgradePropProbability = new Dictionary<int, float>();      // 钻石宝箱的概率累积
 
     // 宝箱结果数据配置
@@ -175,7 +171,7 @@ public class MainTreasureWinningPanel : PanelBase
                     if (jewelTreasureTotalProbability.ContainsKey(propType))
                     {
                         jewelTreasureTotalProbability[propType] += probability;
-                        jewelTreasureUpgradePropProbability[propType] += jewelTreasureTotalProbability[propType];
+                        jewelTreasureUpgradePropProbability[propType] += probability;
                     }
                     else
                     {
@@ -457,8 +453,6 @@ public class MainTreasureWinningPanel : PanelBase
     private void OpenJewelTreasureReward(float delayTime)
     {
         List<int> rewardIdList = new List<int>();
-        // Draws on the cumulative values, not the plain totals, so repeated prop types weigh more
-        // than the sum of their rows.
         List<int> rewardTypeList = SingletonBase<ProbabilityTool>.Instance.GetRandArray(jewelTreasureUpgradePropProbability, 3);
         for (int i = 0; i < rewardTypeList.Count; i++)
         {

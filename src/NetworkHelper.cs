@@ -33,21 +33,22 @@ public class NetworkHelper
     public NetworkHelper()
     {
         port = 3001;
+        string server = Environment.GetEnvironmentVariable("RANKING_SERVER") ?? host + port;
 
-        CreateUrl = host + port + "/i/users/create";
-        UpdateUrl = host + port + "/i/users/update";
-        RewardUrl = host + port + "/i/users/reward";
-        NearUrl = host + port + "/o/users/near";
-        TopUrl = host + port + "/o/users/top";
-        UpdateSeasonUrl = host + port + "/i/users/updateseason";
-        HightUrl = host + port + "/o/users/top";
+        CreateUrl = server + "/i/users/create";
+        UpdateUrl = server + "/i/users/update";
+        RewardUrl = server + "/i/users/reward";
+        NearUrl = server + "/o/users/near";
+        TopUrl = server + "/o/users/top";
+        UpdateSeasonUrl = server + "/i/users/updateseason";
+        HightUrl = server + "/o/users/top";
 
-        SeasonUrl = host + port + "/o/users/season";
-        SeasonReawardUrl = host + port + "/i/users/seasonreward";
-        SeasonReawardRuleUrl = host + port + "/i/seasonrewards/rule";
-        TimeUrl = host + port + "/gettime";
-        UpdateNewSeasonUrl = host + port + "/i/users/updatenewseason";
-        NewSeasonUrl = host + port + "/o/users/newseason";
+        SeasonUrl = server + "/o/users/season";
+        SeasonReawardUrl = server + "/i/users/seasonreward";
+        SeasonReawardRuleUrl = server + "/i/seasonrewards/rule";
+        TimeUrl = server + "/gettime";
+        UpdateNewSeasonUrl = server + "/i/users/updatenewseason";
+        NewSeasonUrl = server + "/o/users/newseason";
     }
 
     public void SendRequest(string url, HTTPMethods methodType, Action<HTTPRequest, HTTPResponse> callback, Dictionary<string, string> fieldDict)

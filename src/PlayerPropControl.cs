@@ -44,7 +44,9 @@ public class PlayerPropControl : MonoBehaviour {
     public void StartRun()
     {
         particlePool = PoolManager.Pools["ParticlePool"];
-        transformCon = GetComponentInChildren<PlayerTransformControl>();
+        // The runner is still inactive here (PlayerController.StartRun activates it next), so the
+        // search must include inactive children.
+        transformCon = GetComponentInChildren<PlayerTransformControl>(true);
     }
     /// <summary>
     /// Advances every timed power-up; each update returns early while its flag is off.

@@ -117,8 +117,14 @@ public class TreasureItem : MonoBehaviour
         else
         {
             bNormalTreasureCountDown = false;
-            // Only the first slot's stored state is set to Get here, whatever this slot's index.
-            PlayerData.Instance.SetNormalTreasureState(NormalTreasureState.Get);
+            if (index == 1)
+            {
+                PlayerData.Instance.SetSecondNormalTreasureState(NormalTreasureState.Get);
+            }
+            else
+            {
+                PlayerData.Instance.SetNormalTreasureState(NormalTreasureState.Get);
+            }
         }
     }
 
@@ -585,8 +591,15 @@ public class TreasureItem : MonoBehaviour
         {
             adToOpenBtn.SetActive(false);
             // A watched ad sets the chest to Get and opens it at once through the normal click
-            // path. It always sets the first slot's state, whatever this slot's index.
-            PlayerData.Instance.SetNormalTreasureState(NormalTreasureState.Get);
+            // path.
+            if (index == 1)
+            {
+                PlayerData.Instance.SetSecondNormalTreasureState(NormalTreasureState.Get);
+            }
+            else
+            {
+                PlayerData.Instance.SetNormalTreasureState(NormalTreasureState.Get);
+            }
             isSetNormalTreasureAdvertise = false;
             NormalTreasureBtnOnClick(index);
         }

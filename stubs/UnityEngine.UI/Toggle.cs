@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.UI.Toggle (Unity UI, not rebuilt): a pointer click on an active,
-// interactable toggle flips isOn; a change of isOn invokes onValueChanged. A prefab file sets the
-// starting state through the field m_IsOn, which invokes nothing.
+// interactable toggle flips isOn (one on in a ToggleGroup stays on); a change of isOn invokes
+// onValueChanged, and turning on turns its group's others off. A prefab file sets the starting state
+// through the field m_IsOn, which invokes nothing.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -16,6 +17,14 @@ namespace UnityEngine.UI
 
         [SerializeField] bool m_IsOn;
 
+        [SerializeField] ToggleGroup m_Group;
+
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set { m_Group = value; }
+        }
+
         public ToggleEvent onValueChanged = new ToggleEvent();
 
         public bool isOn
@@ -28,6 +37,10 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_IsOn = value;
+                if (m_IsOn && m_Group != null)
+                {
+                    m_Group.NotifyToggleOn(this);
+                }
                 onValueChanged.Invoke(m_IsOn);
             }
         }
@@ -35,6 +48,10 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (!isActiveAndEnabled || !interactable)
+            {
+                return;
+            }
+            if (m_IsOn && m_Group != null && !m_Group.allowSwitchOff)
             {
                 return;
             }

@@ -170,7 +170,7 @@ namespace UnityEngine
             bool done = state.length > 0f && stateTime >= state.length;
             foreach (AnimatorTransition t in m_Controller.transitions)
             {
-                bool fromHere = t.from == "Any" ? t.to != state.name : m_Controller.Find(t.from) == state;
+                bool fromHere = t.from == "Any" ? t.to != state.name || !string.IsNullOrEmpty(t.trigger) : m_Controller.Find(t.from) == state;
                 if (!fromHere || (t.atEnd && !done) || !Holds(t))
                 {
                     continue;
@@ -238,7 +238,10 @@ namespace UnityEngine
         public string[] behaviours = new string[0];
     }
 
-    /// <summary>From a state (or "Any") to another when its trigger is set and its bool has its value; atEnd waits for the state's end.</summary>
+    /// <summary>
+    /// From a state (or "Any", which may re-enter the same state on a trigger) to another when its
+    /// trigger is set and its bool has its value; atEnd waits for the state's end.
+    /// </summary>
     [Serializable]
     public class AnimatorTransition
     {

@@ -241,31 +241,36 @@ namespace UnityEngine
             return a.min.x <= b.max.x && a.max.x >= b.min.x && a.min.y <= b.max.y && a.max.y >= b.min.y && a.min.z <= b.max.z && a.max.z >= b.min.z;
         }
 
-        /// <summary>Sends OnTriggerEnter and OnTriggerExit for the pairs that started or stopped overlapping.</summary>
+        /// <summary>
+        /// Sends OnTriggerEnter and OnTriggerExit for the pairs that started or stopped
+        /// overlapping: a moving body's collider (a CharacterController, or one under a
+        /// Rigidbody) against any other collider outside its body, one of the two a trigger.
+        /// </summary>
         internal static void Simulate()
         {
             List<Collider> all = LiveColliders();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             List<Bounds> boxes = new List<Bounds>(all.Count);
+            List<Transform> bodies = new List<Transform>(all.Count);
             foreach (Collider c in all)
             {
                 boxes.Add(c.bounds);
+                bodies.Add(Body(c));
             }
             for (int i = 0; i < all.Count; i++)
             {
-                Transform body = Body(all[i]);
+                Transform body = bodies[i];
                 if (body == null)
                 {
                     continue;
                 }
                 for (int j = 0; j < all.Count; j++)
                 {
-                    if (i == j || (!all[i].isTrigger && !all[j].isTrigger))
+                    if (i == j || (!all[i].isTrigger && !all[j].isTrigger) || all[j].transform.IsChildOf(body))
                     {
                         continue;
                     }
-                    Transform other = Body(all[j]);
-                    if (other == body || (other != null && j < i))
+                    if (bodies[j] != null && (j < i || all[i].transform.IsChildOf(bodies[j])))
                     {
                         continue;
                     }
@@ -295,6 +300,7 @@ namespace UnityEngine
             touching.UnionWith(now);
         }
 
+        /// <summary>To the collider's object, and to its Rigidbody's object when that is another one.</summary>
         static void Send(Collider receiver, string message, Collider other)
         {
             if (!receiver.Live)
@@ -303,7 +309,7 @@ namespace UnityEngine
             }
             List<GameObject> targets = new List<GameObject> { receiver.gameObject };
             Transform body = Body(receiver);
-            if (body != null && body.gameObject != receiver.gameObject)
+            if (body != null && body.gameObject != receiver.gameObject && body.gameObject.GetComponent(typeof(Rigidbody)) != null)
             {
                 targets.Add(body.gameObject);
             }

@@ -1,0 +1,281 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Save states for the chest and task tests, set through the game's own PlayerData calls.</summary>
+public static class MenuSave
+{
+    /// <summary>
+    /// Launches a save past the first session's guides (still a new player when asked: no ad
+    /// offers then), with the setup's changes, and returns its folder.
+    /// </summary>
+    public static string Launch(bool newPlayer, Action<PlayerData> setup = null)
+    {
+        string folder = TestGame.Boot();
+        PlayerData data = PlayerData.Instance;
+        data.SetUIGuideFirstStarGameState(true);
+        data.SetUIGuideBuildUpgradeState(true);
+        data.SetUIGuideEnterTreasureState(true);
+        data.SetUIGuideOpenTreasureState(true);
+        data.SetUIGuideNowOpenTreasureState(true);
+        data.SetUIGuideCharacterUpgradeState(true);
+        data.SetGuideEquipmentState(true);
+        data.SetIsNewPlayer(newPlayer);
+        setup?.Invoke(data);
+        data.SaveData();
+        return TestGame.Boot(folder);
+    }
+
+    /// <summary>Taps each revealed reward card in turn, as the player does to see the next one.</summary>
+    public static void TapRewards(int count)
+    {
+        for (int i = 1; i <= count; i++)
+        {
+            TestGame.Click("RewardItem#" + i);
+            GameScene.RunFrames(40);
+        }
+    }
+
+    public static int PropTotal()
+    {
+        return Enum.GetValues(typeof(PropType)).Cast<PropType>().Sum(t => PlayerData.Instance.GetPropNum(t));
+    }
+}
+
+public class TreasureTests
+{
+    static MainTreasureItemData Slot(int index)
+    {
+        return MainTresaure.Instance.mainTreasureItems[index].data;
+    }
+
+    [Fact]
+    public void AChestWonInARunCountsDownThreeHoursOnItsSlotAndOpensIntoTheSave()
+    {
+        string folder = MenuSave.Launch(false);
+        Assert.Equal(0, MainTresaure.Instance.AddTreasure(1));
+
+        TestGame.Click("TreasureSlot1");
+        TestGame.Click("unLockBtn");
+        GameScene.RunFrames(10);
+
+        Assert.Contains("TimeTxt: 02:59:", GameScene.Screen());
+        List<MainTreasureItemData> saved = PlayerData.Instance.GetMainTreasureItemDatas();
+        Assert.Equal(MainTreasureState.RemianingTimeBuy, saved[0].state);
+        saved[0].openTimeStr = DateTime.Parse(saved[0].openTimeStr).AddHours(-3).ToString();
+        PlayerData.Instance.SetMainTreasureItemDatas(saved);
+        PlayerData.Instance.SaveData();
+
+        TestGame.Boot(folder);
+        Assert.Equal(MainTreasureState.Get, Slot(0).state);
+        int before = MenuSave.PropTotal();
+        TestGame.Click("TreasureSlot1");
+        TestGame.Click("GetTreasureBtn");
+        GameScene.RunFrames(150);
+        MenuSave.TapRewards(3);
+        int drawn = MainTreasureWinningPanel.Instance.goRewardResultItem.Take(3).Sum(go => int.Parse(go.GetComponent<MainRewardResultItem>().rewardCount.text.TrimStart('+')));
+        TestGame.Click("goDoubleRewardBtn");
+        GameScene.RunFrames(60);
+        TestGame.Click("MainWinningCloseBtn");
+        GameScene.RunFrames(30);
+
+        Assert.Equal(before + drawn, MenuSave.PropTotal());
+        Assert.DoesNotContain("MainTreasureProbabilityPanel", GameScene.Screen());
+        TestGame.Boot(folder);
+        Assert.Equal(before + drawn, MenuSave.PropTotal());
+        Assert.Equal(MainTreasureState.Buy, Slot(0).state);
+    }
+
+    [Fact]
+    public void ANewPlayerBuysAMainChestForEnergyAndOpensItAtOnceForKeysButNotWhenShort()
+    {
+        MenuSave.Launch(true, p => { p.SetPropNum(PropType.Energy, 1000); p.SetPropNum(PropType.Key, 10); });
+
+        TestGame.Click("TreasureSlot1");
+        TestGame.Click("buyBtn");
+        Assert.True(LimitTimeGiftPanel.Instance.IsActiveInScene);
+        Assert.Equal(MainTreasureState.Buy, Slot(0).state);
+        TestGame.Click("LimitTimeGiftCloseBtn");
+
+        PlayerData.Instance.SetPropNum(PropType.Energy, 5000);
+        TestGame.Click("TreasureSlot1");
+        TestGame.Click("buyBtn");
+        Assert.Equal(3000, PlayerData.Instance.GetPropNum(PropType.Energy));
+        TestGame.Click("unLockBtn");
+        TestGame.Click("buyOpenBtn");
+        Assert.True(ShopSecondSurePanel.Instance.IsActiveInScene);
+        Assert.Equal(MainTreasureState.RemianingTimeBuy, Slot(0).state);
+        TestGame.Click("SecondSureCloseBtn");
+
+        PlayerData.Instance.SetPropNum(PropType.Key, 100);
+        TestGame.Click("TreasureSlot1");
+        TestGame.Click("buyOpenBtn");
+
+        Assert.Equal(64, PlayerData.Instance.GetPropNum(PropType.Key));
+        Assert.True(MainTreasureWinningPanel.Instance.IsActiveInScene);
+        Assert.Equal(MainTreasureState.None, PlayerData.Instance.GetMainTreasureItemDatas()[0].state);
+        Assert.Equal(string.Empty, PlayerData.Instance.GetMainTreasureItemDatas()[0].openTimeStr);
+    }
+
+    [Fact]
+    public void OnlyOneMainChestCountsDownForFreeTheSecondNeedsAnAdThatFailsAndAThirdWaits()
+    {
+        string later = DateTime.Now.AddMinutes(-5).ToString();
+        MenuSave.Launch(false, p => p.SetMainTreasureItemDatas(new List<MainTreasureItemData>
+        {
+            new MainTreasureItemData { state = MainTreasureState.RemianingTimeBuy, index = 0, itemId = 1, openTimeStr = later },
+            new MainTreasureItemData { state = MainTreasureState.Open, index = 1, itemId = 7 },
+            new MainTreasureItemData { state = MainTreasureState.Open, index = 2, itemId = 1 },
+            new MainTreasureItemData { state = MainTreasureState.None, index = 3 }
+        }));
+
+        TestGame.Click("TreasureSlot2");
+        Assert.Contains("unLockTimeTxt: 6小时", GameScene.Screen());
+        TestGame.Click("adUnlockBtn");
+        GameScene.RunFrames(30);
+        Assert.Equal(MainTreasureState.Open, Slot(1).state);
+        TestGame.Click("MainProbabilityCloseBtn");
+        GameScene.RunFrames(30);
+
+        Slot(1).state = MainTreasureState.RemianingTimeBuy;
+        TestGame.Click("TreasureSlot3");
+        Assert.True(MainTreasureProbabilityPanel.Instance.lockGo.activeInHierarchy);
+        Assert.False(MainTreasureProbabilityPanel.Instance.unLockGo.activeInHierarchy);
+    }
+
+    static Dictionary<int, float> TableWeights(TreasureType type, Func<int, bool> propFilter)
+    {
+        TreasureProbabilityData table = TreasureProbabilityData.Instance;
+        return Enumerable.Range(1, table.GetDataRow()).Where(id => table.GetTreasureType(id) == type && propFilter(table.GetPropType(id)))
+            .GroupBy(id => table.GetPropType(id)).ToDictionary(g => g.Key, g => g.Sum(id => table.GetProbability(id)));
+    }
+
+    static Dictionary<int, float> Weights(object panel, string field)
+    {
+        return (Dictionary<int, float>)panel.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+    }
+
+    [Fact]
+    public void EachChestDrawsAPropTypeWeightedByTheSumOfItsTableRows()
+    {
+        TestGame.Boot();
+        Func<int, bool> all = p => true;
+        Func<int, bool> upgrades = p => p >= 6 && p <= 9;
+
+        Assert.Equal(TableWeights(TreasureType.Normal, all), Weights(MainTreasureWinningPanel.Instance, "normalTreasureTotalProbability"));
+        Assert.Equal(TableWeights(TreasureType.Jewel, all), Weights(MainTreasureWinningPanel.Instance, "jewelTreasureUpgradePropProbability"));
+        Assert.Equal(TableWeights(TreasureType.Normal, all), Weights(TreasureWinningPanel.Instance, "normalTreasureTotalProbability"));
+        Assert.Equal(TableWeights(TreasureType.Free, all), Weights(TreasureWinningPanel.Instance, "freeTreasureTotalProbability"));
+        Assert.Equal(TableWeights(TreasureType.Jewel, upgrades), Weights(TreasureWinningPanel.Instance, "jewelTreasureUpgradePropProbability"));
+    }
+
+    [Fact]
+    public void OnTheChestScreenAChestBoughtForEnergyCountsDownInTheSecondSlotAndOpens()
+    {
+        MenuSave.Launch(false, p => p.SetPropNum(PropType.Energy, 5000));
+        TestGame.Click("TreasureBtn");
+        GameScene.RunFrames(30);
+
+        TestGame.Click("TreasureItem1/openBtn");
+        TestGame.Click("TreasureItem2/openBtn");
+        TestGame.Click("TreasureItem2/openBtn");
+        Assert.Equal(1000, PlayerData.Instance.GetPropNum(PropType.Energy));
+        Assert.Equal(NormalTreasureState.RemianingTimeBuy, PlayerData.Instance.GetSecondNormalTreasureState());
+        PlayerData.Instance.SetPreOpneSecondNormalTreasureTime(DateTime.Now.AddSeconds(-10795).ToString());
+        TestGame.Click("TreasureCloseBtn");
+        GameScene.RunFrames(30);
+        TestGame.Click("TreasureBtn");
+        GameScene.RunFrames(400);
+
+        Assert.Equal(NormalTreasureState.Get, PlayerData.Instance.GetSecondNormalTreasureState());
+        Assert.Equal(NormalTreasureState.Open, PlayerData.Instance.GetNormalTreasureState());
+        int before = MenuSave.PropTotal();
+        TestGame.Click("TreasureItem2/openBtn");
+        GameScene.RunFrames(150);
+        MenuSave.TapRewards(3);
+        Assert.True(MenuSave.PropTotal() > before);
+        Assert.Equal(1, PlayerData.Instance.GetNormalTreasureCount());
+        Assert.Equal(NormalTreasureState.Buy, PlayerData.Instance.GetSecondNormalTreasureState());
+    }
+
+    [Fact]
+    public void TheFreeChestReturnsEverySixHoursAndTheJewelChestCosts149Keys()
+    {
+        MenuSave.Launch(false, p =>
+        {
+            p.SetPreOpneFreeTreasureTime(DateTime.Now.AddHours(-6).ToString());
+            p.SetPropNum(PropType.Key, 100);
+        });
+        TestGame.Click("TreasureBtn");
+        GameScene.RunFrames(30);
+
+        int before = MenuSave.PropTotal();
+        TestGame.Click("goFreeTreasureBtn");
+        GameScene.RunFrames(150);
+        MenuSave.TapRewards(3);
+        Assert.True(MenuSave.PropTotal() > before);
+        TestGame.Click("WinningCloseBtn");
+        GameScene.RunFrames(30);
+        Assert.Contains("Time: 05:59:", GameScene.Screen());
+        Assert.False(TreasurePanel.Instance.goFreeTreasureBtn.activeSelf);
+
+        TestGame.Click("jewelTreasureCostOpenBtn");
+        Assert.True(ShopSecondSurePanel.Instance.IsActiveInScene);
+        TestGame.Click("SecondSureCloseBtn");
+        PlayerData.Instance.SetPropNum(PropType.Key, 200);
+        TestGame.Click("jewelTreasureCostOpenBtn");
+        Assert.Equal(51, PlayerData.Instance.GetPropNum(PropType.Key));
+        GameScene.RunFrames(150);
+        MenuSave.TapRewards(5);
+        Assert.Equal(5, TreasureWinningPanel.Instance.goRewardResultItem.Count(go => go.activeSelf));
+    }
+
+    [Fact]
+    public void OpeningANormalChestEarlyCosts36KeysAndWithFewerOnlyOffersKeys()
+    {
+        MenuSave.Launch(false, p => p.SetPropNum(PropType.Key, 10));
+        TestGame.Click("TreasureBtn");
+        GameScene.RunFrames(30);
+        TestGame.Click("TreasureItem1/openBtn");
+        TestGame.Click("TreasureItem1/openBtn");
+
+        TestGame.Click("TreasureItem1/openBtn");
+        Assert.True(ShopSecondSurePanel.Instance.IsActiveInScene);
+        TestGame.Click("SecondSureBuyAreaBtn");
+        GameScene.RunFrames(30);
+        Assert.Equal(10, PlayerData.Instance.GetPropNum(PropType.Key));
+        Assert.Equal(NormalTreasureState.RemianingTimeBuy, PlayerData.Instance.GetNormalTreasureState());
+        TestGame.Click("SecondSureCloseBtn");
+
+        PlayerData.Instance.SetPropNum(PropType.Key, 100);
+        TestGame.Click("TreasureItem1/openBtn");
+        Assert.Equal(64, PlayerData.Instance.GetPropNum(PropType.Key));
+        Assert.True(TreasureWinningPanel.Instance.IsActiveInScene);
+        Assert.Equal(NormalTreasureState.Buy, PlayerData.Instance.GetNormalTreasureState());
+    }
+
+    [Fact]
+    public void EachChestTypesOddsButtonShowsThatChestsOdds()
+    {
+        MenuSave.Launch(false);
+        TestGame.Click("TreasureBtn");
+        GameScene.RunFrames(30);
+        string[] buttons = { "goNormalTreasureBtn", "FreeProbabilityBtn", "goJewelTreasureBtn", "TreasureItem1/probabilityBtn" };
+        string[] titles = { "普通宝箱", "免费宝箱", "能量宝箱", "普通宝箱" };
+        GameObject[] groups = { TreasureProbabilityPanel.Instance.goNormalTreasure, TreasureProbabilityPanel.Instance.goFreeTreasure, TreasureProbabilityPanel.Instance.goJewelTreasure, TreasureProbabilityPanel.Instance.goNormalTreasure };
+
+        for (int i = 0; i < buttons.Length; i++)
+        {
+            TestGame.Click(buttons[i]);
+            GameScene.RunFrames(20);
+            Assert.Equal(titles[i], TreasureProbabilityPanel.Instance.goTitleText.text);
+            Assert.True(groups[i].activeInHierarchy);
+            TestGame.Click("ProbabilityCloseBtn");
+            GameScene.RunFrames(20);
+            Assert.False(TreasureProbabilityPanel.Instance.IsActiveInScene);
+        }
+    }
+}
