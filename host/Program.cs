@@ -51,6 +51,7 @@ public static class Program
                     Console.Write(GameScene.Screen());
                     break;
                 case "quit":
+                    UnityEngine.Application.Quit();
                     return 0;
                 default:
                     ok = false;

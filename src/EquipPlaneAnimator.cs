@@ -18,9 +18,9 @@ public class EquipPlaneAnimator : MonoBehaviour
 
 	private void OnDisable()
 	{
-		anim = GetComponentInChildren<Animator>();
+		anim = GetComponentInChildren<Animator>(true);
 		// The Animator is looked up again because OnDisable can run before Init or OnEnable has
-		// set it.
+		// set it; the object is already inactive here, so the search includes inactive children.
 		anim.cullingMode = AnimatorCullingMode.CullCompletely;
 	}
 

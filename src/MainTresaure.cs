@@ -215,6 +215,7 @@ public class MainTresaure : MonoBehaviour
             }
         }
         Refresh();
+        SaveData();
         return index;
     }
 

@@ -603,7 +603,7 @@ public class PlayerController : MonoBehaviour {
                 if (!hit.collider.isTrigger)
                 {
                     Debug.Log("CheckSideCollider Yes");
-                    itemBase = hit.transform.GetComponent<ObstacleBase>();
+                    itemBase = hit.transform.parent.GetComponent<ObstacleBase>();
                     // Clearing colliderType makes SetPosZWhiteHit skip the Z snap when a side ray,
                     // not a trigger, caused the death.
                     colliderType = null;

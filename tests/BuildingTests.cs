@@ -80,9 +80,11 @@ public class BuildingTests
         Assert.Equal(1, PlayerData.Instance.GetBuildUnitUnlockState(1));
         Assert.Equal(201, PlayerData.Instance.GetCharacterState()[1]);
         MenuPlayer.Tap("UnlockStartGameBtn");
+        GameScene.RunFrames(90);
         Assert.Equal(2, PlayerData.Instance.GetSelectScene());
         Assert.Equal(SceneType.City2, GameData.Instance.CurRunSceneType);
         Assert.True(GameData.Instance.IsRunning);
+        Assert.Equal(0, Debug.errorCount);
     }
 
     [Fact]

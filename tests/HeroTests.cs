@@ -22,6 +22,9 @@ public class HeroTests
         CharacterInstance shown = CharacterShowManager.Instance.GetCharacter();
         Assert.Equal("Hero5", shown.prefabName);
         Assert.True(shown.modelTran.gameObject.activeSelf);
+        MenuPlayer.Tap("StartGameBtn");
+        Assert.Same(PlayerController.Instance.transform, shown.modelTran.parent);
+        Assert.Equal(9f, GameData.Instance.magnetTime);
         Assert.Equal(0, Debug.errorCount);
 
         TestGame.Boot(folder);

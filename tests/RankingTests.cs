@@ -106,6 +106,7 @@ public class RankingTests : IDisposable
             TestGame.Click("NickNameSureBtn");
             Assert.Equal(hint, panel.errorTip.text);
             Assert.True(Shown(PanelType.NickNameSettingPanel));
+            Assert.False(WaitForPanel.Instance.gameObject.activeSelf);
         }
         Assert.True(GameScene.Type("NickNameInput", "跑者Leo"));
         TestGame.Click("NickNameSureBtn");
@@ -117,6 +118,7 @@ public class RankingTests : IDisposable
         Assert.Equal("跑者Leo", own["nickname"]);
         Assert.Equal(true, own["is_current_user"]);
         Assert.Equal("跑者Leo", SeasonRow(0).nameText.text);
+        Assert.Equal(0, UnityEngine.Debug.errorCount);
         Application.Quit();
         TestGame.Boot(folder);
         Assert.Equal("跑者Leo", PlayerData.Instance.GetNickName());

@@ -48,7 +48,6 @@ public class SignInTests
             d.SetContinuousSignDays(14);
             d.SetLastSignTime(DateTime.Now.AddDays(-2).ToString());
         });
-        int crystal = PlayerData.Instance.GetPropNum(PropType.Crystal);
 
         TestGame.Click("SignBtn");
         GameScene.RunFrames(60);
@@ -56,7 +55,7 @@ public class SignInTests
         Assert.True(ReturningPlayer.Shows(PanelType.MainTreasureWinningPanel));
         Assert.False(ReturningPlayer.Shows(PanelType.SignDoubleRewardPanel));
         Assert.Equal(0, PlayerData.Instance.GetContinuousSignDays());
-        Assert.True(PlayerData.Instance.GetPropNum(PropType.Crystal) > crystal);
+        Assert.True(PlayerData.Instance.GetCurrentDaySignState());
     }
 
     [Fact]

@@ -57,6 +57,9 @@ public class TreasureTests
     {
         string folder = MenuSave.Launch(false);
         Assert.Equal(0, MainTresaure.Instance.AddTreasure(1));
+        PlayerData.Instance.SaveData();
+        TestGame.Boot(folder);
+        Assert.Equal(MainTreasureState.Open, Slot(0).state);
 
         TestGame.Click("TreasureSlot1");
         TestGame.Click("unLockBtn");
@@ -140,7 +143,7 @@ public class TreasureTests
         TestGame.Click("MainProbabilityCloseBtn");
         GameScene.RunFrames(30);
 
-        Slot(1).state = MainTreasureState.RemianingTimeBuy;
+        Slot(1).state = MainTreasureState.RemianingTimeBuy; // as a watched ad would leave it
         TestGame.Click("TreasureSlot3");
         Assert.True(MainTreasureProbabilityPanel.Instance.lockGo.activeInHierarchy);
         Assert.False(MainTreasureProbabilityPanel.Instance.unLockGo.activeInHierarchy);
@@ -236,7 +239,7 @@ public class TreasureTests
     [Fact]
     public void OpeningANormalChestEarlyCosts36KeysAndWithFewerOnlyOffersKeys()
     {
-        MenuSave.Launch(false, p => p.SetPropNum(PropType.Key, 10));
+        MenuSave.Launch(false, p => { p.SetPropNum(PropType.Energy, 2000); p.SetPropNum(PropType.Key, 10); });
         TestGame.Click("TreasureBtn");
         GameScene.RunFrames(30);
         TestGame.Click("TreasureItem1/openBtn");

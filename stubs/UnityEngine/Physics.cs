@@ -359,8 +359,15 @@ namespace UnityEngine
             return hitInfo.collider != null;
         }
 
+        /// <summary>Where the ray enters the box; a ray that starts inside a box does not hit it, as in Unity.</summary>
         static bool Intersect(Ray ray, Bounds b, out float distance)
         {
+            Vector3 o0 = ray.origin;
+            if (o0.x > b.min.x && o0.x < b.max.x && o0.y > b.min.y && o0.y < b.max.y && o0.z > b.min.z && o0.z < b.max.z)
+            {
+                distance = 0f;
+                return false;
+            }
             float tMin = 0f;
             float tMax = float.MaxValue;
             Vector3 o = ray.origin;

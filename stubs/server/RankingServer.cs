@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Text.Json;
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
@@ -68,9 +68,9 @@ namespace RankingStandIn
             app.DisposeAsync().AsTask().Wait();
         }
 
-        IResult Answer(HttpRequest request, Func<IFormCollection, IResult> handler)
+        async Task<IResult> Answer(HttpRequest request, Func<IFormCollection, IResult> handler)
         {
-            IFormCollection form = request.HasFormContentType ? request.ReadFormAsync().Result : FormCollection.Empty;
+            IFormCollection form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
             lock (players)
             {
                 return handler(form);
@@ -101,9 +101,9 @@ namespace RankingStandIn
                 player = new Player { uid = form["uid"], userpw = form["userpw"], season = SeasonAt(DateTimeOffset.Now) };
                 players.Add(player);
             }
+            // The score sent here is the player's all-time record, which the season board does not list.
             player.nickname = nickname;
             player.avatar = ToInt(form["avatar"]);
-            player.score = Math.Max(player.score, ToInt(form["score"]));
             return Results.Json(new Dictionary<string, object> { { "result", "success" } });
         }
 

@@ -1,0 +1,212 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+    /// <summary>A returning player taps the menu's start button; the camera's opening move ends and touch opens.</summary>
+    static void StartRun(Action<PlayerData> setup = null)
+    {
+        MenuPlayer.Boot(setup);
+        TestGame.Click("startGameBtnGO");
+        RunUntil(() => PlayerController.Instance.playerInputController.isCanTouch, 200);
+    }
+
+    static void RunUntil(Func<bool> done, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames && !done(); i++)
+        {
+            GameScene.RunFrames(1);
+        }
+        Assert.True(done(), "still waiting after " + maxFrames + " frames");
+    }
+
+    /// <summary>Runs until the runner reaches z; the ad-skill offer that pauses each run is closed when it shows.</summary>
+    static void RunTo(float z)
+    {
+        RunUntil(() =>
+        {
+            if (UIManager.Instance.m_PanelDict[PanelType.AdSkillPanel].IsActiveInScene)
+            {
+                TestGame.Click("AdSkillCloseBtn");
+            }
+            return Runner.position.z >= z || GameData.Instance.IsDead;
+        }, 3000);
+    }
+
+    static Transform Runner
+    {
+        get { return PlayerController.Instance.transform; }
+    }
+
+    static bool Shown(PanelType type)
+    {
+        return UIManager.Instance.m_PanelDict[type].IsActiveInScene;
+    }
+
+    [Fact]
+    public void TheRunnerAdvancesAndTheHudScoreGrowsWithDistanceTimesTheMultiplier()
+    {
+        StartRun();
+        float z = Runner.position.z;
+
+        RunTo(z + 20f);
+
+        Assert.True(Shown(PanelType.GameUIPanel));
+        GameData data = GameData.Instance;
+        Assert.Equal(data.RunDistance * data.ScoreMultiple, data.ScoreCount, 3);
+        Assert.Equal(((int)data.ScoreCount).ToString(), MenuPlayer.TextOf("GameUIPanel/Top/Score"));
+    }
+
+    [Fact]
+    public void SectionsAreBuiltAheadAndRecycledBehind()
+    {
+        StartRun();
+
+        RunTo(300f);
+
+        RoadBase[] roads = UnityEngine.Object.FindObjectsOfType<RoadBase>();
+        float z = Runner.position.z;
+        Assert.All(roads, r => Assert.True(r.endPointTran.position.z > z - 20f));
+        Assert.Contains(roads, r => r.startPointTran.position.z > z + 40f);
+    }
+
+    [Fact]
+    public void SwipesChangeLaneJumpAndRoll()
+    {
+        StartRun();
+
+        GameScene.Swipe("right");
+        GameScene.RunFrames(10);
+        Assert.Equal(LaneType.Right, PlayerController.Instance.playerLaneController.curLaneType);
+        Assert.Equal(1.8f, Runner.position.x, 2);
+
+        GameScene.Swipe("up");
+        RunUntil(() => Runner.position.y > 1.5f, 30);
+        RunUntil(() => PlayerController.Instance.playerMoveController.playerState == PlayerMoveController.PlayerMoveState.Run, 60);
+
+        GameScene.Swipe("down");
+        Assert.Equal(PlayerMoveController.PlayerMoveState.Roll, PlayerController.Instance.playerMoveController.playerState);
+    }
+
+    [Fact]
+    public void CoinsAddEnergyAndAMagnetStartsItsCountdown()
+    {
+        StartRun();
+
+        RunTo(46f);
+
+        Assert.Equal(3, GameData.Instance.EnergyCount);
+        Assert.Equal("3", MenuPlayer.TextOf("GameUIPanel/Top/Energy"));
+        Assert.True(GameData.Instance.IsMagnet);
+        Assert.True(MenuPlayer.IsShown("GameUIPanel/PropCountDown/MagnetCountDown"));
+    }
+
+    [Fact]
+    public void AShieldAbsorbsTheHitThatWouldKill()
+    {
+        StartRun();
+        RunTo(56f);
+        Assert.True(GameData.Instance.IsProtectShield);
+
+        GameScene.Swipe("left");
+        RunTo(75f);
+
+        Assert.False(GameData.Instance.IsDead);
+        Assert.False(GameData.Instance.IsProtectShield);
+    }
+
+    [Fact]
+    public void TurningIntoAnObstacleAlongsideBouncesBackAndCostsTheShield()
+    {
+        StartRun();
+        RunTo(70f);
+        Assert.True(GameData.Instance.IsProtectShield);
+
+        GameScene.Swipe("left");
+        GameScene.RunFrames(20);
+
+        Assert.Equal(LaneType.Center, PlayerController.Instance.playerLaneController.curLaneType);
+        Assert.False(GameData.Instance.IsProtectShield);
+        Assert.False(GameData.Instance.IsDead);
+    }
+
+    [Fact]
+    public void AHitWithoutAShieldEndsTheRunOnTheScoreScreen()
+    {
+        StartRun();
+        GameScene.Swipe("left");
+        RunTo(80f);
+        Assert.True(GameData.Instance.IsDead);
+        RunUntil(() => Shown(PanelType.LastFlyPanel), 200);
+
+        TestGame.Click("goCanelBtn");
+        RunUntil(() => Shown(PanelType.GameEndingScorePanel), 600);
+        GameScene.RunFrames(120);
+
+        int score = Mathf.RoundToInt(GameData.Instance.ScoreCount);
+        Assert.Equal(score.ToString(), MenuPlayer.TextOf("GameEndingScorePanel/ScoreGroup/Count"));
+        Assert.Equal(score, PlayerData.Instance.GetScoreHistoryRecord());
+        Assert.False(GameData.Instance.IsRunning);
+    }
+
+    [Fact]
+    public void KeysReviveTheRunner()
+    {
+        StartRun(p => p.AddPropNum(PropType.Key, 10));
+        GameScene.Swipe("left");
+        RunTo(80f);
+        RunUntil(() => Shown(PanelType.LastFlyPanel), 200);
+        TestGame.Click("goCanelBtn");
+        RunUntil(() => GameObject.Find("resurBtnGO") != null, 300);
+
+        TestGame.Click("resurBtnGO");
+        GameScene.RunFrames(60);
+
+        Assert.False(GameData.Instance.IsDead);
+        Assert.True(PlayerData.Instance.GetPropNum(PropType.Key) < 10);
+        float z = Runner.position.z;
+        GameScene.RunFrames(30);
+        Assert.True(Runner.position.z > z);
+    }
+
+    [Fact]
+    public void PauseStopsTheRunCancelResumesAndConfirmQuitsToTheScoreScreen()
+    {
+        StartRun();
+        RunTo(70f);
+
+        TestGame.Click("goPauseBtn");
+        float z = Runner.position.z;
+        GameScene.RunFrames(30);
+        Assert.True(Shown(PanelType.PausePanel));
+        Assert.Equal(z, Runner.position.z);
+
+        TestGame.Click("goCancelBtn");
+        GameScene.RunFrames(30);
+        Assert.True(Runner.position.z > z);
+
+        TestGame.Click("goPauseBtn");
+        TestGame.Click("goSureBtn");
+        RunUntil(() => Shown(PanelType.GameEndingScorePanel), 300);
+    }
+
+    [Fact]
+    public void TheSaveKeepsWhatTheRunEarnedAndTheMenuComesBack()
+    {
+        StartRun();
+        int energy = PlayerData.Instance.GetPropNum(PropType.Energy);
+        RunTo(70f);
+        TestGame.Click("goPauseBtn");
+        TestGame.Click("goSureBtn");
+        RunUntil(() => Shown(PanelType.GameEndingScorePanel), 300);
+
+        Assert.Equal(energy + GameData.Instance.EnergyCount, PlayerData.Instance.GetPropNum(PropType.Energy));
+        Assert.Equal(Mathf.RoundToInt(GameData.Instance.ScoreCount), PlayerData.Instance.GetScoreHistoryRecord());
+
+        TestGame.Click("GameEndCloseBtn");
+        GameScene.RunFrames(60);
+        Assert.True(Shown(PanelType.MaininterfacePanel));
+    }
+}
