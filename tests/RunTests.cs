@@ -60,6 +60,24 @@ public class RunTests
     }
 
     [Fact]
+    public void AFirstRunStopsAtEachGuideStepUntilThePlayerSwipesAsShown()
+    {
+        TestGame.Boot();
+        TestGame.Click("StartGameObj");
+        RunUntil(() => MenuPlayer.IsShown("UIGuide/GameUpOperationObj"), 600);
+        float z = Runner.position.z;
+        GameScene.RunFrames(30);
+        Assert.Equal(z, Runner.position.z);
+
+        GameScene.Swipe("left");
+        Assert.True(MenuPlayer.IsShown("UIGuide/GameUpOperationObj"));
+
+        GameScene.Swipe("up");
+        RunUntil(() => Runner.position.y > 1.5f, 30);
+        Assert.False(MenuPlayer.IsShown("UIGuide/GameUpOperationObj"));
+    }
+
+    [Fact]
     public void SectionsAreBuiltAheadAndRecycledBehind()
     {
         StartRun();
