@@ -11,17 +11,17 @@ public class BuildingTests
     [Fact]
     public void AUnitUpgradeTakesItsEnergyRaisesThe3DUnitAndADoubleTapSkipsTheEffect()
     {
-        string folder = MenuPlayer.Boot(p => p.AddPropNum(PropType.Energy, 150));
-        MenuPlayer.Tap("BuildingBtn");
-        Assert.Equal("城市一区", MenuPlayer.TextOf("BuildingDetailPanel/Title"));
+        string folder = ReturningPlayer.Boot(p => p.AddPropNum(PropType.Energy, 150));
+        ReturningPlayer.Tap("BuildingBtn");
+        Assert.Equal("城市一区", ReturningPlayer.TextOf("BuildingDetailPanel/Title"));
 
-        MenuPlayer.Tap("UpgradeBtn");
+        ReturningPlayer.Tap("UpgradeBtn");
         Assert.Equal(50, PlayerData.Instance.GetPropNum(PropType.Energy));
         Assert.True(Unit3D("BuildingGroup1/Unit0/Level1").activeSelf);
         Assert.False(Unit3D("BuildingGroup1/Unit0/Level0").activeSelf);
         Assert.True(Unit3D("BuildingGroup1/Unit0/upgradeEffect").activeSelf);
         TestGame.Click("SkipBtn");
-        MenuPlayer.Tap("SkipBtn");
+        ReturningPlayer.Tap("SkipBtn");
 
         Assert.False(Unit3D("BuildingGroup1/Unit0/upgradeEffect").activeSelf);
         Assert.False(BuildingDetailPanel.Instance.IsActiveInScene);
@@ -36,18 +36,18 @@ public class BuildingTests
     [Fact]
     public void OnlyWhenEveryUnitIsAtTheTopTheNextGroupItsHeroAndSceneUnlock()
     {
-        MenuPlayer.Boot(p =>
+        ReturningPlayer.Boot(p =>
         {
             p.AddPropNum(PropType.Crystal, 20);
             p.SetBuildingUnitItemState(1, new[] { 104, 114, 125 });
         });
 
-        MenuPlayer.Tap("BuildingBtn");
-        MenuPlayer.Tap("UpgradeBtn");
+        ReturningPlayer.Tap("BuildingBtn");
+        ReturningPlayer.Tap("UpgradeBtn");
         GameScene.RunFrames(150);
         Assert.Equal(0, PlayerData.Instance.GetBuildUnitUnlockState(1));
-        MenuPlayer.Tap("BuildingBtn");
-        MenuPlayer.Tap("UpgradeBtn");
+        ReturningPlayer.Tap("BuildingBtn");
+        ReturningPlayer.Tap("UpgradeBtn");
         GameScene.RunFrames(150);
 
         Assert.Equal(0, PlayerData.Instance.GetPropNum(PropType.Crystal));
@@ -57,29 +57,29 @@ public class BuildingTests
         Assert.Equal(1, PlayerData.Instance.GetSceneState()[1]);
         Assert.Equal(2, MaininterfacePanel.Instance.SelectSceneIndex);
         Assert.True(Unit3D("BuildingGroup2").activeSelf);
-        Assert.True(MenuPlayer.IsShown("StartGameBtn"));
+        Assert.True(ReturningPlayer.IsShown("StartGameBtn"));
     }
 
     [Fact]
     public void SteppingToALockedGroupOffersItForKeysAndItsPanelStartsARunThere()
     {
-        MenuPlayer.Boot(p => p.AddPropNum(PropType.Key, 50));
+        ReturningPlayer.Boot(p => p.AddPropNum(PropType.Key, 50));
 
-        MenuPlayer.Tap("goRightBtn");
-        Assert.False(MenuPlayer.IsShown("StartGameBtn"));
-        Assert.Equal("50", MenuPlayer.TextOf("UnlockBuildObj/UnlockBtn/Cost"));
-        MenuPlayer.Tap("goLeftBtn");
-        Assert.True(MenuPlayer.IsShown("StartGameBtn"));
+        ReturningPlayer.Tap("goRightBtn");
+        Assert.False(ReturningPlayer.IsShown("StartGameBtn"));
+        Assert.Equal("50", ReturningPlayer.TextOf("UnlockBuildObj/UnlockBtn/Cost"));
+        ReturningPlayer.Tap("goLeftBtn");
+        Assert.True(ReturningPlayer.IsShown("StartGameBtn"));
         Assert.True(Unit3D("BuildingGroup1").activeSelf);
-        MenuPlayer.Tap("goRightBtn");
-        MenuPlayer.Tap("UnlockBtn");
+        ReturningPlayer.Tap("goRightBtn");
+        ReturningPlayer.Tap("UnlockBtn");
 
         Assert.True(UnlockBuildingPanel.Instance.IsActiveInScene);
-        Assert.Equal("赤隼", MenuPlayer.TextOf("NewEquipItems/Item1/Name"));
+        Assert.Equal("赤隼", ReturningPlayer.TextOf("NewEquipItems/Item1/Name"));
         Assert.Equal(0, PlayerData.Instance.GetPropNum(PropType.Key));
         Assert.Equal(1, PlayerData.Instance.GetBuildUnitUnlockState(1));
         Assert.Equal(201, PlayerData.Instance.GetCharacterState()[1]);
-        MenuPlayer.Tap("UnlockStartGameBtn");
+        ReturningPlayer.Tap("UnlockStartGameBtn");
         GameScene.RunFrames(90);
         Assert.Equal(2, PlayerData.Instance.GetSelectScene());
         Assert.Equal(SceneType.City2, GameData.Instance.CurRunSceneType);
@@ -90,25 +90,25 @@ public class BuildingTests
     [Fact]
     public void TooLittleEnergyOrKeysTakesNothingAndTheOffersFail()
     {
-        MenuPlayer.Boot(p => { p.AddPropNum(PropType.Energy, 99); p.AddPropNum(PropType.Key, 49); });
-        MenuPlayer.Tap("BuildingBtn");
+        ReturningPlayer.Boot(p => { p.AddPropNum(PropType.Energy, 99); p.AddPropNum(PropType.Key, 49); });
+        ReturningPlayer.Tap("BuildingBtn");
 
-        MenuPlayer.Tap("UpgradeBtn");
-        Assert.Equal("能量不足", MenuPlayer.TextOf("PropNotEnoughPanel/Title"));
-        MenuPlayer.Tap("PropNotEnoughAdBtn");
-        MenuPlayer.Tap("PropNotEnoughCloseBtn");
+        ReturningPlayer.Tap("UpgradeBtn");
+        Assert.Equal("能量不足", ReturningPlayer.TextOf("PropNotEnoughPanel/Title"));
+        ReturningPlayer.Tap("PropNotEnoughAdBtn");
+        ReturningPlayer.Tap("PropNotEnoughCloseBtn");
         PlayerData.Instance.SetWatchAdCount(PropType.Energy, 10);
-        MenuPlayer.Tap("UpgradeBtn");
-        MenuPlayer.Tap("LimitTimeGiftBuyAreaBtn");
+        ReturningPlayer.Tap("UpgradeBtn");
+        ReturningPlayer.Tap("LimitTimeGiftBuyAreaBtn");
         Assert.True(LimitTimeGiftPanel.Instance.IsActiveInScene);
         Assert.Equal(99, PlayerData.Instance.GetPropNum(PropType.Energy));
         Assert.Equal(new[] { 100, 110, 120 }, PlayerData.Instance.GetBuildingUnitItemState(1));
-        MenuPlayer.Tap("LimitTimeGiftCloseBtn");
-        MenuPlayer.Tap("BuildingCloseBtn");
+        ReturningPlayer.Tap("LimitTimeGiftCloseBtn");
+        ReturningPlayer.Tap("BuildingCloseBtn");
 
-        MenuPlayer.Tap("goRightBtn");
-        MenuPlayer.Tap("UnlockBtn");
-        Assert.Equal("钥匙不足", MenuPlayer.TextOf("PropNotEnoughPanel/Title"));
+        ReturningPlayer.Tap("goRightBtn");
+        ReturningPlayer.Tap("UnlockBtn");
+        Assert.Equal("钥匙不足", ReturningPlayer.TextOf("PropNotEnoughPanel/Title"));
         Assert.Equal(0, PlayerData.Instance.GetBuildUnitUnlockState(1));
         Assert.Equal(49, PlayerData.Instance.GetPropNum(PropType.Key));
     }

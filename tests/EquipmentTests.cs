@@ -9,46 +9,46 @@ public class EquipmentTests
     [Fact]
     public void APlaneIsPickedAndUpgradedWithKeysToLevelFive()
     {
-        MenuPlayer.Boot(p => { p.AddPropNum(PropType.Key, 150); p.SetBuildUnitUnlockState(1, 1); });
-        MenuPlayer.Tap("EquipBtn");
-        MenuPlayer.Tap("WingTabBtn");
-        Assert.True(MenuPlayer.IsShown("WingContainer"));
-        Assert.False(MenuPlayer.IsShown("PlaneContainer"));
-        MenuPlayer.Tap("PlaneTabBtn");
+        ReturningPlayer.Boot(p => { p.AddPropNum(PropType.Key, 150); p.SetBuildUnitUnlockState(1, 1); });
+        ReturningPlayer.Tap("EquipBtn");
+        ReturningPlayer.Tap("WingTabBtn");
+        Assert.True(ReturningPlayer.IsShown("WingContainer"));
+        Assert.False(ReturningPlayer.IsShown("PlaneContainer"));
+        ReturningPlayer.Tap("PlaneTabBtn");
 
-        MenuPlayer.Tap(FirstPlane);
+        ReturningPlayer.Tap(FirstPlane);
         Assert.Equal(1, PlayerData.Instance.GetPlaneId());
-        Assert.Equal("磁铁时间+2秒", MenuPlayer.TextOf("Effects/PlaneEffect/Value"));
-        MenuPlayer.Tap(FirstPlane + "/UpgradeBtn");
+        Assert.Equal("磁铁时间+2秒", ReturningPlayer.TextOf("Effects/PlaneEffect/Value"));
+        ReturningPlayer.Tap(FirstPlane + "/UpgradeBtn");
         for (int i = 0; i < 5; i++)
         {
-            MenuPlayer.Tap("EquipUpgradeBtn");
+            ReturningPlayer.Tap("EquipUpgradeBtn");
         }
 
         Assert.Equal(new[] { 5, 0, 0, 0 }, PlayerData.Instance.GetPlaneLevel());
         Assert.Equal(0, PlayerData.Instance.GetPropNum(PropType.Key));
-        Assert.Equal("磁铁时间+7秒", MenuPlayer.TextOf("EquipUpgradePanel/EquipEffect/Value"));
-        Assert.False(MenuPlayer.IsShown("EquipUpgradeBtn"));
-        Assert.True(MenuPlayer.IsShown(FirstPlane + "/Stars/Star5"));
-        Assert.Equal("磁铁时间+7秒", MenuPlayer.TextOf("Effects/PlaneEffect/Value"));
+        Assert.Equal("磁铁时间+7秒", ReturningPlayer.TextOf("EquipUpgradePanel/EquipEffect/Value"));
+        Assert.False(ReturningPlayer.IsShown("EquipUpgradeBtn"));
+        Assert.True(ReturningPlayer.IsShown(FirstPlane + "/Stars/Star5"));
+        Assert.Equal("磁铁时间+7秒", ReturningPlayer.TextOf("Effects/PlaneEffect/Value"));
         Assert.Equal(0, Debug.errorCount);
     }
 
     [Fact]
     public void ShortOfKeysTheKeyAdFailsThenTheShopOpens()
     {
-        MenuPlayer.Boot(p => { p.AddPropNum(PropType.Key, 9); p.SetBuildUnitUnlockState(1, 1); });
-        MenuPlayer.Tap("EquipBtn");
+        ReturningPlayer.Boot(p => { p.AddPropNum(PropType.Key, 9); p.SetBuildUnitUnlockState(1, 1); });
+        ReturningPlayer.Tap("EquipBtn");
 
-        MenuPlayer.Tap(FirstPlane + "/UpgradeBtn");
-        MenuPlayer.Tap("EquipUpgradeBtn");
+        ReturningPlayer.Tap(FirstPlane + "/UpgradeBtn");
+        ReturningPlayer.Tap("EquipUpgradeBtn");
         Assert.False(EquipUpgradePanel.Instance.IsActiveInScene);
-        Assert.Equal("钥匙不足", MenuPlayer.TextOf("PropNotEnoughPanel/Title"));
-        MenuPlayer.Tap("PropNotEnoughAdBtn");
-        MenuPlayer.Tap("PropNotEnoughCloseBtn");
+        Assert.Equal("钥匙不足", ReturningPlayer.TextOf("PropNotEnoughPanel/Title"));
+        ReturningPlayer.Tap("PropNotEnoughAdBtn");
+        ReturningPlayer.Tap("PropNotEnoughCloseBtn");
         PlayerData.Instance.SetWatchAdCount(PropType.Key, 10);
-        MenuPlayer.Tap(FirstPlane + "/UpgradeBtn");
-        MenuPlayer.Tap("EquipUpgradeBtn");
+        ReturningPlayer.Tap(FirstPlane + "/UpgradeBtn");
+        ReturningPlayer.Tap("EquipUpgradeBtn");
 
         Assert.True(ShopPanel.Instance.IsActiveInScene);
         Assert.Equal(9, PlayerData.Instance.GetPropNum(PropType.Key));
@@ -58,30 +58,30 @@ public class EquipmentTests
     [Fact]
     public void ALockedPieceCannotBeWornOrUpgradedAndTappingTheWornOneTakesItOff()
     {
-        MenuPlayer.Boot(p => { p.AddPropNum(PropType.Key, 100); p.SetBuildUnitUnlockState(1, 1); });
-        MenuPlayer.Tap("EquipBtn");
+        ReturningPlayer.Boot(p => { p.AddPropNum(PropType.Key, 100); p.SetBuildUnitUnlockState(1, 1); });
+        ReturningPlayer.Tap("EquipBtn");
 
         Assert.Equal("解锁城市三区获得", EquipmentPanel.Instance.planeContent.GetChild(1).Find("Lock/Text").GetComponent<Text>().text);
-        MenuPlayer.Tap("EquipmentPanelItem#2");
-        MenuPlayer.Tap("EquipmentPanelItem/UpgradeBtn#2");
+        ReturningPlayer.Tap("EquipmentPanelItem#2");
+        ReturningPlayer.Tap("EquipmentPanelItem/UpgradeBtn#2");
         Assert.Equal(0, PlayerData.Instance.GetPlaneId());
         Assert.False(EquipUpgradePanel.Instance.IsActiveInScene);
-        MenuPlayer.Tap(FirstPlane);
-        MenuPlayer.Tap(FirstPlane);
+        ReturningPlayer.Tap(FirstPlane);
+        ReturningPlayer.Tap(FirstPlane);
 
         Assert.Equal(0, PlayerData.Instance.GetPlaneId());
-        Assert.Equal("未激活", MenuPlayer.TextOf("Effects/PlaneEffect/Value"));
+        Assert.Equal("未激活", ReturningPlayer.TextOf("Effects/PlaneEffect/Value"));
     }
 
     [Fact]
     public void TheWornPiecesLengthenTheRunsPowerUpsAndAMatchingPairAddsItsLink()
     {
-        MenuPlayer.Boot(p => p.SetBuildUnitUnlockState(new[] { 1, 1, 1, 1, 1 }));
-        MenuPlayer.Tap("EquipBtn");
-        MenuPlayer.Tap("EquipmentPanelItem#2");
-        MenuPlayer.Tap("WingTabBtn");
-        MenuPlayer.Tap("EquipmentPanelItem#1");
-        Assert.Equal("双倍能量时间延长", MenuPlayer.TextOf("Effects/LinkEffect/Value"));
+        ReturningPlayer.Boot(p => p.SetBuildUnitUnlockState(new[] { 1, 1, 1, 1, 1 }));
+        ReturningPlayer.Tap("EquipBtn");
+        ReturningPlayer.Tap("EquipmentPanelItem#2");
+        ReturningPlayer.Tap("WingTabBtn");
+        ReturningPlayer.Tap("EquipmentPanelItem#1");
+        Assert.Equal("双倍能量时间延长", ReturningPlayer.TextOf("Effects/LinkEffect/Value"));
 
         GameData.Instance.Init();
         Assert.Equal(7f + 2, GameData.Instance.protectShieldTime);
@@ -92,13 +92,13 @@ public class EquipmentTests
     [Fact]
     public void TheLinkedPairRevivesTheRunnerOnceInARun()
     {
-        MenuPlayer.Boot(p => p.SetBuildUnitUnlockState(new[] { 1, 1, 1, 1, 1 }));
-        MenuPlayer.Tap("EquipBtn");
-        MenuPlayer.Tap("EquipmentPanelItem#4");
-        MenuPlayer.Tap("WingTabBtn");
-        MenuPlayer.Tap("EquipmentPanelItem#3");
-        MenuPlayer.Tap("EquipCloseBtn");
-        MenuPlayer.Tap("StartGameBtn");
+        ReturningPlayer.Boot(p => p.SetBuildUnitUnlockState(new[] { 1, 1, 1, 1, 1 }));
+        ReturningPlayer.Tap("EquipBtn");
+        ReturningPlayer.Tap("EquipmentPanelItem#4");
+        ReturningPlayer.Tap("WingTabBtn");
+        ReturningPlayer.Tap("EquipmentPanelItem#3");
+        ReturningPlayer.Tap("EquipCloseBtn");
+        ReturningPlayer.Tap("StartGameBtn");
         Assert.Equal(7f + 2, GameData.Instance.doubleCoinTime);
 
         PlayerController.Instance.FinalDead();

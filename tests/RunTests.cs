@@ -8,7 +8,7 @@ public class RunTests
     /// <summary>A returning player taps the menu's start button; the camera's opening move ends and touch opens.</summary>
     static void StartRun(Action<PlayerData> setup = null)
     {
-        MenuPlayer.Boot(setup);
+        ReturningPlayer.Boot(setup);
         TestGame.Click("startGameBtnGO");
         RunUntil(() => PlayerController.Instance.playerInputController.isCanTouch, 200);
     }
@@ -27,7 +27,7 @@ public class RunTests
     {
         RunUntil(() =>
         {
-            if (UIManager.Instance.m_PanelDict[PanelType.AdSkillPanel].IsActiveInScene)
+            if (ReturningPlayer.Shows(PanelType.AdSkillPanel))
             {
                 TestGame.Click("AdSkillCloseBtn");
             }
@@ -40,11 +40,6 @@ public class RunTests
         get { return PlayerController.Instance.transform; }
     }
 
-    static bool Shown(PanelType type)
-    {
-        return UIManager.Instance.m_PanelDict[type].IsActiveInScene;
-    }
-
     [Fact]
     public void TheRunnerAdvancesAndTheHudScoreGrowsWithDistanceTimesTheMultiplier()
     {
@@ -53,10 +48,10 @@ public class RunTests
 
         RunTo(z + 20f);
 
-        Assert.True(Shown(PanelType.GameUIPanel));
+        Assert.True(ReturningPlayer.Shows(PanelType.GameUIPanel));
         GameData data = GameData.Instance;
         Assert.Equal(data.RunDistance * data.ScoreMultiple, data.ScoreCount, 3);
-        Assert.Equal(((int)data.ScoreCount).ToString(), MenuPlayer.TextOf("GameUIPanel/Top/Score"));
+        Assert.Equal(((int)data.ScoreCount).ToString(), ReturningPlayer.TextOf("GameUIPanel/Top/Score"));
     }
 
     [Fact]
@@ -64,17 +59,17 @@ public class RunTests
     {
         TestGame.Boot();
         TestGame.Click("StartGameObj");
-        RunUntil(() => MenuPlayer.IsShown("UIGuide/GameUpOperationObj"), 600);
+        RunUntil(() => ReturningPlayer.IsShown("UIGuide/GameUpOperationObj"), 600);
         float z = Runner.position.z;
         GameScene.RunFrames(30);
         Assert.Equal(z, Runner.position.z);
 
         GameScene.Swipe("left");
-        Assert.True(MenuPlayer.IsShown("UIGuide/GameUpOperationObj"));
+        Assert.True(ReturningPlayer.IsShown("UIGuide/GameUpOperationObj"));
 
         GameScene.Swipe("up");
         RunUntil(() => Runner.position.y > 1.5f, 30);
-        Assert.False(MenuPlayer.IsShown("UIGuide/GameUpOperationObj"));
+        Assert.False(ReturningPlayer.IsShown("UIGuide/GameUpOperationObj"));
     }
 
     [Fact]
@@ -116,9 +111,9 @@ public class RunTests
         RunTo(46f);
 
         Assert.Equal(3, GameData.Instance.EnergyCount);
-        Assert.Equal("3", MenuPlayer.TextOf("GameUIPanel/Top/Energy"));
+        Assert.Equal("3", ReturningPlayer.TextOf("GameUIPanel/Top/Energy"));
         Assert.True(GameData.Instance.IsMagnet);
-        Assert.True(MenuPlayer.IsShown("GameUIPanel/PropCountDown/MagnetCountDown"));
+        Assert.True(ReturningPlayer.IsShown("GameUIPanel/PropCountDown/MagnetCountDown"));
     }
 
     [Fact]
@@ -157,14 +152,14 @@ public class RunTests
         GameScene.Swipe("left");
         RunTo(80f);
         Assert.True(GameData.Instance.IsDead);
-        RunUntil(() => Shown(PanelType.LastFlyPanel), 200);
+        RunUntil(() => ReturningPlayer.Shows(PanelType.LastFlyPanel), 200);
 
         TestGame.Click("goCanelBtn");
-        RunUntil(() => Shown(PanelType.GameEndingScorePanel), 600);
+        RunUntil(() => ReturningPlayer.Shows(PanelType.GameEndingScorePanel), 600);
         GameScene.RunFrames(120);
 
         int score = Mathf.RoundToInt(GameData.Instance.ScoreCount);
-        Assert.Equal(score.ToString(), MenuPlayer.TextOf("GameEndingScorePanel/ScoreGroup/Count"));
+        Assert.Equal(score.ToString(), ReturningPlayer.TextOf("GameEndingScorePanel/ScoreGroup/Count"));
         Assert.Equal(score, PlayerData.Instance.GetScoreHistoryRecord());
         Assert.False(GameData.Instance.IsRunning);
     }
@@ -175,7 +170,7 @@ public class RunTests
         StartRun(p => p.AddPropNum(PropType.Key, 10));
         GameScene.Swipe("left");
         RunTo(80f);
-        RunUntil(() => Shown(PanelType.LastFlyPanel), 200);
+        RunUntil(() => ReturningPlayer.Shows(PanelType.LastFlyPanel), 200);
         TestGame.Click("goCanelBtn");
         RunUntil(() => GameObject.Find("resurBtnGO") != null, 300);
 
@@ -198,7 +193,7 @@ public class RunTests
         TestGame.Click("goPauseBtn");
         float z = Runner.position.z;
         GameScene.RunFrames(30);
-        Assert.True(Shown(PanelType.PausePanel));
+        Assert.True(ReturningPlayer.Shows(PanelType.PausePanel));
         Assert.Equal(z, Runner.position.z);
 
         TestGame.Click("goCancelBtn");
@@ -207,7 +202,7 @@ public class RunTests
 
         TestGame.Click("goPauseBtn");
         TestGame.Click("goSureBtn");
-        RunUntil(() => Shown(PanelType.GameEndingScorePanel), 300);
+        RunUntil(() => ReturningPlayer.Shows(PanelType.GameEndingScorePanel), 300);
     }
 
     [Fact]
@@ -218,13 +213,13 @@ public class RunTests
         RunTo(70f);
         TestGame.Click("goPauseBtn");
         TestGame.Click("goSureBtn");
-        RunUntil(() => Shown(PanelType.GameEndingScorePanel), 300);
+        RunUntil(() => ReturningPlayer.Shows(PanelType.GameEndingScorePanel), 300);
 
         Assert.Equal(energy + GameData.Instance.EnergyCount, PlayerData.Instance.GetPropNum(PropType.Energy));
         Assert.Equal(Mathf.RoundToInt(GameData.Instance.ScoreCount), PlayerData.Instance.GetScoreHistoryRecord());
 
         TestGame.Click("GameEndCloseBtn");
         GameScene.RunFrames(60);
-        Assert.True(Shown(PanelType.MaininterfacePanel));
+        Assert.True(ReturningPlayer.Shows(PanelType.MaininterfacePanel));
     }
 }

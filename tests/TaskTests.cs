@@ -7,7 +7,7 @@ public class TaskTests
     /// <summary>Today's tasks are 1, 3 and 6 of TaskData (one per tier), the first needing 150.</summary>
     static string LaunchWithTodaysTasks(Action<PlayerData> setup = null)
     {
-        return MenuSave.Launch(false, p =>
+        return ReturningPlayer.Boot(p =>
         {
             p.SetCurrentTaskIds(new[] { 1, 3, 6 });
             p.SetCurrentTaskIdsIndex(0);
@@ -120,19 +120,19 @@ public class TaskTests
         TestGame.Click("goDailyTaskBtn");
         GameScene.RunFrames(20);
         Assert.Contains("superRewardText: 获取奖励", GameScene.Screen());
-        int before = MenuSave.PropTotal();
+        int before = ChestRewards.PropTotal();
 
         TestGame.Click("SuperRewardBtn");
         GameScene.RunFrames(150);
-        MenuSave.TapRewards(3);
+        ChestRewards.TapRewards(3);
         TestGame.Click("WinningCloseBtn");
         GameScene.RunFrames(30);
-        int after = MenuSave.PropTotal();
+        int after = ChestRewards.PropTotal();
         TestGame.Click("SuperRewardBtn");
         GameScene.RunFrames(30);
 
         Assert.True(after > before);
-        Assert.Equal(after, MenuSave.PropTotal());
+        Assert.Equal(after, ChestRewards.PropTotal());
         Assert.True(PlayerData.Instance.GetIsGetedSupperReward());
         Assert.False(TreasureWinningPanel.Instance.IsActiveInScene);
     }

@@ -5,30 +5,9 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Save states for the chest and task tests, set through the game's own PlayerData calls.</summary>
-public static class MenuSave
+/// <summary>The chest screens' reward cards and the save's prop total.</summary>
+public static class ChestRewards
 {
-    /// <summary>
-    /// Launches a save past the first session's guides (still a new player when asked: no ad
-    /// offers then), with the setup's changes, and returns its folder.
-    /// </summary>
-    public static string Launch(bool newPlayer, Action<PlayerData> setup = null)
-    {
-        string folder = TestGame.Boot();
-        PlayerData data = PlayerData.Instance;
-        data.SetUIGuideFirstStarGameState(true);
-        data.SetUIGuideBuildUpgradeState(true);
-        data.SetUIGuideEnterTreasureState(true);
-        data.SetUIGuideOpenTreasureState(true);
-        data.SetUIGuideNowOpenTreasureState(true);
-        data.SetUIGuideCharacterUpgradeState(true);
-        data.SetGuideEquipmentState(true);
-        data.SetIsNewPlayer(newPlayer);
-        setup?.Invoke(data);
-        data.SaveData();
-        return TestGame.Boot(folder);
-    }
-
     /// <summary>Taps each revealed reward card in turn, as the player does to see the next one.</summary>
     public static void TapRewards(int count)
     {
@@ -55,7 +34,7 @@ public class TreasureTests
     [Fact]
     public void AChestWonInARunCountsDownThreeHoursOnItsSlotAndOpensIntoTheSave()
     {
-        string folder = MenuSave.Launch(false);
+        string folder = ReturningPlayer.Boot();
         Assert.Equal(0, MainTresaure.Instance.AddTreasure(1));
         PlayerData.Instance.SaveData();
         TestGame.Boot(folder);
@@ -74,28 +53,28 @@ public class TreasureTests
 
         TestGame.Boot(folder);
         Assert.Equal(MainTreasureState.Get, Slot(0).state);
-        int before = MenuSave.PropTotal();
+        int before = ChestRewards.PropTotal();
         TestGame.Click("TreasureSlot1");
         TestGame.Click("GetTreasureBtn");
         GameScene.RunFrames(150);
-        MenuSave.TapRewards(3);
+        ChestRewards.TapRewards(3);
         int drawn = MainTreasureWinningPanel.Instance.goRewardResultItem.Take(3).Sum(go => int.Parse(go.GetComponent<MainRewardResultItem>().rewardCount.text.TrimStart('+')));
         TestGame.Click("goDoubleRewardBtn");
         GameScene.RunFrames(60);
         TestGame.Click("MainWinningCloseBtn");
         GameScene.RunFrames(30);
 
-        Assert.Equal(before + drawn, MenuSave.PropTotal());
+        Assert.Equal(before + drawn, ChestRewards.PropTotal());
         Assert.DoesNotContain("MainTreasureProbabilityPanel", GameScene.Screen());
         TestGame.Boot(folder);
-        Assert.Equal(before + drawn, MenuSave.PropTotal());
+        Assert.Equal(before + drawn, ChestRewards.PropTotal());
         Assert.Equal(MainTreasureState.Buy, Slot(0).state);
     }
 
     [Fact]
     public void ANewPlayerBuysAMainChestForEnergyAndOpensItAtOnceForKeysButNotWhenShort()
     {
-        MenuSave.Launch(true, p => { p.SetPropNum(PropType.Energy, 1000); p.SetPropNum(PropType.Key, 10); });
+        ReturningPlayer.Boot(p => { p.SetIsNewPlayer(true); p.SetPropNum(PropType.Energy, 1000); p.SetPropNum(PropType.Key, 10); });
 
         TestGame.Click("TreasureSlot1");
         TestGame.Click("buyBtn");
@@ -127,7 +106,7 @@ public class TreasureTests
     public void OnlyOneMainChestCountsDownForFreeTheSecondNeedsAnAdThatFailsAndAThirdWaits()
     {
         string later = DateTime.Now.AddMinutes(-5).ToString();
-        MenuSave.Launch(false, p => p.SetMainTreasureItemDatas(new List<MainTreasureItemData>
+        ReturningPlayer.Boot(p => p.SetMainTreasureItemDatas(new List<MainTreasureItemData>
         {
             new MainTreasureItemData { state = MainTreasureState.RemianingTimeBuy, index = 0, itemId = 1, openTimeStr = later },
             new MainTreasureItemData { state = MainTreasureState.Open, index = 1, itemId = 7 },
@@ -178,7 +157,7 @@ public class TreasureTests
     [Fact]
     public void OnTheChestScreenAChestBoughtForEnergyCountsDownInTheSecondSlotAndOpens()
     {
-        MenuSave.Launch(false, p => p.SetPropNum(PropType.Energy, 5000));
+        ReturningPlayer.Boot(p => p.SetPropNum(PropType.Energy, 5000));
         TestGame.Click("TreasureBtn");
         GameScene.RunFrames(30);
 
@@ -195,11 +174,11 @@ public class TreasureTests
 
         Assert.Equal(NormalTreasureState.Get, PlayerData.Instance.GetSecondNormalTreasureState());
         Assert.Equal(NormalTreasureState.Open, PlayerData.Instance.GetNormalTreasureState());
-        int before = MenuSave.PropTotal();
+        int before = ChestRewards.PropTotal();
         TestGame.Click("TreasureItem2/openBtn");
         GameScene.RunFrames(150);
-        MenuSave.TapRewards(3);
-        Assert.True(MenuSave.PropTotal() > before);
+        ChestRewards.TapRewards(3);
+        Assert.True(ChestRewards.PropTotal() > before);
         Assert.Equal(1, PlayerData.Instance.GetNormalTreasureCount());
         Assert.Equal(NormalTreasureState.Buy, PlayerData.Instance.GetSecondNormalTreasureState());
     }
@@ -207,7 +186,7 @@ public class TreasureTests
     [Fact]
     public void TheFreeChestReturnsEverySixHoursAndTheJewelChestCosts149Keys()
     {
-        MenuSave.Launch(false, p =>
+        ReturningPlayer.Boot(p =>
         {
             p.SetPreOpneFreeTreasureTime(DateTime.Now.AddHours(-6).ToString());
             p.SetPropNum(PropType.Key, 100);
@@ -215,11 +194,11 @@ public class TreasureTests
         TestGame.Click("TreasureBtn");
         GameScene.RunFrames(30);
 
-        int before = MenuSave.PropTotal();
+        int before = ChestRewards.PropTotal();
         TestGame.Click("goFreeTreasureBtn");
         GameScene.RunFrames(150);
-        MenuSave.TapRewards(3);
-        Assert.True(MenuSave.PropTotal() > before);
+        ChestRewards.TapRewards(3);
+        Assert.True(ChestRewards.PropTotal() > before);
         TestGame.Click("WinningCloseBtn");
         GameScene.RunFrames(30);
         Assert.Contains("Time: 05:59:", GameScene.Screen());
@@ -232,14 +211,14 @@ public class TreasureTests
         TestGame.Click("jewelTreasureCostOpenBtn");
         Assert.Equal(51, PlayerData.Instance.GetPropNum(PropType.Key));
         GameScene.RunFrames(150);
-        MenuSave.TapRewards(5);
+        ChestRewards.TapRewards(5);
         Assert.Equal(5, TreasureWinningPanel.Instance.goRewardResultItem.Count(go => go.activeSelf));
     }
 
     [Fact]
     public void OpeningANormalChestEarlyCosts36KeysAndWithFewerOnlyOffersKeys()
     {
-        MenuSave.Launch(false, p => { p.SetPropNum(PropType.Energy, 2000); p.SetPropNum(PropType.Key, 10); });
+        ReturningPlayer.Boot(p => { p.SetPropNum(PropType.Energy, 2000); p.SetPropNum(PropType.Key, 10); });
         TestGame.Click("TreasureBtn");
         GameScene.RunFrames(30);
         TestGame.Click("TreasureItem1/openBtn");
@@ -263,7 +242,7 @@ public class TreasureTests
     [Fact]
     public void EachChestTypesOddsButtonShowsThatChestsOdds()
     {
-        MenuSave.Launch(false);
+        ReturningPlayer.Boot();
         TestGame.Click("TreasureBtn");
         GameScene.RunFrames(30);
         string[] buttons = { "goNormalTreasureBtn", "FreeProbabilityBtn", "goJewelTreasureBtn", "TreasureItem1/probabilityBtn" };
