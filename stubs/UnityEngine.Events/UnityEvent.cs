@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Events (Unity engine, not rebuilt): events with the inspector's
-// persistent calls (read from prefab files, copied by Instantiate) and listeners added by code.
+// persistent calls (read from prefab files, copied by Instantiate).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -7,10 +7,6 @@ using System.Reflection;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
-    public delegate void UnityAction<T0>(T0 arg0);
-
     [Serializable]
     public class PersistentCall
     {
@@ -74,60 +70,18 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
-        [NonSerialized] readonly List<UnityAction> calls = new List<UnityAction>();
-
-        public void AddListener(UnityAction call)
-        {
-            calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            calls.Clear();
-        }
-
         public void Invoke()
         {
             InvokePersistent(null, false);
-            foreach (UnityAction call in calls.ToArray())
-            {
-                call();
-            }
         }
     }
 
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        [NonSerialized] readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call)
-        {
-            calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            calls.Clear();
-        }
-
         public void Invoke(T0 arg0)
         {
             InvokePersistent(arg0, true);
-            foreach (UnityAction<T0> call in calls.ToArray())
-            {
-                call(arg0);
-            }
         }
     }
 }

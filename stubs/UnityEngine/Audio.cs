@@ -9,8 +9,6 @@ namespace UnityEngine
         float m_Volume = 1f;
         [SerializeField]
         bool m_Loop;
-        [SerializeField]
-        bool m_Mute;
 
         bool playing;
         bool paused;
@@ -31,12 +29,6 @@ namespace UnityEngine
         {
             get { return m_Loop; }
             set { m_Loop = value; }
-        }
-
-        public bool mute
-        {
-            get { return m_Mute; }
-            set { m_Mute = value; }
         }
 
         /// <summary>True from Play until Stop, except while paused: no clip ever ends here.</summary>

@@ -39,32 +39,7 @@ namespace UnityEngine
             get { return m_Center + m_Extents; }
         }
 
-        public bool Intersects(Bounds bounds)
-        {
-            Vector3 aMin = min, aMax = max, bMin = bounds.min, bMax = bounds.max;
-            return aMin.x <= bMax.x && aMax.x >= bMin.x
-                && aMin.y <= bMax.y && aMax.y >= bMin.y
-                && aMin.z <= bMax.z && aMax.z >= bMin.z;
-        }
-
         // Distance along the ray to the box, 0 when the origin is inside; false when the ray misses.
-        public bool IntersectRay(Ray ray, out float distance)
-        {
-            Vector3 o = ray.origin, d = ray.direction, lo = min, hi = max;
-            float near = float.NegativeInfinity;
-            float far = float.PositiveInfinity;
-            distance = 0f;
-            if (!Slab(o.x, d.x, lo.x, hi.x, ref near, ref far)
-                || !Slab(o.y, d.y, lo.y, hi.y, ref near, ref far)
-                || !Slab(o.z, d.z, lo.z, hi.z, ref near, ref far)
-                || far < 0f)
-            {
-                return false;
-            }
-            distance = Math.Max(near, 0f);
-            return true;
-        }
-
         static bool Slab(float origin, float dir, float lo, float hi, ref float near, ref float far)
         {
             if (dir == 0f)

@@ -42,18 +42,6 @@ namespace UnityEngine
             set { m_FarClipPlane = value; }
         }
 
-        public bool orthographic
-        {
-            get { return m_Orthographic; }
-            set { m_Orthographic = value; }
-        }
-
-        public float orthographicSize
-        {
-            get { return m_OrthographicSize; }
-            set { m_OrthographicSize = value; }
-        }
-
         /// <summary>
         /// A screen point in pixels to world space; position.z is the distance in front of the camera.
         /// The camera fills the whole screen.

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        public static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation, bool asAsset = false)
+        public static Object Clone(Object original, Transform parent, bool asAsset)
         {
             GameObject sourceRoot = original is GameObject g ? g : original is Component c ? c.gameObject : null;
             if (sourceRoot == null)
@@ -30,16 +30,6 @@ namespace UnityEngine
             if (parent != null)
             {
                 t.SetParent(parent, false);
-            }
-            if (position.HasValue)
-            {
-                t.position = position.Value;
-                t.rotation = rotation.Value;
-            }
-            else if (worldSpace && parent != null)
-            {
-                t.position = sourceRoot.transform.localPosition;
-                t.rotation = sourceRoot.transform.localRotation;
             }
             if (!asAsset && (parent == null || parent.gameObject.InScene))
             {

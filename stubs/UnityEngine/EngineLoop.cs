@@ -10,15 +10,9 @@ namespace UnityEngine
 {
     public static class EngineLoop
     {
-        sealed class PendingDestroy
-        {
-            public Object target;
-            public float time;
-        }
-
         static readonly List<GameObject> liveObjects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        static readonly List<PendingDestroy> destroyQueue = new List<PendingDestroy>();
+        static readonly List<Object> destroyQueue = new List<Object>();
         static readonly ConcurrentQueue<Action> posted = new ConcurrentQueue<Action>();
         static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
         static bool compactNeeded;
@@ -141,14 +135,11 @@ namespace UnityEngine
                     c.Step();
                 }
             }
-            foreach (PendingDestroy p in destroyQueue.ToArray())
+            foreach (Object target in destroyQueue.ToArray())
             {
-                if (p.time <= Time.time)
-                {
-                    destroyQueue.Remove(p);
-                    DestroyNow(p.target);
-                }
+                DestroyNow(target);
             }
+            destroyQueue.Clear();
             if (compactNeeded)
             {
                 compactNeeded = false;
@@ -418,9 +409,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void ScheduleDestroy(Object target, float delay)
+        internal static void ScheduleDestroy(Object target)
         {
-            destroyQueue.Add(new PendingDestroy { target = target, time = Time.time + delay });
+            destroyQueue.Add(target);
         }
 
         internal static void DestroyNow(Object target)

@@ -32,11 +32,6 @@ namespace UnityEngine
             queuedPointer.Enqueue(new PointerState { pressed = pressed, position = position });
         }
 
-        public static bool HasQueuedInput
-        {
-            get { return queuedKeys.Count > 0 || queuedPointer.Count > 0; }
-        }
-
         internal static void Reset()
         {
             queuedKeys.Clear();

@@ -53,11 +53,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            StopWhere(c => c.root == routine);
-        }
-
         public void StopCoroutine(string methodName)
         {
             StopWhere(c => c.methodName == methodName);
@@ -103,11 +98,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             invokes.RemoveAll(i => i.methodName == methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return invokes.Count > 0;
         }
 
         public bool IsInvoking(string methodName)

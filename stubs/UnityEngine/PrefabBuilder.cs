@@ -91,7 +91,7 @@ namespace UnityEngine
             GameObject go;
             if (e.TryGetProperty("prefab", out JsonElement prefab))
             {
-                go = (GameObject)Cloner.Clone(Resources.Load<GameObject>(prefab.GetString()), parent, false, null, null, true);
+                go = (GameObject)Cloner.Clone(Resources.Load<GameObject>(prefab.GetString()), parent, true);
                 go.name = name ?? System.IO.Path.GetFileName(prefab.GetString());
                 List<Component> copied = new List<Component>();
                 Collect(go.transform, copied);
