@@ -99,8 +99,10 @@ public class MainTreasureProbabilityPanel : PanelBase
         // The animations replay on each refresh only while the panel is on top: a replay during
         // its hide would stop the hide.
         if (UIManager.Instance.CurrentPanelType == PanelType.MainTreasureProbabilityPanel)
-        for (int i = 0; i < dotweenList.Length; i++)
-            dotweenList[i].refreshEffect = true;
+        {
+            for (int i = 0; i < dotweenList.Length; i++)
+                dotweenList[i].refreshEffect = true;
+        }
 
 
         //initilaize data

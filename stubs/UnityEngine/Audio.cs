@@ -67,20 +67,6 @@ namespace UnityEngine
         {
             paused = false;
         }
-
-        /// <summary>A one-shot leaves the source's own clip and state alone; it ends at once, as nothing sounds.</summary>
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            if (clip == null)
-            {
-                Debug.LogWarning("PlayOneShot was called with a null AudioClip.");
-            }
-        }
     }
 
     public class AudioClip : Object

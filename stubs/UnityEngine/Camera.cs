@@ -14,22 +14,6 @@ namespace UnityEngine
         [SerializeField]
         float m_OrthographicSize = 5f;
 
-        /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
-        public static Camera main
-        {
-            get
-            {
-                foreach (Camera c in FindObjectsOfType<Camera>())
-                {
-                    if (c.enabled && c.CompareTag("MainCamera"))
-                    {
-                        return c;
-                    }
-                }
-                return null;
-            }
-        }
-
         public float fieldOfView
         {
             get { return m_FieldOfView; }
