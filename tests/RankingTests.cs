@@ -87,17 +87,12 @@ public class RankingTests : IDisposable
         return row.gameObject.activeSelf ? row.GetComponent<RankingItem>() : null;
     }
 
-    static bool Shown(PanelType type)
-    {
-        return UIManager.Instance.m_PanelDict[type].IsActiveInScene;
-    }
-
     [Fact]
     public void EmptyTooLongOddAndBannedNicknamesShowTheirHintAndAGoodOneCreatesThePlayerAndIsSaved()
     {
         string folder = BootReturningPlayer(null);
         OpenRanking();
-        Assert.True(Shown(PanelType.NickNameSettingPanel));
+        Assert.True(ReturningPlayer.Shows(PanelType.NickNameSettingPanel));
         NickNameSettingPanel panel = (NickNameSettingPanel)UIManager.Instance.m_PanelDict[PanelType.NickNameSettingPanel];
 
         foreach (var (name, hint) in new[] { ("  ", "昵称不能为空！"), ("abcdefgh", "亲，昵称太长了！"), ("a-b", "昵称包含非法字符！"), ("badword", "昵称包含敏感词！") })
@@ -105,14 +100,14 @@ public class RankingTests : IDisposable
             Assert.True(GameScene.Type("NickNameInput", name));
             TestGame.Click("NickNameSureBtn");
             Assert.Equal(hint, panel.errorTip.text);
-            Assert.True(Shown(PanelType.NickNameSettingPanel));
+            Assert.True(ReturningPlayer.Shows(PanelType.NickNameSettingPanel));
             Assert.False(WaitForPanel.Instance.gameObject.activeSelf);
         }
         Assert.True(GameScene.Type("NickNameInput", "跑者Leo"));
         TestGame.Click("NickNameSureBtn");
         RunUntilAnswered();
 
-        Assert.False(Shown(PanelType.NickNameSettingPanel));
+        Assert.False(ReturningPlayer.Shows(PanelType.NickNameSettingPanel));
         var board = (Dictionary<string, object>)MiniJSON.Json.Deserialize(SeasonJsonData.Instance.GetJsonData());
         var own = (Dictionary<string, object>)board["0"];
         Assert.Equal("跑者Leo", own["nickname"]);
@@ -136,7 +131,7 @@ public class RankingTests : IDisposable
 
         OpenRanking();
 
-        Assert.False(Shown(PanelType.NickNameSettingPanel));
+        Assert.False(ReturningPlayer.Shows(PanelType.NickNameSettingPanel));
         string[] rows = Enumerable.Range(0, 5).Select(i => SeasonRow(i)).Where(r => r != null)
             .Select(r => r.rankText.text + " " + r.nameText.text + " " + r.scoreText.text + " " + r.crystalText.text + (r.playerImage.activeSelf ? " me" : "")).ToArray();
         Assert.Equal(new[] { "1 Max 15000 500", "2 跑者Leo 5200 300 me", "3 阿飞 3200 200", "4 小鹿 900 150" }, rows);
@@ -232,12 +227,12 @@ public class RankingTests : IDisposable
         OpenRanking();
 
         TestGame.Click("RuleBtn");
-        Assert.True(Shown(PanelType.RankingRulePanel));
+        Assert.True(ReturningPlayer.Shows(PanelType.RankingRulePanel));
         Assert.True(RankingRulePanel.Instance.seasonGO.activeSelf);
         Assert.False(RankingRulePanel.Instance.danGO.activeSelf);
         TestGame.Click("RuleSureBtn");
         GameScene.RunFrames(30);
-        Assert.False(Shown(PanelType.RankingRulePanel));
+        Assert.False(ReturningPlayer.Shows(PanelType.RankingRulePanel));
         Assert.True(PlayerData.Instance.GetUIGuideRankingRuleState());
         TestGame.Click("HighScoreBtn");
         TestGame.Click("RuleBtn");
@@ -250,7 +245,7 @@ public class RankingTests : IDisposable
         Assert.Equal("X20", RankingRewardPanel.Instance.keyText.text);
         TestGame.Click("RankRewardBtn");
         GameScene.RunFrames(30);
-        Assert.False(Shown(PanelType.RankingRewardPanel));
+        Assert.False(ReturningPlayer.Shows(PanelType.RankingRewardPanel));
         Assert.Equal(0, UnityEngine.Debug.errorCount);
     }
 

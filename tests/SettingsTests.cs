@@ -9,11 +9,6 @@ public class SettingsTests
         return GameObject.Find(toggle).GetComponent<Toggle>().isOn;
     }
 
-    static string TextOf(string path)
-    {
-        return GameObject.Find(path).GetComponent<Text>().text;
-    }
-
     static string HiddenTitle(PanelType panel)
     {
         return UIManager.Instance.m_PanelDict[panel].transform.Find("Title").GetComponent<Text>().text;
@@ -72,13 +67,13 @@ public class SettingsTests
         GameScene.RunFrames(30);
 
         TestGame.Click("EnglishBtn");
-        Assert.Equal("Settings", TextOf("SettingPanel/Title"));
-        Assert.Equal("Redeem", TextOf("ExchangeBtn/Label"));
+        Assert.Equal("Settings", ReturningPlayer.TextOf("SettingPanel/Title"));
+        Assert.Equal("Redeem", ReturningPlayer.TextOf("ExchangeBtn/Label"));
         Assert.Equal("Mail", HiddenTitle(PanelType.MailBoxPanel));
         Assert.Equal(LanguageType.English, PlayerData.Instance.GetLanguageType());
 
         TestGame.Click("ChineseBtn");
-        Assert.Equal("设置", TextOf("SettingPanel/Title"));
+        Assert.Equal("设置", ReturningPlayer.TextOf("SettingPanel/Title"));
         Assert.Equal("邮件", HiddenTitle(PanelType.MailBoxPanel));
         Assert.Equal(0, UnityEngine.Debug.errorCount);
     }
@@ -92,7 +87,7 @@ public class SettingsTests
 
         Assert.True(GameScene.Type("ExchangeInput", "abc#12"));
         TestGame.Click("ExchangeBtn");
-        Assert.Equal("兑换码无效或已被使用", TextOf("ExchangeItem/HintText"));
+        Assert.Equal("兑换码无效或已被使用", ReturningPlayer.TextOf("ExchangeItem/HintText"));
         GameScene.RunFrames(60);
         Assert.Null(GameObject.Find("ExchangeItem/HintText"));
 

@@ -222,7 +222,7 @@ namespace UnityEngine
         static void Fill(Component c, int depth, List<Type> chain, HashSet<string> explicitFields)
         {
             Type ct = c.GetType();
-            if (ct.Namespace != null && (ct.Namespace.StartsWith("UnityEngine") || ct.Assembly != typeof(PrefabBuilder).Assembly))
+            if (ct.Namespace != null && ct.Namespace.StartsWith("UnityEngine"))
             {
                 return;
             }
