@@ -239,8 +239,13 @@ public class BuildingUpgradItem : MonoBehaviour
         }
         else
         {
+            SetDelegate(false);
+            propIndex = BuildingUnitData.Instance.GetCostType(buildUnitId + 1);
+            costTypeImage.sprite = SpriteManager.Instance.GetSpriteByName(PropTypeData.Instance.GetPropIconName(propIndex));
             upgradePropCost = BuildingUnitData.Instance.GetCostCount(buildUnitId + 1);
             upgradePropCostText.text = NumberDeal.Instance.GetNumberFormat(upgradePropCost);
+            CurrentPropCountChange(PlayerData.Instance.GetPropNum(PropTypeData.Instance.GetPropType(propIndex)));
+            SetDelegate(true);
         }
         PlayerData.Instance.AddScoreMultiple(1);
         PlayerData.Instance.SetBuildingUnitItemState(buildUnitId);

@@ -34,15 +34,23 @@ public class BuildingTests
     }
 
     [Fact]
-    public void OnlyWhenEveryUnitIsAtTheTopTheNextGroupItsHeroAndSceneUnlock()
+    public void EachLevelIsPaidInItsOwnCurrencyAndOnlyWhenEveryUnitIsAtTheTopTheNextGroupItsHeroAndSceneUnlock()
     {
         ReturningPlayer.Boot(p =>
         {
-            p.AddPropNum(PropType.Crystal, 20);
-            p.SetBuildingUnitItemState(1, new[] { 104, 114, 125 });
+            p.AddPropNum(PropType.Energy, 410);
+            p.SetBuildingUnitItemState(1, new[] { 103, 114, 125 });
         });
 
         ReturningPlayer.Tap("BuildingBtn");
+        ReturningPlayer.Tap("UpgradeBtn");
+        GameScene.RunFrames(150);
+        ReturningPlayer.Tap("BuildingBtn");
+        ReturningPlayer.Tap("UpgradeBtn");
+        Assert.Equal("水晶不足", ReturningPlayer.TextOf("PropNotEnoughPanel/Title"));
+        Assert.Equal(10, PlayerData.Instance.GetPropNum(PropType.Energy));
+        ReturningPlayer.Tap("PropNotEnoughCloseBtn");
+        PlayerData.Instance.AddPropNum(PropType.Crystal, 20);
         ReturningPlayer.Tap("UpgradeBtn");
         GameScene.RunFrames(150);
         Assert.Equal(0, PlayerData.Instance.GetBuildUnitUnlockState(1));
@@ -51,6 +59,7 @@ public class BuildingTests
         GameScene.RunFrames(150);
 
         Assert.Equal(0, PlayerData.Instance.GetPropNum(PropType.Crystal));
+        Assert.Equal(10, PlayerData.Instance.GetPropNum(PropType.Energy));
         Assert.Equal(new[] { 105, 115, 125 }, PlayerData.Instance.GetBuildingUnitItemState(1));
         Assert.Equal(1, PlayerData.Instance.GetBuildUnitUnlockState(1));
         Assert.Equal(201, PlayerData.Instance.GetCharacterState()[1]);
