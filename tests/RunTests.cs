@@ -55,7 +55,7 @@ public class RunTests
     }
 
     [Fact]
-    public void AFirstRunStopsAtEachGuideStepUntilThePlayerSwipesAsShown()
+    public void AFirstRunStopsAtEachGuideStepUntilThePlayerSwipesAsShownAndTheGuidedStepsAfterItArePaid()
     {
         TestGame.Boot();
         TestGame.Click("StartGameObj");
@@ -70,6 +70,39 @@ public class RunTests
         GameScene.Swipe("up");
         RunUntil(() => Runner.position.y > 1.5f, 30);
         Assert.False(ReturningPlayer.IsShown("UIGuide/GameUpOperationObj"));
+
+        foreach (string step in new[] { "Down", "Left", "Right" })
+        {
+            RunUntil(() => ReturningPlayer.IsShown("UIGuide/Game" + step + "OperationObj"), 600);
+            GameScene.Swipe(step.ToLower());
+        }
+        RunUntil(() => ReturningPlayer.IsShown("UIGuide/GoObj"), 600);
+        GameScene.Swipe("right");
+        RunUntil(() => ReturningPlayer.IsShown("UIGuide/EnterBuildObj"), 900);
+        ReturningPlayer.Tap("EnterBuildObj");
+        ReturningPlayer.Tap("BuildUpgradeObj");
+        Assert.True(PlayerData.Instance.GetPropNum(PropType.Energy) >= 0);
+        Assert.Equal(new[] { 100, 111, 120 }, PlayerData.Instance.GetBuildingUnitItemState(1));
+
+        RunUntil(() => ReturningPlayer.IsShown("startGameBtnGO"), 600);
+        MainTresaure.Instance.AddTreasure(1);
+        TestGame.Click("startGameBtnGO");
+        RunUntil(() => PlayerController.Instance.playerInputController.isCanTouch, 200);
+        GameScene.Swipe("right");
+        RunUntil(() => ReturningPlayer.IsShown("UIGuide/EnterTreasureObj"), 900);
+        foreach (string step in new[] { "EnterTreasureObj", "OpenTreasureObj", "QuickOpenTreasureObj", "GetTreasureObj" })
+        {
+            ReturningPlayer.Tap(step);
+        }
+        GameScene.RunFrames(150);
+        ChestRewards.TapRewards(3);
+        RunUntil(() => ReturningPlayer.IsShown("UIGuide/CharacterDetailObj"), 300);
+        ReturningPlayer.Tap("CharacterDetailObj");
+        ReturningPlayer.Tap("PropUpgradeObj");
+
+        Assert.Equal(1, PlayerData.Instance.GetCharacterPopLevel(PlayerData.Instance.GetSelectedModel())[0]);
+        Assert.Equal(": 9s", ReturningPlayer.TextOf("PropLevelItem1/PropTime"));
+        Assert.False(ReturningPlayer.Shows(PanelType.PropNotEnoughPanel));
     }
 
     [Fact]
