@@ -50,7 +50,10 @@ public class GiftBoxProp : PropBase
 
         PlayerController.Instance.playerPropController.PropEffect();
 
-        GameUIPanel.Instance.GetTreasure(index, count);
+        if (count >= 0)
+        {
+            GameUIPanel.Instance.GetTreasure(index, count);
+        }
 
         //增加补给专属宝箱获取数量
         SingletonBase<GameData>.Instance.TaskCollectTreasure++;

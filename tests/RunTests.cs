@@ -137,7 +137,7 @@ public class RunTests
     }
 
     [Fact]
-    public void CoinsAddEnergyAndAMagnetStartsItsCountdown()
+    public void CoinsAddEnergyAndAMagnetStartsItsCountdownAndPullsInTheCoinsAhead()
     {
         StartRun();
 
@@ -147,6 +147,25 @@ public class RunTests
         Assert.Equal("3", ReturningPlayer.TextOf("GameUIPanel/Top/Energy"));
         Assert.True(GameData.Instance.IsMagnet);
         Assert.True(ReturningPlayer.IsShown("GameUIPanel/PropCountDown/MagnetCountDown"));
+        int pulled = GameData.Instance.TaskCollectCoinByMagnet;
+        RunTo(125f);
+        Assert.Equal(pulled + 3, GameData.Instance.TaskCollectCoinByMagnet);
+    }
+
+    [Fact]
+    public void AChestPickedUpWithEverySlotFullIsPassedWithoutAnError()
+    {
+        StartRun(p => p.SetMainTreasureItemDatas(Enumerable.Range(0, 4).Select(i => new MainTreasureItemData { state = MainTreasureState.Open, index = i, itemId = 1 }).ToList()));
+        int collected = GameData.Instance.TaskCollectTreasure;
+        Transform chest = PathologicalGames.PoolManager.Pools["ItemPool"].Spawn("GiftBoxProp");
+        chest.position = Runner.position + new Vector3(0, 0, 10);
+        chest.GetComponent<GiftBoxProp>().InitData(31);
+
+        RunTo(Runner.position.z + 15f);
+
+        Assert.Equal(collected + 1, GameData.Instance.TaskCollectTreasure);
+        Assert.Equal(4, MainTresaure.Instance.GetTreasureCount());
+        Assert.Equal(0, Debug.errorCount);
     }
 
     [Fact]
