@@ -723,7 +723,8 @@ public class RankingPanel : PanelBase
     {
         AudioManager.Instance.PlaySound(SoundName.CloseBtClick);
         UIManager.Instance.HidePanel(PanelType.RankingPanel);
-        // The main screen is brought back only when the panel was not opened from it.
+        // HidePanel has just set PrePanelType to RankingPanel while panels remain beneath it, so
+        // the check passes and the main screen comes back.
         if (UIManager.Instance.PrePanelType != PanelType.MaininterfacePanel)
         {
             UIManager.Instance.ShowPanel(PanelType.MaininterfacePanel);

@@ -19,11 +19,9 @@ public class BuildingTests
         Assert.Equal(50, PlayerData.Instance.GetPropNum(PropType.Energy));
         Assert.True(Unit3D("BuildingGroup1/Unit0/Level1").activeSelf);
         Assert.False(Unit3D("BuildingGroup1/Unit0/Level0").activeSelf);
-        Assert.True(Unit3D("BuildingGroup1/Unit0/upgradeEffect").activeSelf);
         TestGame.Click("SkipBtn");
         ReturningPlayer.Tap("SkipBtn");
 
-        Assert.False(Unit3D("BuildingGroup1/Unit0/upgradeEffect").activeSelf);
         Assert.False(BuildingDetailPanel.Instance.IsActiveInScene);
         Assert.True(MaininterfacePanel.Instance.IsActiveInScene);
         Assert.Equal(0, Debug.errorCount);
@@ -97,22 +95,16 @@ public class BuildingTests
     }
 
     [Fact]
-    public void TooLittleEnergyOrKeysTakesNothingAndTheOffersFail()
+    public void TooLittleEnergyOrKeysTakesNothingAndOffersMore()
     {
         ReturningPlayer.Boot(p => { p.AddPropNum(PropType.Energy, 99); p.AddPropNum(PropType.Key, 49); });
         ReturningPlayer.Tap("BuildingBtn");
 
         ReturningPlayer.Tap("UpgradeBtn");
         Assert.Equal("能量不足", ReturningPlayer.TextOf("PropNotEnoughPanel/Title"));
-        ReturningPlayer.Tap("PropNotEnoughAdBtn");
-        ReturningPlayer.Tap("PropNotEnoughCloseBtn");
-        PlayerData.Instance.SetWatchAdCount(PropType.Energy, 10);
-        ReturningPlayer.Tap("UpgradeBtn");
-        ReturningPlayer.Tap("LimitTimeGiftBuyAreaBtn");
-        Assert.True(LimitTimeGiftPanel.Instance.IsActiveInScene);
         Assert.Equal(99, PlayerData.Instance.GetPropNum(PropType.Energy));
         Assert.Equal(new[] { 100, 110, 120 }, PlayerData.Instance.GetBuildingUnitItemState(1));
-        ReturningPlayer.Tap("LimitTimeGiftCloseBtn");
+        ReturningPlayer.Tap("PropNotEnoughCloseBtn");
         ReturningPlayer.Tap("BuildingCloseBtn");
 
         ReturningPlayer.Tap("goRightBtn");

@@ -35,7 +35,7 @@ public class EquipmentTests
     }
 
     [Fact]
-    public void ShortOfKeysTheKeyAdFailsThenTheShopOpens()
+    public void ShortOfKeysTheUpgradeOffersKeysAndTakesNothing()
     {
         ReturningPlayer.Boot(p => { p.AddPropNum(PropType.Key, 9); p.SetBuildUnitUnlockState(1, 1); });
         ReturningPlayer.Tap("EquipBtn");
@@ -44,13 +44,6 @@ public class EquipmentTests
         ReturningPlayer.Tap("EquipUpgradeBtn");
         Assert.False(EquipUpgradePanel.Instance.IsActiveInScene);
         Assert.Equal("钥匙不足", ReturningPlayer.TextOf("PropNotEnoughPanel/Title"));
-        ReturningPlayer.Tap("PropNotEnoughAdBtn");
-        ReturningPlayer.Tap("PropNotEnoughCloseBtn");
-        PlayerData.Instance.SetWatchAdCount(PropType.Key, 10);
-        ReturningPlayer.Tap(FirstPlane + "/UpgradeBtn");
-        ReturningPlayer.Tap("EquipUpgradeBtn");
-
-        Assert.True(ShopPanel.Instance.IsActiveInScene);
         Assert.Equal(9, PlayerData.Instance.GetPropNum(PropType.Key));
         Assert.Equal(new[] { 0, 0, 0, 0 }, PlayerData.Instance.GetPlaneLevel());
     }

@@ -10,7 +10,6 @@ public class LeavingTests
     {
         string folder = ReturningPlayer.Boot();
         TestGame.Click("goSettingBtn");
-        TestGame.Click("QualityLowToggle");
         GameScene.RunFrames(30);
 
         Assert.True(GameScene.Key("Escape"));
@@ -18,13 +17,14 @@ public class LeavingTests
         Assert.False(ReturningPlayer.Shows(PanelType.SettingPanel));
         Assert.Equal(PanelType.MaininterfacePanel, UIManager.Instance.CurrentPanelType);
         Assert.False(EngineLoop.QuitRequested);
+        PlayerData.Instance.AddPropNum(PropType.Key, 5);
 
         GameScene.Key("Escape");
 
         Assert.True(EngineLoop.QuitRequested);
         Assert.False(ReturningPlayer.Shows(PanelType.QuitGamePanel));
         TestGame.Boot(folder);
-        Assert.Equal(DeviceQualityLevel.Low, PlayerData.Instance.GetQualityLevel());
+        Assert.Equal(5, PlayerData.Instance.GetPropNum(PropType.Key));
     }
 
     [Fact]

@@ -237,9 +237,10 @@ public class RunTests
     }
 
     [Fact]
-    public void PauseStopsTheRunCancelResumesAndConfirmQuitsToTheScoreScreen()
+    public void PauseStopsTheRunCancelResumesAndConfirmQuitsToTheScoreScreenAndTheSaveKeepsWhatTheRunEarned()
     {
         StartRun();
+        int energy = PlayerData.Instance.GetPropNum(PropType.Energy);
         RunTo(70f);
 
         TestGame.Click("goPauseBtn");
@@ -252,17 +253,6 @@ public class RunTests
         GameScene.RunFrames(30);
         Assert.True(Runner.position.z > z);
 
-        TestGame.Click("goPauseBtn");
-        TestGame.Click("goSureBtn");
-        RunUntil(() => ReturningPlayer.Shows(PanelType.GameEndingScorePanel), 300);
-    }
-
-    [Fact]
-    public void TheSaveKeepsWhatTheRunEarnedAndTheMenuComesBack()
-    {
-        StartRun();
-        int energy = PlayerData.Instance.GetPropNum(PropType.Energy);
-        RunTo(70f);
         TestGame.Click("goPauseBtn");
         TestGame.Click("goSureBtn");
         RunUntil(() => ReturningPlayer.Shows(PanelType.GameEndingScorePanel), 300);

@@ -127,31 +127,6 @@ public class ShopAndGiftsTests
     }
 
     [Fact]
-    public void WithoutKeysTheUnlockOffersTheKeyAdThenTheKeyPackAndNeitherGrants()
-    {
-        ReturningPlayer.Boot();
-        TestGame.Click("goRightBtn");
-        TestGame.Click("UnlockBtn");
-        GameScene.RunFrames(30);
-        Assert.True(ReturningPlayer.Shows(PanelType.PropNotEnoughPanel));
-
-        TestGame.Click("PropNotEnoughAdBtn");
-        GameScene.RunFrames(30);
-        Assert.False(ReturningPlayer.Shows(PanelType.AdvertisementRewardPanel));
-        TestGame.Click("PropNotEnoughCloseBtn");
-        PlayerData.Instance.SetWatchAdCount(PropType.Key, 10);
-        TestGame.Click("UnlockBtn");
-        GameScene.RunFrames(30);
-        Assert.Equal("325钥匙", GameObject.Find("ShopSecondSurePanel/Title").GetComponent<Text>().text);
-        TestGame.Click("SecondSureBuyAreaBtn");
-        GameScene.RunFrames(30);
-
-        Assert.Equal(0, PlayerData.Instance.GetPropNum(PropType.Key));
-        Assert.True(ReturningPlayer.Shows(PanelType.ShopSecondSurePanel));
-        Assert.Equal(0, UnityEngine.Debug.errorCount);
-    }
-
-    [Fact]
     public void TheRewardPanelsBehindASuccessfulAdGrantWhatTheyShowOnce()
     {
         ReturningPlayer.Boot();

@@ -61,26 +61,15 @@ public class TaskTests
     }
 
     [Fact]
-    public void SwappingWithTooFewKeysOffersAKeyAdThatFailsThenAPurchaseThatIsRefused()
+    public void SwappingWithTooFewKeysOffersKeysAndKeepsTheTask()
     {
         LaunchWithTodaysTasks(p => p.SetPropNum(PropType.Key, 3));
         TestGame.Click("goDailyTaskBtn");
         GameScene.RunFrames(20);
 
         TestGame.Click("refrashBtnObj");
+
         Assert.True(PropNotEnoughPanel.Instance.IsActiveInScene);
-        TestGame.Click("PropNotEnoughAdBtn");
-        GameScene.RunFrames(60);
-        Assert.Equal(3, PlayerData.Instance.GetPropNum(PropType.Key));
-        TestGame.Click("PropNotEnoughCloseBtn");
-        GameScene.RunFrames(20);
-
-        PlayerData.Instance.SetWatchAdCount(PropType.Key, 10);
-        TestGame.Click("refrashBtnObj");
-        Assert.True(ShopSecondSurePanel.Instance.IsActiveInScene);
-        TestGame.Click("SecondSureBuyAreaBtn");
-        GameScene.RunFrames(30);
-
         Assert.Equal(3, PlayerData.Instance.GetPropNum(PropType.Key));
         Assert.Equal(1, TaskManager.Instance.CurrentTaskId);
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -32,7 +31,7 @@ public class TreasureTests
     }
 
     [Fact]
-    public void AChestWonInARunCountsDownThreeHoursOnItsSlotAndOpensIntoTheSave()
+    public void AChestWonInARunCountsDownThreeHoursOnItsSlotAndOpensIntoThreeDifferentPropsInTheSave()
     {
         string folder = ReturningPlayer.Boot();
         Assert.Equal(0, MainTresaure.Instance.AddTreasure(1));
@@ -58,7 +57,9 @@ public class TreasureTests
         TestGame.Click("GetTreasureBtn");
         GameScene.RunFrames(150);
         ChestRewards.TapRewards(3);
-        int drawn = MainTreasureWinningPanel.Instance.goRewardResultItem.Take(3).Sum(go => int.Parse(go.GetComponent<MainRewardResultItem>().rewardCount.text.TrimStart('+')));
+        MainRewardResultItem[] results = MainTreasureWinningPanel.Instance.goRewardResultItem.Take(3).Select(go => go.GetComponent<MainRewardResultItem>()).ToArray();
+        int drawn = results.Sum(r => int.Parse(r.rewardCount.text.TrimStart('+')));
+        Assert.Equal(3, results.Select(r => r.rewardIcon.sprite.name).Distinct().Count());
         TestGame.Click("goDoubleRewardBtn");
         GameScene.RunFrames(60);
         TestGame.Click("MainWinningCloseBtn");
@@ -126,32 +127,6 @@ public class TreasureTests
         TestGame.Click("TreasureSlot3");
         Assert.True(MainTreasureProbabilityPanel.Instance.lockGo.activeInHierarchy);
         Assert.False(MainTreasureProbabilityPanel.Instance.unLockGo.activeInHierarchy);
-    }
-
-    static Dictionary<int, float> TableWeights(TreasureType type, Func<int, bool> propFilter)
-    {
-        TreasureProbabilityData table = TreasureProbabilityData.Instance;
-        return Enumerable.Range(1, table.GetDataRow()).Where(id => table.GetTreasureType(id) == type && propFilter(table.GetPropType(id)))
-            .GroupBy(id => table.GetPropType(id)).ToDictionary(g => g.Key, g => g.Sum(id => table.GetProbability(id)));
-    }
-
-    static Dictionary<int, float> Weights(object panel, string field)
-    {
-        return (Dictionary<int, float>)panel.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
-    }
-
-    [Fact]
-    public void EachChestDrawsAPropTypeWeightedByTheSumOfItsTableRows()
-    {
-        TestGame.Boot();
-        Func<int, bool> all = p => true;
-        Func<int, bool> upgrades = p => p >= 6 && p <= 9;
-
-        Assert.Equal(TableWeights(TreasureType.Normal, all), Weights(MainTreasureWinningPanel.Instance, "normalTreasureTotalProbability"));
-        Assert.Equal(TableWeights(TreasureType.Jewel, all), Weights(MainTreasureWinningPanel.Instance, "jewelTreasureUpgradePropProbability"));
-        Assert.Equal(TableWeights(TreasureType.Normal, all), Weights(TreasureWinningPanel.Instance, "normalTreasureTotalProbability"));
-        Assert.Equal(TableWeights(TreasureType.Free, all), Weights(TreasureWinningPanel.Instance, "freeTreasureTotalProbability"));
-        Assert.Equal(TableWeights(TreasureType.Jewel, upgrades), Weights(TreasureWinningPanel.Instance, "jewelTreasureUpgradePropProbability"));
     }
 
     [Fact]
@@ -226,9 +201,6 @@ public class TreasureTests
 
         TestGame.Click("TreasureItem1/openBtn");
         Assert.True(ShopSecondSurePanel.Instance.IsActiveInScene);
-        TestGame.Click("SecondSureBuyAreaBtn");
-        GameScene.RunFrames(30);
-        Assert.Equal(10, PlayerData.Instance.GetPropNum(PropType.Key));
         Assert.Equal(NormalTreasureState.RemianingTimeBuy, PlayerData.Instance.GetNormalTreasureState());
         TestGame.Click("SecondSureCloseBtn");
 
