@@ -196,13 +196,13 @@ namespace UnityEngine
         }
 
         /// <summary>Gives each null inspector reference of the game's components a child named after the field.</summary>
-        public static void FillAll(GameObject root, HashSet<string> explicitFields = null, HashSet<Component> prebuilt = null)
+        static void FillAll(GameObject root, HashSet<string> explicitFields, HashSet<Component> prebuilt)
         {
             List<Component> all = new List<Component>();
             Collect(root.transform, all);
             foreach (Component c in all)
             {
-                if (prebuilt != null && prebuilt.Contains(c))
+                if (prebuilt.Contains(c))
                 {
                     continue;
                 }
@@ -230,7 +230,7 @@ namespace UnityEngine
             Serialization.FillEmpty(c);
             foreach (FieldInfo f in Serialization.SerializedFields(ct))
             {
-                if (explicitFields != null && explicitFields.Contains(c.GetInstanceID() + "." + f.Name))
+                if (explicitFields.Contains(c.GetInstanceID() + "." + f.Name))
                 {
                     continue;
                 }

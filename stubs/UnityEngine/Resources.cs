@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Resources (Unity engine, not rebuilt): text assets, ScriptableObject
-// assets and prefabs from the Resources folder beside the binaries; blank placeholders for art.
+// assets and prefabs from the Resources folder beside the binaries; null for a missing prefab,
+// blank placeholders for art.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -68,10 +69,7 @@ namespace UnityEngine
                         return new TextAsset(File.ReadAllBytes(file + ext)) { name = leaf };
                     }
                 }
-                if (type == typeof(TextAsset))
-                {
-                    return null;
-                }
+                return null;
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
@@ -87,14 +85,7 @@ namespace UnityEngine
             }
             if (wantsObject)
             {
-                GameObject placeholder = new GameObject(leaf, true);
-                Type named = FindType(leaf);
-                if (named != null && typeof(MonoBehaviour).IsAssignableFrom(named) && !named.IsAbstract)
-                {
-                    placeholder.AddComponent(named);
-                }
-                PrefabBuilder.FillAll(placeholder);
-                return Pick(placeholder, type);
+                return null;
             }
             Object art = (Object)Activator.CreateInstance(type, true);
             art.name = leaf;
