@@ -1,17 +1,15 @@
-// Stand-in for UnityEngine.Random (Unity engine, not rebuilt): the members the game calls, from one fixed seed so runs repeat.
+// Stand-in for UnityEngine.Random (Unity engine, not rebuilt): the members the game calls, seeded anew at each launch.
 namespace UnityEngine
 {
     public static class Random
     {
-        static readonly System.Random rng = new System.Random(12345);
+        static readonly System.Random rng = new System.Random();
 
-        // 0 to 1, both ends included.
         public static float value
         {
             get { return (float)rng.NextDouble(); }
         }
 
-        // min to max, both ends included.
         public static float Range(float min, float max)
         {
             return min + (max - min) * value;
