@@ -44,7 +44,7 @@ public class RankingTests : IDisposable
         return folder;
     }
 
-    /// <summary>Another device's player, or this device's when uid is null.</summary>
+    /// <summary>Another device's player, or this device's (its save folder's) when uid is null.</summary>
     void AddPlayer(string uid, string name, int score)
     {
         string pw = uid == null ? NetworkHelper.Instance.GetUserPassword() : "pw-" + uid;
@@ -125,9 +125,9 @@ public class RankingTests : IDisposable
     {
         AddPlayer("dev-a", "阿飞", 3200);
         AddPlayer("dev-c", "Max", 15000);
-        AddPlayer(null, "跑者Leo", 0);
         AddPlayer("dev-b", "小鹿", 900);
         BootReturningPlayer(p => { p.SetNickName("跑者Leo"); p.SetSeasonScore(5200); });
+        AddPlayer(null, "跑者Leo", 0);
 
         OpenRanking();
 
@@ -152,7 +152,6 @@ public class RankingTests : IDisposable
     [InlineData(-1, -1, 0, 0)]
     public void ANewSeasonMailsLastSeasonsRankAndTierRewardsAndStartsTheScoreOver(int rank, int dan, int seasonKeys, int tierKeys)
     {
-        AddPlayer(null, "跑者Leo", 0);
         BootReturningPlayer(p =>
         {
             p.SetNickName("跑者Leo");
@@ -161,6 +160,7 @@ public class RankingTests : IDisposable
             p.SetDanIndex(dan);
             p.SetSeasonScore(800);
         });
+        AddPlayer(null, "跑者Leo", 0);
 
         OpenRanking();
         TestGame.Click("RankCloseBtn");
@@ -192,8 +192,8 @@ public class RankingTests : IDisposable
     [InlineData(0, 6, -1, 0)]
     public void TheTierBoardPutsThePlayerAndNineMadeUpRivalsInTheTierOfTheirScore(int score, int tier, int savedTier, int reward)
     {
-        AddPlayer(null, "跑者Leo", 0);
         BootReturningPlayer(p => { p.SetNickName("跑者Leo"); p.SetSeasonScore(score); });
+        AddPlayer(null, "跑者Leo", 0);
         OpenRanking();
 
         TestGame.Click("HighScoreBtn");
@@ -222,8 +222,8 @@ public class RankingTests : IDisposable
     [Fact]
     public void TheRulePanelShowsTheOpenBoardsRulesAndTheRewardPanelItsCountsAndBothClose()
     {
-        AddPlayer(null, "跑者Leo", 0);
         BootReturningPlayer(p => p.SetNickName("跑者Leo"));
+        AddPlayer(null, "跑者Leo", 0);
         OpenRanking();
 
         TestGame.Click("RuleBtn");

@@ -1,5 +1,8 @@
 // Stand-in for UnityEngine.Screen and UnityEngine.SystemInfo (Unity engine, not rebuilt): a fixed
-// portrait phone screen and a plain device.
+// portrait phone screen and a plain device, whose id is kept in the save folder.
+using System;
+using System.IO;
+
 namespace UnityEngine
 {
     public static class Screen
@@ -69,9 +72,19 @@ namespace UnityEngine
             get { return "none"; }
         }
 
+        /// <summary>Made once per save folder and kept in it, so each save folder is its own device.</summary>
         public static string deviceUniqueIdentifier
         {
-            get { return "headless-device"; }
+            get
+            {
+                string file = Path.Combine(Application.persistentDataPath, "DeviceId.txt");
+                if (!File.Exists(file))
+                {
+                    Directory.CreateDirectory(Application.persistentDataPath);
+                    File.WriteAllText(file, Guid.NewGuid().ToString("N"));
+                }
+                return File.ReadAllText(file);
+            }
         }
 
         public static string deviceName
