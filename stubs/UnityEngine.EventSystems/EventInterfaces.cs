@@ -26,14 +26,4 @@ namespace UnityEngine.EventSystems
     {
         void OnPointerClick(PointerEventData eventData);
     }
-
-    public interface ISelectHandler
-    {
-        void OnSelect(BaseEventData eventData);
-    }
-
-    public interface IUpdateSelectedHandler
-    {
-        void OnUpdateSelected(BaseEventData eventData);
-    }
 }

@@ -1,9 +1,9 @@
 // Stand-in for UnityEngine.EventSystems.EventTrigger (Unity UI, not rebuilt): receives every
-// pointer and selection event for derived classes to override; the game sets no inspector
-// triggers, so the base methods do nothing.
+// pointer event for derived classes to override (nothing is selected here, so the selection
+// methods are only overridden); the game sets no inspector triggers, so the base methods do nothing.
 namespace UnityEngine.EventSystems
 {
-    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler, ISelectHandler, IUpdateSelectedHandler
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
     {
         public virtual void OnPointerEnter(PointerEventData eventData)
         {

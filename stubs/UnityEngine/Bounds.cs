@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Bounds (Unity engine, not rebuilt): the members the game and the physics stand-in call.
-using System;
-
 namespace UnityEngine
 {
     public struct Bounds
@@ -19,11 +17,6 @@ namespace UnityEngine
             get { return m_Center; }
         }
 
-        public Vector3 size
-        {
-            get { return m_Extents * 2f; }
-        }
-
         public Vector3 extents
         {
             get { return m_Extents; }
@@ -37,26 +30,6 @@ namespace UnityEngine
         public Vector3 max
         {
             get { return m_Center + m_Extents; }
-        }
-
-        // Distance along the ray to the box, 0 when the origin is inside; false when the ray misses.
-        static bool Slab(float origin, float dir, float lo, float hi, ref float near, ref float far)
-        {
-            if (dir == 0f)
-            {
-                return origin >= lo && origin <= hi;
-            }
-            float t1 = (lo - origin) / dir;
-            float t2 = (hi - origin) / dir;
-            if (t1 > t2)
-            {
-                float t = t1;
-                t1 = t2;
-                t2 = t;
-            }
-            near = Math.Max(near, t1);
-            far = Math.Min(far, t2);
-            return near <= far;
         }
     }
 }

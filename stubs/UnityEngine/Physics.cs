@@ -173,12 +173,6 @@ namespace UnityEngine
             names[10] = "Item";
         }
 
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
         public static implicit operator int(LayerMask mask)
         {
             return mask.m_Mask;

@@ -146,11 +146,6 @@ namespace UnityEngine
         {
             get { return new System.IO.StreamReader(new System.IO.MemoryStream(data)).ReadToEnd(); }
         }
-
-        public byte[] bytes
-        {
-            get { return data; }
-        }
     }
 
     public class ScriptableObject : Object
@@ -158,11 +153,6 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             return (ScriptableObject)Serialization.NewInstance(type);
-        }
-
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
         }
     }
 }

@@ -44,11 +44,6 @@ namespace UnityEngine
             get { return !done; }
         }
 
-        public bool isDone
-        {
-            get { return done; }
-        }
-
         /// <summary>Null while running and on success; the failure's message otherwise.</summary>
         public string error
         {
