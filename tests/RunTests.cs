@@ -6,14 +6,14 @@ using Xunit;
 public class RunTests
 {
     /// <summary>A returning player taps the menu's start button; the camera's opening move ends and touch opens.</summary>
-    static void StartRun(Action<PlayerData> setup = null)
+    internal static void StartRun(Action<PlayerData> setup = null)
     {
         ReturningPlayer.Boot(setup);
         TestGame.Click("startGameBtnGO");
         RunUntil(() => PlayerController.Instance.playerInputController.isCanTouch, 200);
     }
 
-    static void RunUntil(Func<bool> done, int maxFrames)
+    internal static void RunUntil(Func<bool> done, int maxFrames)
     {
         for (int i = 0; i < maxFrames && !done(); i++)
         {
@@ -23,7 +23,7 @@ public class RunTests
     }
 
     /// <summary>Runs until the runner reaches z; the ad-skill offer that pauses each run is closed when it shows.</summary>
-    static void RunTo(float z)
+    internal static void RunTo(float z)
     {
         RunUntil(() =>
         {
@@ -35,7 +35,7 @@ public class RunTests
         }, 3000);
     }
 
-    static Transform Runner
+    internal static Transform Runner
     {
         get { return PlayerController.Instance.transform; }
     }
