@@ -264,4 +264,31 @@ public class RunTests
         GameScene.RunFrames(60);
         Assert.True(ReturningPlayer.Shows(PanelType.MaininterfacePanel));
     }
+
+    [Fact]
+    public void TheGateHoldsInputAndPauseThroughTheSpaceSequenceThenTheRunGoesOnInTheUnlockedSceneAndFlies()
+    {
+        StartRun(p => p.SetSceneState(2, 1));
+        RunTo(65f);
+        Transform gate = PathologicalGames.PoolManager.Pools["ItemPool"].Spawn("TurnDoorObs");
+        gate.position = new Vector3(0, 0, Runner.position.z + 10f);
+        gate.GetComponent<TurnDoorProp>().InitData(22);
+
+        RunUntil(() => !PlayerController.Instance.playerInputController.isCanTouch, 60);
+        Assert.False(GameUIPanel.Instance.goPauseBtn.activeSelf);
+        Assert.Equal(SceneType.City2, GameData.Instance.CurRunSceneType);
+        Assert.Equal("sky2", MainBgController.Instance.skyBg.sprite.name);
+        RunUntil(() => PlayerController.Instance.playerInputController.isCanTouch, 120);
+        Assert.True(GameUIPanel.Instance.goPauseBtn.activeSelf);
+        Assert.Equal("GameBackground2", AudioManager.Instance.GetComponent<AudioSource>().clip.name);
+
+        GameScene.RunFrames(26);
+        Assert.False(PlayerController.Instance.playerMoveController.isFly);
+        GameScene.RunFrames(2);
+        Assert.Equal(PlayerMoveController.FlyType.TurnDoorFly, PlayerController.Instance.playerMoveController.flyType);
+        Assert.True(PlayerController.Instance.playerMoveController.isFly);
+        string[] scenes = UnityEngine.Object.FindObjectsOfType<Section>().Select(s => SectionData.Instance.GetStartSceneType(int.Parse(s.name.Split(':')[1]))).ToArray();
+        Assert.Contains("City2", scenes);
+        Assert.DoesNotContain("City", scenes);
+    }
 }
