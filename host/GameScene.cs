@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -13,13 +14,27 @@ using UnityEngine.UI;
 /// </summary>
 public static class GameScene
 {
-    /// <summary>Starts the game over on the save folder dataDir, as a fresh launch of the app.</summary>
-    public static void Start(string dataDir)
+    /// <summary>
+    /// Starts the game over on the save folder dataDir, as a fresh launch of the app; with robot,
+    /// the runner also holds RobotSetup, the bot that plays the runs.
+    /// </summary>
+    public static void Start(string dataDir, bool robot = false)
     {
         EngineLoop.Reset();
         ResetStatics();
         Application.persistentDataPath = dataDir;
-        EngineLoop.LoadScene(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Scene.json")));
+        JsonNode scene = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Scene.json")));
+        if (robot)
+        {
+            foreach (JsonNode o in scene["objects"].AsArray())
+            {
+                if ((string)o["name"] == "Player")
+                {
+                    o["components"].AsArray().Add(new JsonObject { ["type"] = "RobotSetup" });
+                }
+            }
+        }
+        EngineLoop.LoadScene(scene.ToJsonString());
     }
 
     /// <summary>A new launch starts with no static state left from the one before, as a new process would.</summary>

@@ -16,7 +16,7 @@ public static class Program
                 dataDir = Path.GetFullPath(args[i + 1]);
             }
         }
-        GameScene.Start(dataDir);
+        GameScene.Start(dataDir, Array.IndexOf(args, "--robot") >= 0);
         string line;
         while ((line = Console.ReadLine()) != null && !UnityEngine.EngineLoop.QuitRequested)
         {
