@@ -5,10 +5,11 @@ public class RobotTests
 {
     /// <summary>
     /// Launched with the robot switch, the menu's start begins a run that the bot plays: it jumps
-    /// a barrier in its lane, goes around a wall beside a wall in the left lane and comes back.
+    /// a barrier in its lane, goes around a wall beside a wall in the left lane, comes back and rolls
+    /// under a roll obstacle.
     /// </summary>
     [Fact]
-    public void WithTheRobotSwitchTheBotJumpsChangesLanesAroundWallsAndPassesSeveralSectionsWithoutAHit()
+    public void WithTheRobotSwitchTheBotJumpsChangesLanesAroundWallsRollsAndPassesSeveralSectionsWithoutAHit()
     {
         string folder = ReturningPlayer.Boot();
         GameScene.Start(folder, true);
@@ -20,11 +21,13 @@ public class RobotTests
         Place("ObsBarrier", 23, 0f, z + 15f);
         Place("ObsWall", 21, 0f, z + 30f);
         Place("ObsWall", 21, -1.8f, z + 38f);
+        Place("RollObstacle", 10, 0f, z + 70f);
         PlayerController player = PlayerController.Instance;
 
         RunTests.RunUntil(() => player.playerMoveController.playerState == PlayerMoveController.PlayerMoveState.Jump, 60);
         RunTests.RunUntil(() => player.playerLaneController.curLaneType == LaneType.Right, 60);
         RunTests.RunUntil(() => player.playerLaneController.curLaneType == LaneType.Center, 60);
+        RunTests.RunUntil(() => player.playerMoveController.playerState == PlayerMoveController.PlayerMoveState.Roll, 90);
         RunTests.RunUntil(() =>
         {
             if (ReturningPlayer.Shows(PanelType.ContinueFlyPanel))
