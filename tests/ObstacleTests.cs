@@ -1,4 +1,3 @@
-using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
@@ -26,9 +25,6 @@ public class ObstacleTests
     /// <summary>In the right lane, which the first section keeps clear until its barrier.</summary>
     static float SpawnRollObstacle(float ahead)
     {
-        Transform obstacle = PoolManager.Pools["ItemPool"].Spawn("RollObstacle");
-        obstacle.position = new Vector3(1.8f, 0f, RunTests.Runner.position.z + ahead);
-        obstacle.GetComponent<RollObstacle>().InitData(10);
-        return obstacle.position.z;
+        return RunTests.Place("RollObstacle", 10, 1.8f, RunTests.Runner.position.z + ahead).position.z;
     }
 }

@@ -18,10 +18,10 @@ public class RobotTests
         RunTests.RunUntil(() => ReturningPlayer.Shows(PanelType.AdSkillPanel), 300);
         TestGame.Click("AdSkillCloseBtn");
         float z = RunTests.Runner.position.z;
-        Place("ObsBarrier", 23, 0f, z + 15f);
-        Place("ObsWall", 21, 0f, z + 30f);
-        Place("ObsWall", 21, -1.8f, z + 38f);
-        Place("RollObstacle", 10, 0f, z + 70f);
+        RunTests.Place("ObsBarrier", 23, 0f, z + 15f);
+        RunTests.Place("ObsWall", 21, 0f, z + 30f);
+        RunTests.Place("ObsWall", 21, -1.8f, z + 38f);
+        RunTests.Place("RollObstacle", 10, 0f, z + 70f);
         PlayerController player = PlayerController.Instance;
 
         RunTests.RunUntil(() => player.playerMoveController.playerState == PlayerMoveController.PlayerMoveState.Jump, 60);
@@ -39,12 +39,5 @@ public class RobotTests
 
         Assert.False(GameData.Instance.IsDead);
         Assert.Equal(0f, GameData.Instance.PreTimeCollision);
-    }
-
-    static void Place(string prefab, int id, float x, float z)
-    {
-        Transform item = PathologicalGames.PoolManager.Pools["ItemPool"].Spawn(prefab);
-        item.position = new Vector3(x, 0f, z);
-        item.GetComponent<ItemBase>().InitData(id);
     }
 }

@@ -40,6 +40,15 @@ public class RunTests
         get { return PlayerController.Instance.transform; }
     }
 
+    /// <summary>Lays an item from the item pool on the road at x, z, as a section does.</summary>
+    internal static Transform Place(string prefab, int id, float x, float z)
+    {
+        Transform item = PathologicalGames.PoolManager.Pools["ItemPool"].Spawn(prefab);
+        item.position = new Vector3(x, 0f, z);
+        item.GetComponent<ItemBase>().InitData(id);
+        return item;
+    }
+
     [Fact]
     public void TheRunnerAdvancesAndTheHudScoreGrowsWithDistanceTimesTheMultiplier()
     {
@@ -157,9 +166,7 @@ public class RunTests
     {
         StartRun(p => p.SetMainTreasureItemDatas(Enumerable.Range(0, 4).Select(i => new MainTreasureItemData { state = MainTreasureState.Open, index = i, itemId = 1 }).ToList()));
         int collected = GameData.Instance.TaskCollectTreasure;
-        Transform chest = PathologicalGames.PoolManager.Pools["ItemPool"].Spawn("GiftBoxProp");
-        chest.position = Runner.position + new Vector3(0, 0, 10);
-        chest.GetComponent<GiftBoxProp>().InitData(31);
+        Place("GiftBoxProp", 31, Runner.position.x, Runner.position.z + 10f);
 
         RunTo(Runner.position.z + 15f);
 
@@ -270,9 +277,7 @@ public class RunTests
     {
         StartRun(p => p.SetSceneState(2, 1));
         RunTo(65f);
-        Transform gate = PathologicalGames.PoolManager.Pools["ItemPool"].Spawn("TurnDoorObs");
-        gate.position = new Vector3(0, 0, Runner.position.z + 10f);
-        gate.GetComponent<TurnDoorProp>().InitData(22);
+        Place("TurnDoorObs", 22, 0f, Runner.position.z + 10f);
 
         RunUntil(() => !PlayerController.Instance.playerInputController.isCanTouch, 60);
         Assert.False(GameUIPanel.Instance.goPauseBtn.activeSelf);
