@@ -146,6 +146,31 @@ public class RunTests
     }
 
     [Fact]
+    public void AfterAFlightLandsTheRunCameraIsBackAndASwipeUpJumps()
+    {
+        StartRun();
+        RunTo(65f);
+        Place("AircraftProp", 43, Runner.position.x, Runner.position.z + 10f);
+        PlayerMoveController move = PlayerController.Instance.playerMoveController;
+        RunUntil(() => move.isFly, 60);
+
+        RunUntil(() =>
+        {
+            if (ReturningPlayer.Shows(PanelType.AdSkillPanel))
+            {
+                TestGame.Click("AdSkillCloseBtn");
+            }
+            return ReturningPlayer.Shows(PanelType.ContinueFlyPanel);
+        }, 1000);
+        ReturningPlayer.Tap("goCanelBtn");
+        RunUntil(() => move.playerState == PlayerMoveController.PlayerMoveState.Run, 200);
+
+        Assert.Equal(PlayerCamera.CameraType.Run, PlayerCamera.Instance.curCameraType);
+        GameScene.Swipe("up");
+        Assert.Equal(PlayerMoveController.PlayerMoveState.Jump, move.playerState);
+    }
+
+    [Fact]
     public void CoinsAddEnergyAndAMagnetStartsItsCountdownAndPullsInTheCoinsAhead()
     {
         StartRun();
