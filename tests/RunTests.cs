@@ -320,5 +320,44 @@ public class RunTests
         string[] scenes = UnityEngine.Object.FindObjectsOfType<Section>().Select(s => SectionData.Instance.GetStartSceneType(int.Parse(s.name.Split(':')[1]))).ToArray();
         Assert.Contains("City2", scenes);
         Assert.DoesNotContain("City", scenes);
+
+        RunUntil(() => ReturningPlayer.Shows(PanelType.ContinueFlyPanel), 1500);
+        Assert.Equal(SceneType.City, FogController.Instance.curFogSceneType);
+        ReturningPlayer.Tap("goCanelBtn");
+        RunUntil(() => FogController.Instance.curFogSceneType == SceneType.City2, 900);
+    }
+
+    [Fact]
+    public void InCity3AShieldHitJustBeforeTheWayBackKeepsItsPropsAndTheRunComesBackToTheCity()
+    {
+        StartRun(p => { p.SetBuildUnitUnlockState(2, 1); p.SetSceneState(3, 1); p.SetSelectScene(3); });
+        // City3's other speed-four section holds an aircraft; taken, its flight would pass over the way back.
+        Transform lane = null;
+        RunUntil(() =>
+        {
+            if (ReturningPlayer.Shows(PanelType.AdSkillPanel))
+            {
+                TestGame.Click("AdSkillCloseBtn");
+            }
+            foreach (AircraftProp aircraft in UnityEngine.Object.FindObjectsOfType<AircraftProp>())
+            {
+                aircraft.gameObject.SetActive(false);
+            }
+            lane = UnityEngine.Object.FindObjectsOfType<LaneProp>().Select(l => l.transform).FirstOrDefault();
+            return lane != null;
+        }, 3000);
+        RunTo(lane.position.z - 45f);
+        Assert.Equal(SceneType.City3, FogController.Instance.curFogSceneType);
+
+        PlayerController.Instance.playerPropController.StartProtectShield(5f);
+        Place("ObsWall", 21, Runner.position.x, Runner.position.z + 3f);
+        RunUntil(() => !GameData.Instance.IsProtectShield, 30);
+
+        Assert.True(lane.gameObject.activeInHierarchy);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<WhiteScreenProp>());
+        RunUntil(() => GameData.Instance.CurRunSceneType == SceneType.City, 300);
+        Assert.Equal(PlayerInputControllor.InputLaneModel.MultiLane, PlayerController.Instance.playerInputController.inputLaneModel);
+        Assert.Equal(PlayerCamera.CameraType.Run, PlayerCamera.Instance.curCameraType);
+        Assert.False(GameData.Instance.IsDead);
     }
 }
