@@ -360,4 +360,32 @@ public class RunTests
         Assert.Equal(PlayerCamera.CameraType.Run, PlayerCamera.Instance.curCameraType);
         Assert.False(GameData.Instance.IsDead);
     }
+
+    [Fact]
+    public void OnTheGateSectionsSlopeTheRunnerGoesAtHalfItsLevelsSpeedAndAfterItAtFullSpeedAndTheSlopeCountsOnce()
+    {
+        StartRun();
+        PlayerMoveController move = PlayerController.Instance.playerMoveController;
+        // The runner keeps to the middle lane, where the slope is; the obstacles and aircraft on the way are taken out.
+        RunUntil(() =>
+        {
+            if (ReturningPlayer.Shows(PanelType.AdSkillPanel))
+            {
+                TestGame.Click("AdSkillCloseBtn");
+            }
+            foreach (ItemBase item in UnityEngine.Object.FindObjectsOfType<ObstacleBase>().Concat<ItemBase>(UnityEngine.Object.FindObjectsOfType<AircraftProp>()))
+            {
+                item.gameObject.SetActive(false);
+            }
+            return LadderChangeSpeed.isLaddering;
+        }, 4000);
+        float level = PlayerMoveData.Instance.GetCurLevelSpeed();
+        int slopes = GameData.Instance.TaskUpperSlope;
+
+        GameScene.RunFrames(2);
+        Assert.Equal(level / 2f, move.moveSpeed, 1);
+        RunUntil(() => !LadderChangeSpeed.isLaddering, 60);
+        Assert.Equal(level, move.moveSpeed);
+        Assert.Equal(slopes + 1, GameData.Instance.TaskUpperSlope);
+    }
 }
