@@ -354,6 +354,8 @@ public class RunTests
         RunUntil(() => !GameData.Instance.IsProtectShield, 30);
 
         Assert.True(lane.gameObject.activeInHierarchy);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<CameraProp>());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<BgPsProp>());
         Assert.Single(UnityEngine.Object.FindObjectsOfType<WhiteScreenProp>());
         RunUntil(() => GameData.Instance.CurRunSceneType == SceneType.City, 300);
         Assert.Equal(PlayerInputControllor.InputLaneModel.MultiLane, PlayerController.Instance.playerInputController.inputLaneModel);
