@@ -22,8 +22,8 @@ public class RunTests
         Assert.True(done(), "still waiting after " + maxFrames + " frames");
     }
 
-    /// <summary>Runs until the runner reaches z; the ad-skill offer that pauses each run is closed when it shows.</summary>
-    internal static void RunTo(float z)
+    /// <summary>As RunUntil, closing the ad-skill offer that pauses each run when it shows.</summary>
+    internal static void RunOn(Func<bool> done, int maxFrames)
     {
         RunUntil(() =>
         {
@@ -31,8 +31,14 @@ public class RunTests
             {
                 TestGame.Click("AdSkillCloseBtn");
             }
-            return Runner.position.z >= z || GameData.Instance.IsDead;
-        }, 3000);
+            return done();
+        }, maxFrames);
+    }
+
+    /// <summary>Runs until the runner reaches z or dies.</summary>
+    internal static void RunTo(float z)
+    {
+        RunOn(() => Runner.position.z >= z || GameData.Instance.IsDead, 3000);
     }
 
     internal static Transform Runner
@@ -154,14 +160,7 @@ public class RunTests
         PlayerMoveController move = PlayerController.Instance.playerMoveController;
         RunUntil(() => move.isFly, 60);
 
-        RunUntil(() =>
-        {
-            if (ReturningPlayer.Shows(PanelType.AdSkillPanel))
-            {
-                TestGame.Click("AdSkillCloseBtn");
-            }
-            return ReturningPlayer.Shows(PanelType.ContinueFlyPanel);
-        }, 1000);
+        RunOn(() => ReturningPlayer.Shows(PanelType.ContinueFlyPanel), 1000);
         ReturningPlayer.Tap("goCanelBtn");
         RunUntil(() => move.playerState == PlayerMoveController.PlayerMoveState.Run, 200);
 
@@ -333,12 +332,8 @@ public class RunTests
         StartRun(p => { p.SetBuildUnitUnlockState(2, 1); p.SetSceneState(3, 1); p.SetSelectScene(3); });
         // City3's other speed-four section holds an aircraft; taken, its flight would pass over the way back.
         Transform lane = null;
-        RunUntil(() =>
+        RunOn(() =>
         {
-            if (ReturningPlayer.Shows(PanelType.AdSkillPanel))
-            {
-                TestGame.Click("AdSkillCloseBtn");
-            }
             foreach (AircraftProp aircraft in UnityEngine.Object.FindObjectsOfType<AircraftProp>())
             {
                 aircraft.gameObject.SetActive(false);
@@ -369,12 +364,8 @@ public class RunTests
         StartRun();
         PlayerMoveController move = PlayerController.Instance.playerMoveController;
         // The runner keeps to the middle lane, where the slope is; the obstacles and aircraft on the way are taken out.
-        RunUntil(() =>
+        RunOn(() =>
         {
-            if (ReturningPlayer.Shows(PanelType.AdSkillPanel))
-            {
-                TestGame.Click("AdSkillCloseBtn");
-            }
             foreach (ItemBase item in UnityEngine.Object.FindObjectsOfType<ObstacleBase>().Concat<ItemBase>(UnityEngine.Object.FindObjectsOfType<AircraftProp>()))
             {
                 item.gameObject.SetActive(false);
