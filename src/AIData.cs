@@ -60,8 +60,8 @@ public class AIData : IData<AIData>
             
             RankPlayerInfo player = new RankPlayerInfo();
             player.name = playerDic["nickName"].ToString();
-            player.score = (int)playerDic["score"];
-            player.avatar = (int)playerDic["avatar"];
+            player.score = System.Convert.ToInt32(playerDic["score"]);
+            player.avatar = System.Convert.ToInt32(playerDic["avatar"]);
             player.isPlayer = false;
             playerList.Add(player);
         }

@@ -14,8 +14,7 @@ namespace MiniJSON
     {
         /// <summary>
         /// Objects become Dictionary&lt;string, object&gt; and arrays List&lt;object&gt;. Whole numbers
-        /// that fit an int are boxed as int (AIData unboxes them with (int)), larger ones as long,
-        /// the rest as double. Invalid JSON gives null.
+        /// that fit an int are boxed as int, larger ones as long, the rest as double. Invalid JSON gives null.
         /// </summary>
         public static object Deserialize(string json)
         {
