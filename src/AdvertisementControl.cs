@@ -86,6 +86,10 @@ public class AdvertisementControl : MonoSingletonBase<AdvertisementControl>
             MonoSingletonBase<ADInterface>.Instance.ShowIOSToast("温馨提示", "亲爱的光之战士，您的设备断网了。请您连接网络后再尝试。");
             MonoSingletonBase<ADInterface>.Instance.SetIsAdOpen("Close");
             HideWaitBox();
+            if (action != null)
+            {
+                action(false);
+            }
             return;
         }
         //防止广告出现问题导致游戏暂停
