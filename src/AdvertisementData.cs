@@ -290,7 +290,7 @@ public class AdvertisementData : IJsonData<AdvertisementData>
     {
         ReadAdBtnRewardData();
         int times = int.Parse(GetProperty("adBtnConfig", "curTime").ToString());
-        if (isPre)
+        if (isPre && times > 0)
         {
             times--;
         }
@@ -311,7 +311,7 @@ public class AdvertisementData : IJsonData<AdvertisementData>
     {
         ReadAdBtnRewardData();
         int times = int.Parse(GetProperty("adBtnConfig", "curTime").ToString());
-        if (isPre)
+        if (isPre && times > 0)
         {
             times--;
         }
