@@ -66,8 +66,7 @@ public abstract class BasicSelfLocalData
 		{
 			if (csvdata[i][0] == "\n" || csvdata[i][0] == string.Empty)
 			{
-				rownum -= 1;
-				DataRow = rownum - 1;
+				DataRow -= 1;
 				continue;
 			}
 
