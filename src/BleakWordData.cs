@@ -57,8 +57,8 @@ public class BleakWordData : MonoBehaviour
             string item = nameList[i] as string;
 
             // Substring match, so a banned word anywhere in the name makes it illegal. An empty
-            // entry matches every name.
-            if (name.Contains(item))
+            // entry is skipped.
+            if (!string.IsNullOrEmpty(item) && name.Contains(item))
             {
                 isIllegal = true;
                 break;
