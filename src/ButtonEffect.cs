@@ -14,8 +14,9 @@ public class ButtonEffect : MonoBehaviour
         transform.DOKill();
         transform.localScale=Vector3.zero;
         transform.DOScale(temp, 0.6f).SetEase(Ease.OutBack);
-        // Nothing cancels this repeat, so each re-enable adds another schedule of the 3-second
-        // shake.
+        // Any earlier repeat is cancelled first, so only one schedule of the 3-second
+        // shake runs.
+        CancelInvoke("AnimEffect");
         InvokeRepeating("AnimEffect", 0.8f, 3f);
     }
 
