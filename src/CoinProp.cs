@@ -203,7 +203,7 @@ public class CoinProp : PropBase
         float maxDis = 10;
         // Speed rises as the coin closes in. At 5 units t is 0.5, giving 50 units/s, and at 1 unit
         // it is 90 units/s.
-        float t = 1f - dis / maxDis;
+        float t = Mathf.Clamp01(1f - dis / maxDis);
         this.transform.position = Vector3.MoveTowards (transform.position, targetPos, 100 * t * deltaTime);
         // The coin is collected once its z reaches the target's z, so it never has to hit the
         // target point exactly.
