@@ -48,8 +48,17 @@ public class CombineMesh : MonoBehaviour
                 combines.Add(combine);
                 combinesDic[mat.name] = combines;
             }
-            // Destroy runs at the end of the frame and also removes this object's children.
-            Destroy(meshFilters[i].gameObject);
+            // Destroy runs at the end of the frame. A source on this object itself loses only its
+            // mesh components, so this object and the Combine child stay.
+            if (meshFilters[i].gameObject == gameObject)
+            {
+                Destroy(mr);
+                Destroy(meshFilters[i]);
+            }
+            else
+            {
+                Destroy(meshFilters[i].gameObject);
+            }
         }
         GameObject goParent = new GameObject("Combine");
         goParent.transform.parent = transform;
