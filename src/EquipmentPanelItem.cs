@@ -97,9 +97,14 @@ public class EquipmentPanelItem : MonoBehaviour
         var unLockTxt = SingletonBase<BuildingData>.Instance.GetBuildingGroupName(unLockId);
         lockTxt.text = string.Format("解锁{0}获得", unLockTxt);
 
-        // Subscribes on every SetData call and never unsubscribes here, so each refresh of the
-        // same item adds another handler.
+        // Removes any earlier handler first, so each refresh of the same item keeps only one.
+        SingletonBase<PlayerData>.Instance.KeyChangeEvent -= CurrentPropCountChange;
         SingletonBase<PlayerData>.Instance.KeyChangeEvent += CurrentPropCountChange;
+    }
+
+    private void OnDestroy()
+    {
+        SingletonBase<PlayerData>.Instance.KeyChangeEvent -= CurrentPropCountChange;
     }
 
     /// <summary>
