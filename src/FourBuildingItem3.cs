@@ -29,8 +29,7 @@ public class FourBuildingItem3 : Building3DItemBase
     }
 
     /// <summary>
-    /// Runs again on enable, and each call adds another loop tween on the same transforms without
-    /// killing the old ones.
+    /// Runs again on enable, and each call replaces the loop tween on the same transforms.
     /// </summary>
     private void OnEnable()
     {
@@ -47,6 +46,7 @@ public class FourBuildingItem3 : Building3DItemBase
             {
                 break;
             }
+            transform.DOKill();
             transform.DOLocalRotate(new Vector3(0f, 360f, 0f), 35f, RotateMode.Fast).SetRelative().SetEase(Ease.Linear)
                 .SetLoops(-1, LoopType.Restart);
         }
