@@ -435,6 +435,16 @@ public class GameEndingScorePanel : PanelBase
         {
             energyCountText.text = "+  " + energyCount;
         }));
+        mySequence.OnComplete(() =>
+        {
+            if (energyCount != SingletonBase<GameData>.Instance.EnergyCount)
+            {
+                DOTween.To(() => energyCount, x => energyCount = x, SingletonBase<GameData>.Instance.EnergyCount, 1.5f).OnUpdate(() =>
+                {
+                    energyCountText.text = "+  " + energyCount;
+                });
+            }
+        });
         // IsTweening and Kill find the sequence through this id.
         mySequence.SetId("ChangeData");
         mySequence.Play();

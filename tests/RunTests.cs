@@ -268,9 +268,16 @@ public class RunTests
     }
 
     [Fact]
-    public void PauseStopsTheRunCancelResumesAndConfirmQuitsToTheScoreScreenAndTheSaveKeepsWhatTheRunEarned()
+    public void PauseStopsTheRunCancelResumesAndConfirmQuitsToTheScoreScreenAndTheSaveKeepsWhatTheRunEarnedAndKeysDoubleItsEnergy()
     {
-        StartRun();
+        StartRun(p =>
+        {
+            p.AddPropNum(PropType.Key, 10);
+            for (int i = 0; i < 10; i++)
+            {
+                AdvertisementData.Instance.SetAdEnable(AdvertisementData.SwitchType.gameEnd);
+            }
+        });
         int energy = PlayerData.Instance.GetPropNum(PropType.Energy);
         RunTo(70f);
 
@@ -290,6 +297,12 @@ public class RunTests
 
         Assert.Equal(energy + GameData.Instance.EnergyCount, PlayerData.Instance.GetPropNum(PropType.Energy));
         Assert.Equal(Mathf.RoundToInt(GameData.Instance.ScoreCount), PlayerData.Instance.GetScoreHistoryRecord());
+
+        int earned = GameData.Instance.EnergyCount;
+        TestGame.Click("doubleRewardBtn");
+        GameScene.RunFrames(300);
+        Assert.Equal(energy + 2 * earned, PlayerData.Instance.GetPropNum(PropType.Energy));
+        Assert.Equal("+  " + 2 * earned, ReturningPlayer.TextOf("GameEndingScorePanel/EnergyGroup/Count"));
 
         TestGame.Click("GameEndCloseBtn");
         GameScene.RunFrames(60);
