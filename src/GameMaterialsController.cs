@@ -111,6 +111,7 @@ public class GameMaterialsController:MonoBehaviour
 	public void ChangeToStright(bool isAnim = true)
 	{
 		curSceneType = SceneType.Null;
+		DOTween.Kill("ChangeCurve");
 
 		if (isAnim == true)
 		{
@@ -144,6 +145,7 @@ public class GameMaterialsController:MonoBehaviour
 
 	private void ChangeToCurve(CurveConfigure conf,bool isAnim = true)
 	{
+		DOTween.Kill("ChangeCurve");
 		turnOnCurve = true;
 
 		if (isAnim == true)
