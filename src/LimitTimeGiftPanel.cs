@@ -82,12 +82,13 @@ void PayCallback(string result)
                 MaininterfacePanel.gotLimitTimeGiftObjFlag = true;
                 MaininterfacePanel.Instance.LimitTimeGiftObj.SetActive(false);
             }
-            // This must run before the success callback, because HidePanel clears
-            // PayCallbackSuccess. As written, the hook is null by the time it is checked.
+            // The success hook is read before closing, because HidePanel clears
+            // PayCallbackSuccess.
+            var onSuccess = PayCallbackSuccess;
             CloseOnClick();
-            if (PayCallbackSuccess != null)
+            if (onSuccess != null)
             {
-                PayCallbackSuccess.Invoke();
+                onSuccess.Invoke();
             }
             CollectInfoEvent.SendGiftEvent(CollectInfoEvent.EventType.Gift_LimitedTimeGift, GiftEventType.Pay, new string[] { "Level", SingletonBase<PlayerData>.Instance.GetScoreMultiple().ToString() });
         }

@@ -113,4 +113,17 @@ public class BuildingTests
         Assert.Equal(0, PlayerData.Instance.GetBuildUnitUnlockState(1));
         Assert.Equal(49, PlayerData.Instance.GetPropNum(PropType.Key));
     }
+
+    [Fact]
+    public void WithNoEnergyAdsLeftTheGiftBoughtForAnUpgradePaysTheUpgrade()
+    {
+        ReturningPlayer.Boot(p => { p.AddPropNum(PropType.Energy, 99); p.SetWatchAdCount(PropType.Energy, 10); });
+        ReturningPlayer.Tap("BuildingBtn");
+        ReturningPlayer.Tap("UpgradeBtn");
+        Assert.True(LimitTimeGiftPanel.Instance.IsActiveInScene);
+
+        Store.BillingStore.SetAnswerForTest("Success");
+        ReturningPlayer.Tap("LimitTimeGiftBuyAreaBtn");
+        Assert.Equal(new[] { 101, 110, 120 }, PlayerData.Instance.GetBuildingUnitItemState(1));
+    }
 }
