@@ -19,6 +19,8 @@ public class MailBoxPanel : PanelBase
     public GameObject goHintText;
 
     private List<MailItemInfo> mailItemList = new List<MailItemInfo>();
+    // Stored key of each loaded entry, in the same order as mailItemList.
+    private List<int> mailKeyList = new List<int>();
 
     public override void InitPanel()
     {
@@ -114,6 +116,7 @@ public class MailBoxPanel : PanelBase
     public void LoadMailItemData()
     {
         mailItemList.Clear();
+        mailKeyList.Clear();
         var jsonData = SingletonBase<MailBoxJsonData>.Instance.GetJsonData();
         if (jsonData == null)
         {
@@ -157,6 +160,7 @@ public class MailBoxPanel : PanelBase
                 if (remindDays > 0)
                 {
                     mailItemList.Add(temItem);
+                    mailKeyList.Add(i);
                 }
             }
             catch
@@ -167,11 +171,12 @@ public class MailBoxPanel : PanelBase
     }
 
     /// <summary>
-    /// removeIndex is a position in the list as loaded. It matches the stored key only when storage
-    /// holds no expired or unreadable entries.
+    /// removeIndex is a position in the list as loaded. It is mapped to the stored key recorded
+    /// when the list was loaded.
     /// </summary>
     public void RemoveMailItemData(int removeIndex)
     {
+        int removeKey = mailKeyList[removeIndex];
         var jsonData = SingletonBase<MailBoxJsonData>.Instance.GetJsonData();
         if (jsonData == null) return;
         var mailData = Json.Deserialize(jsonData) as Dictionary<string, object>;
@@ -183,7 +188,7 @@ public class MailBoxPanel : PanelBase
             try
             {
                 // The remaining entries are renumbered from 0 so the keys stay contiguous.
-                if (i != removeIndex)
+                if (i != removeKey)
                 {
                     newMailData.Add(newIndex.ToString(), mailKV);
                     newIndex++;
