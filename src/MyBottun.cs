@@ -187,7 +187,7 @@ public class MyBottun : Button {
         internalTweenInProgress = false;
 
         // Switch do back if the button cannot be held down
-        if (!canButtonBeHeldDown)
+        if (!canButtonBeHeldDown && tweenTargetScale != onUpScale)
 	    {
             // set button state
             if (tweenDuration <= 0)
