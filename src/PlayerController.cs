@@ -430,6 +430,8 @@ public class PlayerController : MonoBehaviour {
     {
         // Collision time is recorded even when the stun is then ignored for flight or death.
         SingletonBase<GameData>.Instance.PreTimeCollision = SingletonBase<GameTime>.Instance.RunTime;
+        bool frontDizz = isFrontDizz;
+        isFrontDizz = false;
         Debug.Log("DizzHit " + isDizz);
         if (playerMoveController.isFly)
         {
@@ -472,7 +474,7 @@ public class PlayerController : MonoBehaviour {
                     
                     activeCharacter.animManager.Hurt();
                 }
-                else if (!playerMoveController.IsPlayerGrounded() && !isFrontDizz)
+                else if (!playerMoveController.IsPlayerGrounded() && !frontDizz)
                 {
                     playerMoveController.DizzFallDown();
                 }
