@@ -292,9 +292,10 @@ public class PlayerData : IJsonData<PlayerData>
 
     public void SetSceneState(int sceneIndex, int state)
     {
-        if (sceneIndex < 1 || sceneIndex > 6)
+        if (sceneIndex < 1 || sceneIndex > 5)
         {
             Debug.LogError("sceneIdex is error");
+            return;
         }
         int[] array = GetSceneState();
         // The state is clamped to 0 or 1, so the locking value 2 listed in the return comment of
