@@ -59,8 +59,8 @@ public class PlayerPropControl : MonoBehaviour {
         OnProtectShieldUpdate(deltaTime);
     }
     /// <summary>
-    /// Ends every power-up unconditionally. EndDoubleScore halves ScoreMultiple even when double
-    /// score was not on.
+    /// Ends every power-up unconditionally. EndDoubleScore halves ScoreMultiple only when double
+    /// score was on.
     /// </summary>
     public void EndRun()
     {
@@ -204,8 +204,11 @@ public class PlayerPropControl : MonoBehaviour {
     }
     private void EndDoubleScore()
     {
+        if (SingletonBase<GameData>.Instance.IsDoubleScore)
+        {
+            SingletonBase<GameData>.Instance.ScoreMultiple /= 2;
+        }
         SingletonBase<GameData>.Instance.IsDoubleScore = false;
-        SingletonBase<GameData>.Instance.ScoreMultiple /= 2;
         GameUIPanel.Instance.StopDoubleScoreCountDown();
     }
     private void OnDoubleScoreUpdate(float deltaTime)
