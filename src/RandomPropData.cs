@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class RandomPropData : IData<RandomPropData>
@@ -24,8 +25,8 @@ public class RandomPropData : IData<RandomPropData>
 
 	public float GetItemRate(int Id)
 	{
-		// float.Parse follows the current culture, so the rate cell must use its decimal
+		// float.Parse uses the invariant culture, so the rate cell must use '.' as its decimal
 		// separator.
-		return float.Parse(GetProperty("ItemRate", Id));
+		return float.Parse(GetProperty("ItemRate", Id), CultureInfo.InvariantCulture);
 	}
 }
