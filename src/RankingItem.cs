@@ -60,14 +60,15 @@ public class RankingItem : MonoBehaviour
 
     /// <summary>
     /// Ranks 1 to 3 get tier sprites. From rank 4 on, even ranks hide the background and odd ranks
-    /// show a stripe. A hidden background is never turned back on here, so a reused row stays
-    /// hidden.
+    /// show a stripe. The background is turned back on first, so a reused row shows it again.
     /// </summary>
     public void SetBgImage(int rank,bool is_current_user,bool is_season)
     {
+        bgImage.gameObject.SetActive(true);
         if (rank < 4)
         {
             bgImage.sprite = SpriteManager.Instance.GetSpriteByName(String.Format("bg-d{0}m", rank));
+            bgImage.color = new Color(1, 1, 1, 1);
         }
         else if (rank % 2 == 0)
         {
