@@ -223,7 +223,7 @@ public class RobotPlayer : MonoBehaviour
 					}
 					break;
 				case LaneType.Left:
-					if (canGoLaneState[0] == 0) {
+					if (canGoLaneState[1] == 1) {
 						m_playerInput.SimulatePlayerInput = PlayerInputType.Right;
 					}
 					else {
@@ -231,7 +231,7 @@ public class RobotPlayer : MonoBehaviour
 					}
 					break;
 				case LaneType.Right:
-					if (canGoLaneState[2] == 0) {
+					if (canGoLaneState[1] == 1) {
 						m_playerInput.SimulatePlayerInput = PlayerInputType.Left;
 					}
 					else {
