@@ -37,10 +37,14 @@ public class SignPanel : PanelBase
         }
         else 
         {
-            DateTime lastDate = DateTime.Parse(lastTimeStr);
+            DateTime lastDate;
+            if (!DateTime.TryParse(lastTimeStr, out lastDate))
+            {
+                lastDate = DateTime.MinValue;
+            }
             DateTime nowDate = DateTime.Now;
-            TimeSpan remaimDay = nowDate - lastDate;
-            if (remaimDay.TotalDays > 1)
+            TimeSpan remaimDay = nowDate.Date - lastDate.Date;
+            if (remaimDay.TotalDays >= 1)
             {
                 SingletonBase<PlayerData>.Instance.SetCurrentDaySignState(false);
             }
