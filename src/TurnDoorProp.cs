@@ -52,8 +52,8 @@ public class TurnDoorProp : ObstacleBase
     /// </summary>
     public void PlayDoorAnim()
     {
-        float doorLeftPosX = leftDoor.localPosition.x + 0.7f;
-        float doorRightPosX = rightDoor.localPosition.x - 0.7f;
+        float doorLeftPosX = leftDoor.localPosition.x - 0.7f;
+        float doorRightPosX = rightDoor.localPosition.x + 0.7f;
 
         // Kills earlier tweens so repeated triggers do not stack moves.
         DOTween.Kill(leftDoor);

@@ -314,9 +314,10 @@ public class RunTests
     {
         StartRun(p => p.SetSceneState(2, 1));
         RunTo(65f);
-        Place("TurnDoorObs", 22, 0f, Runner.position.z + 10f);
+        TurnDoorProp gate = Place("TurnDoorObs", 22, 0f, Runner.position.z + 10f).GetComponent<TurnDoorProp>();
 
         RunUntil(() => !PlayerController.Instance.playerInputController.isCanTouch, 60);
+        Assert.True(gate.leftDoor.localPosition.x < 0f && gate.rightDoor.localPosition.x > 0f, "the doors open outward");
         Assert.False(GameUIPanel.Instance.goPauseBtn.activeSelf);
         Assert.Equal(SceneType.City2, GameData.Instance.CurRunSceneType);
         Assert.Equal("sky2", MainBgController.Instance.skyBg.sprite.name);
