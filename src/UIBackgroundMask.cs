@@ -172,7 +172,7 @@ public class UIBackgroundMask : MonoBehaviour
                         DOTween.Kill(noTranslucentMaskImage);
                     translucentMaskImage.DOColor(translucentHalf, durationTime);
                     translucentMaskImageTran.SetParent(UIManager.Instance.m_CanvasList[UIManager.CanvasType.SecondCanvas]);
-                    translucentMaskImage.color = translucentZero;
+                    noTranslucentMaskImage.color = translucentZero;
                     noTranslucentImageTran.SetParent(UIManager.Instance.m_CanvasList[UIManager.CanvasType.FirstCanvas]);
                 }
                 break;
@@ -353,7 +353,7 @@ public class UIBackgroundMask : MonoBehaviour
 
                     translucentMaskImage.DOColor(translucentHalf, durationTime);
                     translucentMaskImageTran.SetParent(UIManager.Instance.m_CanvasList[UIManager.CanvasType.FourthCanvas]);
-                    translucentMaskImage.color = translucentZero;
+                    noTranslucentMaskImage.color = translucentZero;
                     noTranslucentImageTran.SetParent(UIManager.Instance.m_CanvasList[UIManager.CanvasType.FirstCanvas]);
                 }
                 break;
