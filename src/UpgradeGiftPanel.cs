@@ -81,10 +81,11 @@ public class UpgradeGiftPanel : GiftBase
             }
             // Granted items are saved before the panel closes and before any success handler runs.
             SingletonBase<PlayerData>.Instance.SaveData();
+            var onSuccess = PayCallbackSuccess;
             CloseOnClick();
-            if (PayCallbackSuccess != null)
+            if (onSuccess != null)
             {
-                PayCallbackSuccess();
+                onSuccess();
             }
             CollectInfoEvent.SendGiftEvent(CollectInfoEvent.EventType.Gift_UpgradeGift, GiftEventType.Pay, new string[] { "Level", SingletonBase<PlayerData>.Instance.GetScoreMultiple().ToString() });
         }
