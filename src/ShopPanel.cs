@@ -285,10 +285,11 @@ public class ShopSecondSurePanel : GiftBase
             }
             SingletonBase<PlayerData>.Instance.SaveData();
 
+            var onSuccess = PayCallbackSuccess;
             CloseOnClick();
-            if (PayCallbackSuccess != null)
+            if (onSuccess != null)
             {
-                PayCallbackSuccess();
+                onSuccess();
             }
 
             CollectInfoPayEventFun(payCode);
