@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class ItemGroupData : IData<ItemGroupData>
@@ -14,9 +15,8 @@ public class ItemGroupData : IData<ItemGroupData>
 
     public float GetItemGroupLength(int Id)
     {
-        // float.Parse follows the current culture, so the decimal separator in the cell must match
-        // it.
-        return float.Parse(GetProperty("Length", Id));
+        // float.Parse uses the invariant culture, so the cell must use '.' as its decimal separator.
+        return float.Parse(GetProperty("Length", Id), CultureInfo.InvariantCulture);
     }
 
     public string GetItemGroupContent(int Id)

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class RewardData : IData<RewardData>
@@ -29,7 +30,7 @@ public class RewardData : IData<RewardData>
 
 	public float GetItemRate(int Id)
 	{
-		return float.Parse(GetProperty("ItemRate", Id));
+		return float.Parse(GetProperty("ItemRate", Id), CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>

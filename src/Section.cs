@@ -2,6 +2,7 @@ using UnityEngine;
 using PathologicalGames;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Holds one section's item and road spawn lists. It spawns entries as the player approaches and
@@ -413,7 +414,7 @@ public class Section : MonoBehaviour
 			else
 			{
 				string[] position = itemStr[2].Split('*');
-				itemData.position = new Vector3(float.Parse(position[0]), float.Parse(position[1]), float.Parse(position[2]));
+				itemData.position = new Vector3(float.Parse(position[0], CultureInfo.InvariantCulture), float.Parse(position[1], CultureInfo.InvariantCulture), float.Parse(position[2], CultureInfo.InvariantCulture));
 			}
 			//角度生成
 			if (string.IsNullOrEmpty(itemStr[3]))
@@ -423,7 +424,7 @@ public class Section : MonoBehaviour
 			else
 			{
 				string[] euler = itemStr[3].Split('*');
-				itemData.eulerAngles = new Vector3(float.Parse(euler[0]), float.Parse(euler[1]), float.Parse(euler[2]));
+				itemData.eulerAngles = new Vector3(float.Parse(euler[0], CultureInfo.InvariantCulture), float.Parse(euler[1], CultureInfo.InvariantCulture), float.Parse(euler[2], CultureInfo.InvariantCulture));
 			}
 			//缩放值
 			if (string.IsNullOrEmpty(itemStr[4]))
@@ -433,7 +434,7 @@ public class Section : MonoBehaviour
 			else
 			{
 				string[] scale = itemStr[4].Split('*');
-				itemData.scale = new Vector3(float.Parse(scale[0]), float.Parse(scale[1]), float.Parse(scale[2]));
+				itemData.scale = new Vector3(float.Parse(scale[0], CultureInfo.InvariantCulture), float.Parse(scale[1], CultureInfo.InvariantCulture), float.Parse(scale[2], CultureInfo.InvariantCulture));
 			}
 
 			//额外信息

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System;
 
@@ -23,9 +24,9 @@ public class TreasureProbabilityData : IData<TreasureProbabilityData>
     //奖品转盘概率
     public float GetProbability(int id)
     {
-        // float.Parse uses the current culture, so the decimal separator in the table must match
-        // it.
-        return float.Parse(GetProperty("Probability", id));
+        // float.Parse uses the invariant culture, so the table must use '.' as its decimal
+        // separator.
+        return float.Parse(GetProperty("Probability", id), CultureInfo.InvariantCulture);
     }
 
 
