@@ -74,8 +74,8 @@ public class EquipmentMgr : MonoSingletonBase<EquipmentMgr>
         int propValue = EquipWingData.Instance.GetPropValue(id);
         int propUp = EquipWingData.Instance.GetPropUp(id);
         int index = id - 1;
-        int[] planeLevel = PlayerData.Instance.GetWingLevel();
-        int curLevel = planeLevel[index];
+        int[] wingLevel = PlayerData.Instance.GetWingLevel();
+        int curLevel = wingLevel[index];
         int prop = (propValue + curLevel * propUp);
 
         if (propType == "Energy")
@@ -105,8 +105,8 @@ public class EquipmentMgr : MonoSingletonBase<EquipmentMgr>
         int propValue = EquipWingData.Instance.GetPropValue(id);
         int propUp = EquipWingData.Instance.GetPropUp(id);
         int index = id - 1;
-        int[] planeLevel = PlayerData.Instance.GetWingLevel();
-        int curLevel = planeLevel[index];
+        int[] wingLevel = PlayerData.Instance.GetWingLevel();
+        int curLevel = wingLevel[index];
         int prop = (propValue + curLevel * propUp);
 
         // prop is a percent chance to double the count. Example: prop 20 doubles the count when

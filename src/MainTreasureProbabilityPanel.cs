@@ -537,10 +537,10 @@ public class MainTreasureProbabilityPanel : PanelBase
     /// </summary>
     public void OnBuyClick()
     {
-        int gold = SingletonBase<PlayerData>.Instance.GetPropNum(PropType.Energy);
+        int energyNum = SingletonBase<PlayerData>.Instance.GetPropNum(PropType.Energy);
         // Opening costs 2000 energy. Below that, the panel closes and a gift offer is shown, and
         // no energy is taken.
-        if (gold < 2000)
+        if (energyNum < 2000)
         {
             UIManager.Instance.HidePanel(PanelType.MainTreasureProbabilityPanel);
             SingletonBase<PropNotEnoughGift>.Instance.ShowGift(PayType.LimitedTimeGift, null);

@@ -663,12 +663,12 @@ public class MaininterfacePanel : PanelBase {
 
 	public bool CheckPropUpgradeById (int upgradeId)
 	{
-		int modelIndex = SingletonBase<PlayerData>.Instance.GetSelectedModel ();
+		int selectedModel = SingletonBase<PlayerData>.Instance.GetSelectedModel ();
 		// upgradeId is 1-based, and the level tables are read with upgradeId - 1. This returns
 		// true only when the item is below max level and the current props cover the next level's
 		// price.
-		int curLevel = SingletonBase<PlayerData>.Instance.GetCharacterPopLevel (modelIndex, upgradeId - 1);
-		int maxLevel = SingletonBase<ModelData>.Instance.GetPropMaxLevel (modelIndex, upgradeId - 1);
+		int curLevel = SingletonBase<PlayerData>.Instance.GetCharacterPopLevel (selectedModel, upgradeId - 1);
+		int maxLevel = SingletonBase<ModelData>.Instance.GetPropMaxLevel (selectedModel, upgradeId - 1);
 		if (curLevel < maxLevel) {
 			int curProp = SingletonBase<PlayerData>.Instance.GetPropNum (SingletonBase<PropTypeData>.Instance.GetPropType (SingletonBase<PropUpgradeData>.Instance.GetPropTypeId (upgradeId)));
 			int price = SingletonBase<PropUpgradeData>.Instance.GetPropUpgradeCost (upgradeId, curLevel);

@@ -59,7 +59,7 @@ public class SignWeekPanel : PanelBase
         }
         firstSignDay = (DateTime.Now - DateTime.Parse(firstSignTimeStr)).TotalDays;
         int[] signDayState = PlayerData.Instance.GetWeekExtraAwardGetState();
-        float legacyScale = 1;
+        float inverseScale = 1;
         for (int i = 1; i <= 6; i++)
         {
             GameObject signDayItemObj = ResourcesLoadManager.Instance.LoadUIItemPrefab("SignWeekItem");
@@ -69,13 +69,13 @@ public class SignWeekPanel : PanelBase
             signDayItemObj.transform.localPosition = new Vector3(-xOffset + xOffset * (i - (i - 1) / 3 * 3 - 1), 257f - (i - 1) / 3 * yOffset, 0f);
             // The prefab's own scale is read before resetting it to one; the inverse is applied to
             // the particle effect below so it keeps its visual size.
-            legacyScale = 1 / signDayItemObj.transform.localScale.x;
+            inverseScale = 1 / signDayItemObj.transform.localScale.x;
             signDayItemObj.transform.localScale = Vector3.one;
             SignWeekItem signWeekItem = signDayItemObj.GetComponent<SignWeekItem>();
             // signDayState is indexed from 0, so day i uses element i - 1; the array needs at
             // least 7 entries.
             signWeekItem.Init(i, signDayState[i - 1], (int)lastSignDay, continuousSignDays, (int)firstSignDay);
-            signWeekItem.getPS.transform.localScale *= legacyScale;
+            signWeekItem.getPS.transform.localScale *= inverseScale;
             signWeekItems.Add(signWeekItem);
         }
         signDay7.Init(7, signDayState[6], (int)lastSignDay, continuousSignDays, (int)firstSignDay);

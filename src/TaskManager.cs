@@ -201,23 +201,23 @@ public class TaskManager : SingletonBase<TaskManager>
         }
 
         //随机出一个新的任务id 不能刷新重复的ID
-        var poolDic = new List<int>();
+        var candidateIds = new List<int>();
         // The slot index doubles as the tier, so slot 0 draws from Low, 1 from Middle and 2 from
         // High.
-        poolDic.AddRange(TaskPoolDic[(TaskLevel)taskIndex]);
+        candidateIds.AddRange(TaskPoolDic[(TaskLevel)taskIndex]);
         //判断 如果全部都 被刷新了那么 就必须从刷新列表中随机选一个
-        for (int i = poolDic.Count - 1; i >= 0; i--)
+        for (int i = candidateIds.Count - 1; i >= 0; i--)
         {
-            if (refrashedTaskIdList.Contains(poolDic[i]))
+            if (refrashedTaskIdList.Contains(candidateIds[i]))
             {
-                poolDic.Remove(poolDic[i]);
+                candidateIds.Remove(candidateIds[i]);
             }
         }
 
         int newTaskId;
-        if (poolDic.Count > 0)
+        if (candidateIds.Count > 0)
         {
-            newTaskId = poolDic[UnityEngine.Random.Range(0, poolDic.Count)];
+            newTaskId = candidateIds[UnityEngine.Random.Range(0, candidateIds.Count)];
         }
         else
         {
