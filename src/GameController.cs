@@ -350,14 +350,14 @@ public class GameController : MonoBehaviour
         int width = Screen.width;
         int height = Screen.height;
 
-        int width2 = 720;
-        int height2 = 1280;
+        int designWidth = 720;
+        int designHeight = 1280;
 
-        if (width <= width2 || height <= height2)
+        if (width <= designWidth || height <= designHeight)
             return;
 
-        Screen.SetResolution(width2, height2, true);
-        Debug.Log("SetDesignContentScale " + width2 + " " + height2 + " " + width + " " + height);
+        Screen.SetResolution(designWidth, designHeight, true);
+        Debug.Log("SetDesignContentScale " + designWidth + " " + designHeight + " " + width + " " + height);
     }
     #region 检查fps
     /// <summary>

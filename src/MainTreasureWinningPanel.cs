@@ -88,7 +88,7 @@ public class MainTreasureWinningPanel : PanelBase
         // Prop type of the group being collected. Rows of one prop type are expected to be
         // consecutive. The group is flushed into the single-probability table when the type
         // changes.
-        int tempTType = SingletonBase<TreasureProbabilityData>.Instance.GetPropType(1);
+        int lastPropType = SingletonBase<TreasureProbabilityData>.Instance.GetPropType(1);
         for (int i = 1; i <= totalCount; i++)
         {
             TreasureType treasureType = SingletonBase<TreasureProbabilityData>.Instance.GetTreasureType(i);
@@ -108,7 +108,7 @@ public class MainTreasureWinningPanel : PanelBase
                     // Row 30 ends the normal block. Its own row is added before the flush, and the
                     // group key then moves to the prop type of row 31, so the free block starts
                     // with a correct key.
-                    if (propType != tempTType || i == 30)
+                    if (propType != lastPropType || i == 30)
                     {
                         if (i == 30)
                         {
@@ -121,14 +121,14 @@ public class MainTreasureWinningPanel : PanelBase
                         }
                         // The ContainsKey guard means a prop type that reappears later in the
                         // normal block keeps only its first run.
-                        if (!normalTreasureSingleProbability.ContainsKey(tempTType))
+                        if (!normalTreasureSingleProbability.ContainsKey(lastPropType))
                         {
-                            normalTreasureSingleProbability.Add(tempTType, tempDic);
+                            normalTreasureSingleProbability.Add(lastPropType, tempDic);
                         }
                         dic.Clear();
                         // Row 30 was already added to the flushed group, so it is not added again
                         // below.
-                        tempTType = i == 30 ? SingletonBase<TreasureProbabilityData>.Instance.GetPropType(i + 1) : propType;
+                        lastPropType = i == 30 ? SingletonBase<TreasureProbabilityData>.Instance.GetPropType(i + 1) : propType;
                     }
                     if (i != 30)
                     {
@@ -144,7 +144,7 @@ public class MainTreasureWinningPanel : PanelBase
                     {
                         freeTreasureTotalProbability.Add(propType, probability);
                     }
-                    if (propType != tempTType || i == 50)
+                    if (propType != lastPropType || i == 50)
                     {
                         if (i == 50)
                         {
@@ -157,10 +157,10 @@ public class MainTreasureWinningPanel : PanelBase
                         }
                         // There is no duplicate guard here. A prop type that shows up in two
                         // separate runs in the free block makes Add throw.
-                        freeTreasureSingleProbability.Add(tempTType, tempDic);
+                        freeTreasureSingleProbability.Add(lastPropType, tempDic);
                         dic.Clear();
                         // Row 50 ends the free block; the key moves on to the prop type of row 51.
-                        tempTType = i == 50 ? SingletonBase<TreasureProbabilityData>.Instance.GetPropType(i + 1) : propType;
+                        lastPropType = i == 50 ? SingletonBase<TreasureProbabilityData>.Instance.GetPropType(i + 1) : propType;
                     }
                     if (i != 50)
                     {
@@ -178,7 +178,7 @@ public class MainTreasureWinningPanel : PanelBase
                         jewelTreasureTotalProbability.Add(propType, probability);
                         jewelTreasureUpgradePropProbability.Add(propType, probability);
                     }
-                    if (propType != tempTType || i == 80)
+                    if (propType != lastPropType || i == 80)
                     {
                         // Row 80 is the last jewel row. It is flushed here, and the Add below puts
                         // it into the now-empty buffer that is never used afterwards.
@@ -193,9 +193,9 @@ public class MainTreasureWinningPanel : PanelBase
                         }
                         // As with the free block, a prop type split into separate runs makes Add
                         // throw.
-                        jewelTreasureSingleProbability.Add(tempTType, tempDic);
+                        jewelTreasureSingleProbability.Add(lastPropType, tempDic);
                         dic.Clear();
-                        tempTType = propType;
+                        lastPropType = propType;
                     }
                     dic.Add(i, probability);
                     break;

@@ -153,9 +153,9 @@ public class PlayerData : IJsonData<PlayerData>
     /// <summary>
     /// Saves right away, unlike most setters here, which leave saving to the caller.
     /// </summary>
-    public void SetIsNewPlayer(bool bValu)
+    public void SetIsNewPlayer(bool state)
     {
-        SetProperty("PlayerState", "IsNewPlayer", bValu);
+        SetProperty("PlayerState", "IsNewPlayer", state);
         SaveData();
     }
 
@@ -520,14 +520,14 @@ public class PlayerData : IJsonData<PlayerData>
     /// </summary>
     public void SetSettingItemState(int index, int value)
     {
-        int[] order = GetSettingItemState();
-        if (index < 0 || index >= order.Length)
+        int[] states = GetSettingItemState();
+        if (index < 0 || index >= states.Length)
         {
             Debug.LogError("SetSettingItemState index is error");
             return;
         }
-        order[index] = value;
-        SetSettingItemState(ConvertTool.AnyTypeArrayToString<int>(order, "|"));
+        states[index] = value;
+        SetSettingItemState(ConvertTool.AnyTypeArrayToString<int>(states, "|"));
     }
     #endregion
 
@@ -770,14 +770,14 @@ public class PlayerData : IJsonData<PlayerData>
         return list;
     }
 
-    public void SetMainTreasureItemDatas(List<MainTreasureItemData> str)
+    public void SetMainTreasureItemDatas(List<MainTreasureItemData> itemDatas)
     {
         // Each item is serialized on its own, and then the list of strings is serialized, matching
         // the two-stage read in GetMainTreasureItemDatas.
         List<string> dataTexList = new List<string>();
-        for (int i = 0; i < str.Count; i++)
+        for (int i = 0; i < itemDatas.Count; i++)
         {
-            dataTexList.Add(JsonUtility.ToJson(str[i]));
+            dataTexList.Add(JsonUtility.ToJson(itemDatas[i]));
         }
         SetProperty("MainTreasure", "MainTreasureItemDatas", MiniJSON.Json.Serialize(dataTexList));
     }

@@ -102,11 +102,11 @@ public class TaskPanel : PanelBase
             SpriteManager.Instance.GetSpriteByName(
                 SingletonBase<TaskData>.Instance.GetTaskIcon(TaskManager.Instance.CurrentTaskId));
         var str = SingletonBase<TaskData>.Instance.GetDesc(TaskManager.Instance.CurrentTaskId);
-        var a = SingletonBase<PlayerData>.Instance.GetCurrentTaskTargetCount().ToString();
+        var targetCountStr = SingletonBase<PlayerData>.Instance.GetCurrentTaskTargetCount().ToString();
         str = str.Replace("\\n", "\n");
         // Every capital X in the description is replaced by the target, so descriptions must not
         // use X as a normal letter.
-        str = str.Replace("X", a);
+        str = str.Replace("X", targetCountStr);
         taskDec.text = str;
 
         RunningState();
@@ -120,9 +120,9 @@ public class TaskPanel : PanelBase
             SpriteManager.Instance.GetSpriteByName(
                 SingletonBase<TaskData>.Instance.GetTaskIcon(TaskManager.Instance.CurrentTaskId));
         var str = SingletonBase<TaskData>.Instance.GetDesc(TaskManager.Instance.CurrentTaskId);
-        var a = SingletonBase<PlayerData>.Instance.GetCurrentTaskTargetCount().ToString();
+        var targetCountStr = SingletonBase<PlayerData>.Instance.GetCurrentTaskTargetCount().ToString();
         str = str.Replace("\\n", "\n");
-        str = str.Replace("X", a);
+        str = str.Replace("X", targetCountStr);
         taskDec.text = str;
         var state = SingletonBase<PlayerData>.Instance.GetAllTaskFinishState();
         if (state)
