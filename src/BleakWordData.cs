@@ -23,7 +23,7 @@ public class BleakWordData : MonoBehaviour
         {
             // With CRLF text each line after the first starts with '\n', and taking part 1 drops
             // it.
-            string[] lineArr = infoArr[i].ToString().Split('\n');
+            string[] lineArr = infoArr[i].Split('\n');
             if (lineArr.Length > 1)
             {
                 nameList.Add(lineArr[1]);
@@ -54,7 +54,7 @@ public class BleakWordData : MonoBehaviour
 
         for (int i = 0; i < nameList.Count; i++)
         {
-            string item = nameList[i] as string;
+            string item = nameList[i];
 
             // Substring match, so a banned word anywhere in the name makes it illegal. An empty
             // entry is skipped.

@@ -140,9 +140,8 @@ public class CoinProp : PropBase
     }
 
     public override void OnUpdate(float deltaTime) {
-        var menselfTran = mselfTran;
         var playerSelfTran = PlayerController.Instance.selfTran;
-        float dis = menselfTran.position.z - playerSelfTran.position.z;
+        float dis = mselfTran.position.z - playerSelfTran.position.z;
         // More than 20 units ahead, the coin skips spinning and also skips the magnet update, so a
         // magnetised coin that far out does not move.
         if (dis > 20)

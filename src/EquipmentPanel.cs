@@ -309,8 +309,7 @@ public class EquipmentPanel : PanelBase
         // build unit state list.
         for (int i = 1, length = SingletonBase<EquipPlaneData>.Instance.GetDataRow(); i <= length; i++)
         {
-            var dataId = i;
-            int unLockId = SingletonBase<EquipPlaneData>.Instance.GetUnLock(dataId);
+            int unLockId = SingletonBase<EquipPlaneData>.Instance.GetUnLock(i);
             int index = unLockId - 1;
             bool isLock = list[index] == 0;
             if (!isLock)
@@ -328,8 +327,7 @@ public class EquipmentPanel : PanelBase
         var list = SingletonBase<PlayerData>.Instance.GetBuildUnitUnlockState();
         for (int i = 1, length = SingletonBase<EquipWingData>.Instance.GetDataRow(); i <= length; i++)
         {
-            var dataId = i;
-            int unLockId = SingletonBase<EquipWingData>.Instance.GetUnLock(dataId);
+            int unLockId = SingletonBase<EquipWingData>.Instance.GetUnLock(i);
             int index = unLockId - 1;
             bool isLock = list[index] == 0;
             if (!isLock)

@@ -8,8 +8,7 @@ public class ImageFillAmount : MonoBehaviour {
     public void SetFillAmount(float value)
     {
         // Clamped to 0–1, e.g. 1.3 becomes 1 and -0.2 becomes 0.
-        float temp = Mathf.Clamp01(value);
-        image.fillAmount = temp;
+        image.fillAmount = Mathf.Clamp01(value);
 
     }
 

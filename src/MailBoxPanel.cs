@@ -89,7 +89,7 @@ public class MailBoxPanel : PanelBase
         System.DateTime now = System.DateTime.Now;
         // The date is stored as a culture-dependent short date string. getRemindDays parses it
         // back with Convert.ToDateTime, so the same culture is needed for reading and writing.
-        string nowDate = now.ToShortDateString().ToString();
+        string nowDate = now.ToShortDateString();
         mailData.Add("addTimeStr", nowDate);
 
         var strData = SingletonBase<MailBoxJsonData>.Instance.GetJsonData();
@@ -250,7 +250,7 @@ public class MailBoxPanel : PanelBase
     public int getRemindDays(string addTimeStr)
     {
         System.DateTime now = System.DateTime.Now;
-        string nowDate = now.ToShortDateString().ToString();
+        string nowDate = now.ToShortDateString();
         System.DateTime dt = System.Convert.ToDateTime(addTimeStr);
         // Round-tripping through the short date string drops the time of day, so only whole dates
         // are compared.

@@ -908,8 +908,6 @@ public class PlayerInputControllor : MonoBehaviour
     /// <returns></returns>
     public PlayerInputType CheckInput()
     {
-        PlayerInputType toggle = PlayerInputType.Null;
-
         //在引导模式下调用引导输入
         if (isGuidePlayerInput)
         {
@@ -931,7 +929,7 @@ public class PlayerInputControllor : MonoBehaviour
         {
             return CullInputType(MobieTouchInput());
         }
-        return toggle;
+        return PlayerInputType.Null;
     }
 
     private PlayerInputType KeyInput()

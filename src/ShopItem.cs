@@ -184,7 +184,7 @@ public class ShopItem : MonoBehaviour
     public void VideoShopItemAdInit()
     {
         titleText.text = "免费宝箱";
-        propIconImage.sprite = propIconImage.sprite = SpriteManager.Instance.GetSpriteByName("btn_treasure_ad");
+        propIconImage.sprite = SpriteManager.Instance.GetSpriteByName("btn_treasure_ad");
         propIconImage.transform.localScale = Vector3.one * 0.8f;
 
         VideoAdCountText.gameObject.SetActive(true);

@@ -78,13 +78,13 @@ public class SignPanel : PanelBase
         UIManager.Instance.isCanBack = false;
         if (Util.GetIsLongScreen())
         {
-            chaojidianji01Ps.transform.GetChild(0).transform.GetComponent<Transform>().localScale = Vector3.one * 0.8f;
-            chaojidianji02Ps.transform.GetChild(0).transform.GetComponent<Transform>().localScale = Vector3.one * 0.8f;
+            chaojidianji01Ps.transform.GetChild(0).localScale = Vector3.one * 0.8f;
+            chaojidianji02Ps.transform.GetChild(0).localScale = Vector3.one * 0.8f;
         }
         else
         {
-            chaojidianji01Ps.transform.GetChild(0).transform.GetComponent<Transform>().localScale = Vector3.one;
-            chaojidianji02Ps.transform.GetChild(0).transform.GetComponent<Transform>().localScale = Vector3.one;
+            chaojidianji01Ps.transform.GetChild(0).localScale = Vector3.one;
+            chaojidianji02Ps.transform.GetChild(0).localScale = Vector3.one;
         }
 
           MonoSingletonBase<ADInterface>.Instance.SendPointType(ADPointType.SignStart);
@@ -126,11 +126,11 @@ public class SignPanel : PanelBase
                 chaojidianjiPs.gameObject.SetActive(true);
                 if (Util.GetIsLongScreen())
                 {                   
-                    chaojidianjiPs.transform.GetChild(0).transform.GetComponent<Transform>().localScale = Vector3.one * 0.8f;
+                    chaojidianjiPs.transform.GetChild(0).localScale = Vector3.one * 0.8f;
                 }
                 else
                 {
-                    chaojidianjiPs.transform.GetChild(0).transform.GetComponent<Transform>().localScale = Vector3.one;
+                    chaojidianjiPs.transform.GetChild(0).localScale = Vector3.one;
                 }
             }
             CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.MonthSign, "count", (continueSignDays + 1).ToString());

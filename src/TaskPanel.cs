@@ -76,9 +76,9 @@ public class TaskPanel : PanelBase
         supperRewardPs02.gameObject.SetActive(true);
 
         if (Util.GetIsLongScreen())
-            supperRewardPs02.transform.GetChild(0).transform.GetComponent<Transform>().localScale = Vector3.one * 0.8f;
+            supperRewardPs02.transform.GetChild(0).localScale = Vector3.one * 0.8f;
         else
-            supperRewardPs02.transform.GetChild(0).transform.GetComponent<Transform>().localScale = Vector3.one;
+            supperRewardPs02.transform.GetChild(0).localScale = Vector3.one;
 
         superRewardText.text = "获取奖励";
 
@@ -139,12 +139,12 @@ public class TaskPanel : PanelBase
         // Effects are scaled down to 0.8 on long screens.
         if (Util.GetIsLongScreen())
         {
-            supperRewardPs01.transform.GetChild(0).transform.GetComponent<Transform>().localScale = Vector3.one * 0.8f;
+            supperRewardPs01.transform.GetChild(0).localScale = Vector3.one * 0.8f;
             taskTipPs.transform.localScale = Vector3.one * 0.8f;
         }
         else
         {
-            supperRewardPs01.transform.GetChild(0).transform.GetComponent<Transform>().localScale = Vector3.one;
+            supperRewardPs01.transform.GetChild(0).localScale = Vector3.one;
             taskTipPs.transform.localScale = Vector3.one;
         }
 

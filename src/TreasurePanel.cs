@@ -281,7 +281,7 @@ public class TreasurePanel : PanelBase
         {
             // Keys are deducted and saved before the reward panel opens, so closing during the
             // opening cannot undo the payment.
-            SingletonBase<PlayerData>.Instance.ReducePropNum(PropType.Key, (int)jewelTreasureCost);
+            SingletonBase<PlayerData>.Instance.ReducePropNum(PropType.Key, jewelTreasureCost);
             SingletonBase<PlayerData>.Instance.SaveData();
             UIManager.Instance.ShowPanel(PanelType.TreasureWinningPanel);
             TreasureWinningPanel.Instance.OpenJewelTreasure();

@@ -18,7 +18,7 @@ public class UIBackgroundMask : MonoBehaviour
             if (_instance == null )
             {
                 GameObject prefab = Resources.Load<GameObject>("UI/UIBackgroundMask");
-                GameObject go = Object.Instantiate(prefab) as GameObject;
+                GameObject go = Object.Instantiate(prefab);
                 go.name = "UIBackgroundMask";
                 _instance = go.GetComponent<UIBackgroundMask>();
             }
