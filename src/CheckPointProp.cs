@@ -10,7 +10,7 @@ public class CheckPointProp : PropBase
         base.InitData(id);
         bool isLastPoint = false;
         // The drop is flagged as the last reward only when the treasure count is exactly 4.
-        if ((MainTresaure.Instance.GetTreasureCount() == 4)){
+        if ((MainTresaure.Instance.GetTreasureCount() == MainTresaure.maxNormalTreasureCount)){
             isLastPoint = true;
         }
         

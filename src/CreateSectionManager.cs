@@ -564,7 +564,7 @@ public class CreateSectionManager : MonoBehaviour
                 continue;
             }
             // Id 1 items are cast to CoinProp.
-            if (groupBase.itemList[j].id == 1)
+            if (groupBase.itemList[j].id == (int)ItemType.Coin)
             {
                 CoinProp coinProp = (CoinProp)groupBase.itemList[j];
                 coinProp.SetDoubleCoin(true);
@@ -685,7 +685,7 @@ public class CreateSectionManager : MonoBehaviour
             {
                 SetGroupDoubleCoin(itemList[i]);
             }
-            else if (itemList[i].id == 1)
+            else if (itemList[i].id == (int)ItemType.Coin)
             {
                 CoinProp coinProp = (CoinProp)itemList[i];
                 coinProp.SetDoubleCoin(true);

@@ -88,7 +88,7 @@ public class DropItemManager : SingletonBase<DropItemManager> {
 
         // With four treasures held, indices 0 and 6 are re-rolled until another entry comes up. If
         // only those entries have weight, this loop never ends.
-        while (MainTresaure.Instance.GetTreasureCount() == 4 && (dropIndex == 0 || dropIndex == 6))
+        while (MainTresaure.Instance.GetTreasureCount() == MainTresaure.maxNormalTreasureCount && (dropIndex == 0 || dropIndex == 6))
         {
             dropIndex = GetDropIndex(itemIdList, itemRateList, itemSumValue);
         }

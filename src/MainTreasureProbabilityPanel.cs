@@ -73,7 +73,7 @@ public class MainTreasureProbabilityPanel : PanelBase
             goFreeTreasure.SetActive(false);
             goJewelTreasure.SetActive(false);
             unLockTimeTxt.text = "3小时";
-            openCostTxt.text = "36";
+            openCostTxt.text = MainTresaure.nowOpenCost.ToString();
         }
         //能源宝箱
         else if (data.itemId == 7)
@@ -83,7 +83,7 @@ public class MainTreasureProbabilityPanel : PanelBase
             goFreeTreasure.SetActive(false);
             goJewelTreasure.SetActive(true);
             unLockTimeTxt.text = "6小时";
-            openCostTxt.text = "72";
+            openCostTxt.text = MainTresaure.engryOpenCost.ToString();
         }
 
         Refresh();
@@ -188,12 +188,12 @@ public class MainTreasureProbabilityPanel : PanelBase
                 // Recomputed from the wall clock every frame rather than by subtracting deltaTime,
                 // so time spent with the panel closed still counts. 10800 s is 3 h; opened 1 h ago
                 // this gives 7200.
-                totalNormalTreasureTime = 10800f - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr)).TotalSeconds;
+                totalNormalTreasureTime = MainTresaure.normalTreasureRemainingTime - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr)).TotalSeconds;
             }
             //6小时倒计时
             else if (data.itemId == 7)
             {
-                totalNormalTreasureTime = 21600f - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr)).TotalSeconds;
+                totalNormalTreasureTime = MainTresaure.engryTreasureRemainingTime - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr)).TotalSeconds;
             }
             UpdateCountDown(TimeTxt, totalNormalTreasureTime);
         }
@@ -215,9 +215,9 @@ public class MainTreasureProbabilityPanel : PanelBase
         if (string.IsNullOrEmpty(data.openTimeStr))
         {
             if (data.itemId == 1)
-                totalNormalTreasureTime = 10800f;
+                totalNormalTreasureTime = MainTresaure.normalTreasureRemainingTime;
             else if (data.itemId == 7)
-                totalNormalTreasureTime = 21600f;
+                totalNormalTreasureTime = MainTresaure.engryTreasureRemainingTime;
 
             // This is the first entry into the timed state, so the start time is stored here. It
             // is later read back with DateTime.Parse, so it must stay in the format
@@ -229,9 +229,9 @@ public class MainTreasureProbabilityPanel : PanelBase
             // 21600 s is the 6 h timer for itemId 7. Any other itemId leaves
             // totalNormalTreasureTime unchanged.
             if (data.itemId == 1)
-                totalNormalTreasureTime = 10800f - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr)).TotalSeconds;
+                totalNormalTreasureTime = MainTresaure.normalTreasureRemainingTime - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr)).TotalSeconds;
             else if (data.itemId == 7)
-                totalNormalTreasureTime = 21600f - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr)).TotalSeconds;
+                totalNormalTreasureTime = MainTresaure.engryTreasureRemainingTime - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr)).TotalSeconds;
         }
 
         // New players always get the key button, with no ad option.
@@ -404,10 +404,10 @@ public class MainTreasureProbabilityPanel : PanelBase
         AudioManager.Instance.PlaySound(SoundName.ButtonClick);
         UIManager.Instance.HidePanel(PanelType.MainTreasureProbabilityPanel);
         //钥匙消耗
-        int keyCount = 36;
+        int keyCount = MainTresaure.nowOpenCost;
         //能源宝箱
         if (data.itemId == 7)
-            keyCount = 72;
+            keyCount = MainTresaure.engryOpenCost;
         // Too few keys. The ad offer shows only while fewer than 10 key ads have been watched and
         // the getKey switch is on; otherwise the gift is shown. In both cases this panel is
         // already hidden and the chest state is unchanged.
@@ -540,14 +540,14 @@ public class MainTreasureProbabilityPanel : PanelBase
         int energyNum = SingletonBase<PlayerData>.Instance.GetPropNum(PropType.Energy);
         // Opening costs 2000 energy. Below that, the panel closes and a gift offer is shown, and
         // no energy is taken.
-        if (energyNum < 2000)
+        if (energyNum < MainTresaure.buyTreasureCost)
         {
             UIManager.Instance.HidePanel(PanelType.MainTreasureProbabilityPanel);
             SingletonBase<PropNotEnoughGift>.Instance.ShowGift(PayType.LimitedTimeGift, null);
             return;
         }
 
-        SingletonBase<PlayerData>.Instance.ReducePropNum(PropType.Energy, 2000);
+        SingletonBase<PlayerData>.Instance.ReducePropNum(PropType.Energy, MainTresaure.buyTreasureCost);
         CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.Chest_Get, "type", "能源石购买");
         // A bought chest always becomes itemId 1, which is why InitData treats the Buy state as a
         // normal chest.

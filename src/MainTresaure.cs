@@ -135,7 +135,7 @@ public class MainTresaure : MonoBehaviour
     /// </summary>
     public void Refresh()
     {
-        if (GetEmptyCount() == 4)
+        if (GetEmptyCount() == maxNormalTreasureCount)
         {
             for (int i = 0; i < mainTreasureItemDatas.Count; i++)
             {

@@ -804,7 +804,7 @@ public class PlayerData : IJsonData<PlayerData>
     /// </summary>
     public void SetNormalTreasureCount(int num)
     {
-        num = Mathf.Clamp(num, 0, 4);
+        num = Mathf.Clamp(num, 0, TreasurePanel.maxNormalTreasureCount);
         SetProperty("Treasure", "NormalTreasureCount", num);
         if (NormalTreasureCountChangeEvent != null) NormalTreasureCountChangeEvent(num);
 

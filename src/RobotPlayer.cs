@@ -157,7 +157,7 @@ public class RobotPlayer : MonoBehaviour
 		if (canGoLaneState[0] + canGoLaneState[1] + canGoLaneState[2] == 0) {
 			Debug.Log("我无路可走了啊。");
 		}
-		else if (canGoLaneState[0] + canGoLaneState[1] + canGoLaneState[2] == 3) {
+		else if (canGoLaneState[0] + canGoLaneState[1] + canGoLaneState[2] == laneCount) {
 			if (m_laneController.curLaneType == LaneType.Left) {
 				m_playerInput.SimulatePlayerInput = PlayerInputType.Right;
 			}

@@ -369,7 +369,7 @@ public class TreasureItem : MonoBehaviour
             {
                 ClickOtherCheck();
             }
-            else if (treasureNum != 4)
+            else if (treasureNum != TreasurePanel.maxNormalTreasureCount)
             {
                 int energyNum = PlayerData.Instance.GetPropNum(PropType.Energy);
                 if (energyNum < NormalTreasureUseEnergyNum)

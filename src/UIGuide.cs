@@ -471,9 +471,9 @@ public class UIGuide : SingletonMonoBehaviour<UIGuide>
 
         // The top-up only runs below 36 keys and adds 36 rather than setting the count to 36. For
         // example, 10 keys become 46, and the count ends somewhere from 36 to 71.
-        if (PlayerData.Instance.GetPropNum(PropType.Key) < 36)
+        if (PlayerData.Instance.GetPropNum(PropType.Key) < MainTresaure.nowOpenCost)
         {
-            PlayerData.Instance.AddPropNum(PropType.Key, 36);
+            PlayerData.Instance.AddPropNum(PropType.Key, MainTresaure.nowOpenCost);
         }
 
         MainTreasureProbabilityPanel.Instance.OnBuyOpenClick();
