@@ -147,10 +147,7 @@ public class GameEndingScorePanel : PanelBase
             // tweens never write energyCount at once.
             if (!DOTween.IsTweening("ChangeData"))
             {
-                DOTween.To(() => energyCount, x => energyCount = x, SingletonBase<GameData>.Instance.EnergyCount, 1.5f).OnUpdate(() =>
-                {
-                    energyCountText.text = "+  " + energyCount;
-                });
+                TweenEnergyCount();
             }
             SingletonBase<PlayerData>.Instance.SaveData();
 
@@ -183,6 +180,17 @@ public class GameEndingScorePanel : PanelBase
     void UpdateKeyCount()
     {
         currentKeyCountText.text = currentKeyCount.ToString();
+    }
+
+    /// <summary>
+    /// Counts the shown energy on to the run's energy over 1.5 s.
+    /// </summary>
+    void TweenEnergyCount()
+    {
+        DOTween.To(() => energyCount, x => energyCount = x, SingletonBase<GameData>.Instance.EnergyCount, 1.5f).OnUpdate(() =>
+        {
+            energyCountText.text = "+  " + energyCount;
+        });
     }
 
     void TreasureAnim()
@@ -439,10 +447,7 @@ public class GameEndingScorePanel : PanelBase
         {
             if (energyCount != SingletonBase<GameData>.Instance.EnergyCount)
             {
-                DOTween.To(() => energyCount, x => energyCount = x, SingletonBase<GameData>.Instance.EnergyCount, 1.5f).OnUpdate(() =>
-                {
-                    energyCountText.text = "+  " + energyCount;
-                });
+                TweenEnergyCount();
             }
         });
         // IsTweening and Kill find the sequence through this id.
@@ -523,10 +528,7 @@ public class GameEndingScorePanel : PanelBase
         // ChangeData sequence owns energyCount.
         if (!DOTween.IsTweening("ChangeData"))
         {
-            DOTween.To(() => energyCount, x => energyCount = x, SingletonBase<GameData>.Instance.EnergyCount, 1.5f).OnUpdate(() =>
-            {
-                energyCountText.text = "+  " + energyCount;
-            });
+            TweenEnergyCount();
         }
         SingletonBase<PlayerData>.Instance.SaveData();
     }
