@@ -42,9 +42,8 @@ public class PropUpgradeData : IData<PropUpgradeData>
     /// <returns></returns>
     public int GetPropUpgradeCost(int propid, int lv)
     {
-        int value = this.GetTimeBaseValue(propid) + this.GetTimeAdditionValue(propid) * lv;
-        // Uses the same time columns as GetPropTimeByLv. The same 11 gives a cost of 220. The
-        // UpgradeCost columns are not used here.
+        int value = this.GetUpgradeCostBaseValue(propid) + this.GetUpgradeCostAdditionValue(propid) * lv;
+        // For example, base 3, addition 2 and lv 4 give 11, so the cost is 11 * 20 = 220.
         return value * 20;
     }
 
