@@ -2,6 +2,7 @@ using UnityEngine;
 using MiniJSON;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// 广告数据
@@ -163,9 +164,9 @@ public class AdvertisementData : IJsonData<AdvertisementData>
         int distanceDay = 0;
         if (!string.IsNullOrEmpty(lastDateStr))
         {
-            // lastDate is written with DateTime.ToString() and read back with DateTime.Parse. Both
-            // use the current culture, so a locale change between them can make the parse fail.
-            lastDate = DateTime.Parse(lastDateStr);
+            // lastDate is written and read back in the invariant culture, so a locale change
+            // between them does not change its format.
+            lastDate = DateTime.Parse(lastDateStr, CultureInfo.InvariantCulture);
             if (time.Year == lastDate.Year)
             {
                 distanceDay = time.DayOfYear - lastDate.DayOfYear;
@@ -203,7 +204,7 @@ public class AdvertisementData : IJsonData<AdvertisementData>
         int distanceSecond = 0;
         if (!string.IsNullOrEmpty(lastDateStr))
         {
-            lastDate = DateTime.Parse(lastDateStr);
+            lastDate = DateTime.Parse(lastDateStr, CultureInfo.InvariantCulture);
             distanceSecond = (int)((time - lastDate).TotalSeconds);
         }
         else
@@ -227,7 +228,7 @@ public class AdvertisementData : IJsonData<AdvertisementData>
         SetProperty(configName, "curTime", ++curTimes);
         // lastDate drives both the day reset and the cooldown, so it is written on every counted
         // view.
-        SetProperty(configName, "lastDate", DateTime.Now.ToString());
+        SetProperty(configName, "lastDate", DateTime.Now.ToString(CultureInfo.InvariantCulture));
         SaveData();
     }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using MiniJSON;
 using UnityEngine;
 using UnityEngine.UI;
@@ -87,9 +88,9 @@ public class MailBoxPanel : PanelBase
         mailData.Add("propType", propType.ToString());
         mailData.Add("propCount", propCount.ToString());
         System.DateTime now = System.DateTime.Now;
-        // The date is stored as a culture-dependent short date string. getRemindDays parses it
-        // back with Convert.ToDateTime, so the same culture is needed for reading and writing.
-        string nowDate = now.ToShortDateString();
+        // The date is stored as a short date string in the invariant culture, which getRemindDays
+        // parses back with Convert.ToDateTime.
+        string nowDate = now.ToString("d", CultureInfo.InvariantCulture);
         mailData.Add("addTimeStr", nowDate);
 
         var strData = SingletonBase<MailBoxJsonData>.Instance.GetJsonData();
@@ -250,11 +251,11 @@ public class MailBoxPanel : PanelBase
     public int getRemindDays(string addTimeStr)
     {
         System.DateTime now = System.DateTime.Now;
-        string nowDate = now.ToShortDateString();
-        System.DateTime dt = System.Convert.ToDateTime(addTimeStr);
+        string nowDate = now.ToString("d", CultureInfo.InvariantCulture);
+        System.DateTime dt = System.Convert.ToDateTime(addTimeStr, CultureInfo.InvariantCulture);
         // Round-tripping through the short date string drops the time of day, so only whole dates
         // are compared.
-        System.DateTime dt1 = System.Convert.ToDateTime(nowDate);
+        System.DateTime dt1 = System.Convert.ToDateTime(nowDate, CultureInfo.InvariantCulture);
         System.TimeSpan span = dt1.Subtract(dt);
         int days = span.Days + 1;
         int RemindDays = 31 - days;

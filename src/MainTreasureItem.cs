@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -54,7 +55,7 @@ public class MainTreasureItem : MonoBehaviour
         if (data.state == MainTreasureState.RemianingTimeBuy && !string.IsNullOrEmpty(data.openTimeStr))
         {
             int totalTime = data.itemId == 7 ? MainTresaure.engryTreasureRemainingTime : MainTresaure.normalTreasureRemainingTime;
-            int time = (int)(totalTime - (DateTime.Now - DateTime.Parse(data.openTimeStr)).TotalSeconds);
+            int time = (int)(totalTime - (DateTime.Now - DateTime.Parse(data.openTimeStr, CultureInfo.InvariantCulture)).TotalSeconds);
             if (time > 0)
             {
                 timeTxt.text = string.Format("{0:D2}:{1:D2}:{2:D2}", time / 3600, time % 3600 / 60, time % 60);

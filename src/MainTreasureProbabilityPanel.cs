@@ -1,3 +1,4 @@
+using System.Globalization;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -188,12 +189,12 @@ public class MainTreasureProbabilityPanel : PanelBase
                 // Recomputed from the wall clock every frame rather than by subtracting deltaTime,
                 // so time spent with the panel closed still counts. 10800 s is 3 h; opened 1 h ago
                 // this gives 7200.
-                totalNormalTreasureTime = MainTresaure.normalTreasureRemainingTime - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr)).TotalSeconds;
+                totalNormalTreasureTime = MainTresaure.normalTreasureRemainingTime - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr, CultureInfo.InvariantCulture)).TotalSeconds;
             }
             //6小时倒计时
             else if (data.itemId == 7)
             {
-                totalNormalTreasureTime = MainTresaure.engryTreasureRemainingTime - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr)).TotalSeconds;
+                totalNormalTreasureTime = MainTresaure.engryTreasureRemainingTime - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr, CultureInfo.InvariantCulture)).TotalSeconds;
             }
             UpdateCountDown(TimeTxt, totalNormalTreasureTime);
         }
@@ -220,18 +221,17 @@ public class MainTreasureProbabilityPanel : PanelBase
                 totalNormalTreasureTime = MainTresaure.engryTreasureRemainingTime;
 
             // This is the first entry into the timed state, so the start time is stored here. It
-            // is later read back with DateTime.Parse, so it must stay in the format
-            // DateTime.ToString writes.
-            data.openTimeStr = System.DateTime.Now.ToString();
+            // is later read back with DateTime.Parse, so both use the invariant culture.
+            data.openTimeStr = System.DateTime.Now.ToString(CultureInfo.InvariantCulture);
         }
         else
         {
             // 21600 s is the 6 h timer for itemId 7. Any other itemId leaves
             // totalNormalTreasureTime unchanged.
             if (data.itemId == 1)
-                totalNormalTreasureTime = MainTresaure.normalTreasureRemainingTime - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr)).TotalSeconds;
+                totalNormalTreasureTime = MainTresaure.normalTreasureRemainingTime - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr, CultureInfo.InvariantCulture)).TotalSeconds;
             else if (data.itemId == 7)
-                totalNormalTreasureTime = MainTresaure.engryTreasureRemainingTime - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr)).TotalSeconds;
+                totalNormalTreasureTime = MainTresaure.engryTreasureRemainingTime - (float)(System.DateTime.Now - System.DateTime.Parse(data.openTimeStr, CultureInfo.InvariantCulture)).TotalSeconds;
         }
 
         // New players always get the key button, with no ad option.

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -24,17 +25,17 @@ public class PropNotEnoughPanel : PanelBase
         if (string.IsNullOrEmpty(resetDateStr))
         {
             SingletonBase<PlayerData>.Instance.ResetWatchAdCount();
-            SingletonBase<PlayerData>.Instance.SetWatchAdResetDate(DateTime.Now.ToString());
+            SingletonBase<PlayerData>.Instance.SetWatchAdResetDate(DateTime.Now.ToString(CultureInfo.InvariantCulture));
         }
         else
         {
             DateTime currentTime = DateTime.Now;
-            DateTime resetTime = DateTime.Parse(resetDateStr);
+            DateTime resetTime = DateTime.Parse(resetDateStr, CultureInfo.InvariantCulture);
 
             if (currentTime.Year != resetTime.Year || currentTime.Month != resetTime.Month || currentTime.Day != resetTime.Day)
             {
                 SingletonBase<PlayerData>.Instance.ResetWatchAdCount();
-                SingletonBase<PlayerData>.Instance.SetWatchAdResetDate(DateTime.Now.ToString());
+                SingletonBase<PlayerData>.Instance.SetWatchAdResetDate(DateTime.Now.ToString(CultureInfo.InvariantCulture));
             }
         }
     }

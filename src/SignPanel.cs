@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -38,7 +39,7 @@ public class SignPanel : PanelBase
         else 
         {
             DateTime lastDate;
-            if (!DateTime.TryParse(lastTimeStr, out lastDate))
+            if (!DateTime.TryParse(lastTimeStr, CultureInfo.InvariantCulture, DateTimeStyles.None, out lastDate))
             {
                 lastDate = DateTime.MinValue;
             }
@@ -134,7 +135,7 @@ public class SignPanel : PanelBase
                 }
             }
             CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.MonthSign, "count", (continueSignDays + 1).ToString());
-            SingletonBase<PlayerData>.Instance.SetLastSignTime(DateTime.Now.ToString());
+            SingletonBase<PlayerData>.Instance.SetLastSignTime(DateTime.Now.ToString(CultureInfo.InvariantCulture));
             SingletonBase<PlayerData>.Instance.SaveData();
         }
     }

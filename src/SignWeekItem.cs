@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -142,7 +143,7 @@ public class SignWeekItem : MonoBehaviour
             canGetSignAward = false;
             PropType propType = SingletonBase<SignWeekData>.Instance.GetAwardType(dayId);
             SingletonBase<PlayerData>.Instance.AddPropNum(propType, SingletonBase<SignWeekData>.Instance.GetAwardCount(dayId));
-            SingletonBase<PlayerData>.Instance.SetWeekLastSignTime(DateTime.Now.ToString());
+            SingletonBase<PlayerData>.Instance.SetWeekLastSignTime(DateTime.Now.ToString(CultureInfo.InvariantCulture));
             SingletonBase<PlayerData>.Instance.SetWeekContinuousSignDays(SingletonBase<PlayerData>.Instance.GetWeekContinuousSignDays() + 1);
             PropertyDisplayPanel.Instance.SetIcon1Effect(rewardTypeImg, propType);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -37,7 +38,7 @@ public class SignWeekPanel : PanelBase
         {
             continuousSignDays = PlayerData.Instance.GetWeekContinuousSignDays();
             // Elapsed days since the last sign-in; cast to int below, so 1.9 days counts as 1.
-            lastSignDay = (DateTime.Now - DateTime.Parse(lastSignTimeStr)).TotalDays;
+            lastSignDay = (DateTime.Now - DateTime.Parse(lastSignTimeStr, CultureInfo.InvariantCulture)).TotalDays;
         }
 
 
@@ -49,7 +50,7 @@ public class SignWeekPanel : PanelBase
             // exists; it is persisted so later openings measure from the same start.
             if (string.IsNullOrEmpty(lastSignTimeStr))
             {
-                firstSignTimeStr = DateTime.Now.ToString();
+                firstSignTimeStr = DateTime.Now.ToString(CultureInfo.InvariantCulture);
             }
             else
             {
@@ -57,7 +58,7 @@ public class SignWeekPanel : PanelBase
             }
             PlayerData.Instance.SetWeekFirstSignTime(firstSignTimeStr);
         }
-        firstSignDay = (DateTime.Now - DateTime.Parse(firstSignTimeStr)).TotalDays;
+        firstSignDay = (DateTime.Now - DateTime.Parse(firstSignTimeStr, CultureInfo.InvariantCulture)).TotalDays;
         int[] signDayState = PlayerData.Instance.GetWeekExtraAwardGetState();
         float inverseScale = 1;
         for (int i = 1; i <= 6; i++)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -77,14 +78,14 @@ public class TaskManager : SingletonBase<TaskManager>
         }
         else
         {
-            var time = System.DateTime.Now - DateTime.Parse(creatTime);
+            var time = System.DateTime.Now - DateTime.Parse(creatTime, CultureInfo.InvariantCulture);
             // Any saved time earlier than now gives a positive span; a saved time in the future
             // skips the new-day check and keeps the old missions.
             if (time.TotalHours > 0)
             {
                 // Missions are redrawn when the calendar date changes, not after 24 hours, so a
                 // set made late at night expires at midnight.
-                if (DateTime.Now.Date != DateTime.Parse(creatTime).Date)
+                if (DateTime.Now.Date != DateTime.Parse(creatTime, CultureInfo.InvariantCulture).Date)
                 {
                     CreatTask();
                     return;
@@ -137,9 +138,8 @@ public class TaskManager : SingletonBase<TaskManager>
         SingletonBase<PlayerData>.Instance.SetCurrentTaskIds(list);
         SingletonBase<PlayerData>.Instance.SetCurrentTaskIdsIndex(0);
         SingletonBase<PlayerData>.Instance.SetAllTaskFinishState(false);
-        // Stored in the current culture's format and read back with DateTime.Parse, so both must
-        // use the same culture.
-        SingletonBase<PlayerData>.Instance.SetTaskCreatDate(System.DateTime.Now.ToString());
+        // Stored in the invariant culture and read back with DateTime.Parse in the same culture.
+        SingletonBase<PlayerData>.Instance.SetTaskCreatDate(System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
         SingletonBase<PlayerData>.Instance.ClearCurrentTaskCompleteCount();
         SingletonBase<PlayerData>.Instance.SetCurrentTaskFinishState(false);
         SingletonBase<PlayerData>.Instance.SetIsGetedSupperReward(false);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -168,13 +169,13 @@ public class TreasureItem : MonoBehaviour
                     // First countdown display: starts the full three hours and stores now as the
                     // start time.
                     totalNormalTreasureTime = NormalTreasureRemainingTime;
-                    PlayerData.Instance.SetPreOpneNormalTreasureTime(DateTime.Now.ToString());
+                    PlayerData.Instance.SetPreOpneNormalTreasureTime(DateTime.Now.ToString(CultureInfo.InvariantCulture));
                 }
                 else
                 {
                     // Remaining time comes from the stored start, so the countdown continues while
                     // the game is closed; it can be negative if the time has passed.
-                    totalNormalTreasureTime = NormalTreasureRemainingTime - (float)(DateTime.Now - DateTime.Parse(remainingTimePreTime)).TotalSeconds;
+                    totalNormalTreasureTime = NormalTreasureRemainingTime - (float)(DateTime.Now - DateTime.Parse(remainingTimePreTime, CultureInfo.InvariantCulture)).TotalSeconds;
                 }
             }
 
@@ -185,11 +186,11 @@ public class TreasureItem : MonoBehaviour
                 if (string.IsNullOrEmpty(remainingTimePreTime))
                 {
                     totalNormalTreasureTime = NormalTreasureRemainingTime;
-                    PlayerData.Instance.SetPreOpneSecondNormalTreasureTime(DateTime.Now.ToString());
+                    PlayerData.Instance.SetPreOpneSecondNormalTreasureTime(DateTime.Now.ToString(CultureInfo.InvariantCulture));
                 }
                 else
                 {
-                    totalNormalTreasureTime = NormalTreasureRemainingTime - (float)(DateTime.Now - DateTime.Parse(remainingTimePreTime)).TotalSeconds;
+                    totalNormalTreasureTime = NormalTreasureRemainingTime - (float)(DateTime.Now - DateTime.Parse(remainingTimePreTime, CultureInfo.InvariantCulture)).TotalSeconds;
                 }
             }
 

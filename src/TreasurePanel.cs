@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -96,7 +97,7 @@ public class TreasurePanel : PanelBase
             {
                 // Whole seconds since the first slot's stored open time. DateTime.Parse throws on
                 // a string it cannot read, which would stop InitData here.
-                int _nowTime = (int)(DateTime.Now - DateTime.Parse(preTime)).TotalSeconds;
+                int _nowTime = (int)(DateTime.Now - DateTime.Parse(preTime, CultureInfo.InvariantCulture)).TotalSeconds;
                 // A negative span means the stored time is ahead of the device clock. The
                 // timestamp is cleared and the slot goes back to a buyable timed state rather than
                 // counting down from the future.
@@ -128,7 +129,7 @@ public class TreasurePanel : PanelBase
             //记录剩余时间
             if (!string.IsNullOrEmpty(preTime1))
             {
-                int _nowTime = (int)(DateTime.Now - DateTime.Parse(preTime1)).TotalSeconds;
+                int _nowTime = (int)(DateTime.Now - DateTime.Parse(preTime1, CultureInfo.InvariantCulture)).TotalSeconds;
                 if (_nowTime < 0)
                 {
                     SingletonBase<PlayerData>.Instance.SetPreOpneSecondNormalTreasureTime(string.Empty);
@@ -154,7 +155,7 @@ public class TreasurePanel : PanelBase
         }
         else
         {
-            var freeTime = (int)(DateTime.Now - DateTime.Parse(preFreeTime)).TotalSeconds;
+            var freeTime = (int)(DateTime.Now - DateTime.Parse(preFreeTime, CultureInfo.InvariantCulture)).TotalSeconds;
             // Same rule as the normal slots: a clock moved backwards clears the stamp and restarts
             // the countdown.
             if (freeTime < 0)
@@ -382,13 +383,13 @@ public class TreasurePanel : PanelBase
                     // Stamps the start only when none is saved, so reopening the panel resumes the
                     // countdown. Example: stamp 2 hours old gives 21600 - 7200 = 14400 s left.
                     totalFreeTreasureTime = freeTreasureRemainingTime;
-                    SingletonBase<PlayerData>.Instance.SetPreOpneFreeTreasureTime(DateTime.Now.ToString());
+                    SingletonBase<PlayerData>.Instance.SetPreOpneFreeTreasureTime(DateTime.Now.ToString(CultureInfo.InvariantCulture));
                 }
                 else
                 {
                     // This can be zero or negative if time ran out while the panel was hidden. The
                     // next frame then goes straight to Get.
-                    totalFreeTreasureTime = freeTreasureRemainingTime - (float)(DateTime.Now - DateTime.Parse(preTime)).TotalSeconds;
+                    totalFreeTreasureTime = freeTreasureRemainingTime - (float)(DateTime.Now - DateTime.Parse(preTime, CultureInfo.InvariantCulture)).TotalSeconds;
                 }
                 bFreeTreasureCountDown = true;
                 break;

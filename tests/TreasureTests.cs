@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -156,6 +157,34 @@ public class TreasureTests
         Assert.True(ChestRewards.PropTotal() > before);
         Assert.Equal(1, PlayerData.Instance.GetNormalTreasureCount());
         Assert.Equal(NormalTreasureState.Buy, PlayerData.Instance.GetSecondNormalTreasureState());
+    }
+
+    [Fact]
+    public void AfterALanguageChangeTheGameStartsAndAChestsCountdownGoesOn()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            string folder = ReturningPlayer.Boot(p => p.SetPropNum(PropType.Energy, 5000));
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            TestGame.Boot(folder);
+            TestGame.Click("TreasureBtn");
+            GameScene.RunFrames(30);
+            TestGame.Click("TreasureItem1/openBtn");
+            TestGame.Click("TreasureItem2/openBtn");
+            TestGame.Click("TreasureItem2/openBtn");
+            PlayerData.Instance.SaveData();
+
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            TestGame.Boot(folder);
+            TestGame.Click("TreasureBtn");
+            GameScene.RunFrames(30);
+            Assert.Contains("Time: 02:59:", GameScene.Screen());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
